@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum StateCamera {None=0,JessicaView,CameraSetOperator};
 /// <summary>
 /// Drives a closing and opening eyes effect through the Vignetting and BlurEffect components on
 /// this object, and blocks input until it ends.

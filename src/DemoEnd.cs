@@ -72,7 +72,7 @@ public class DemoEnd : MonoBehaviour
 		}
 		else if(sequence == 200)
 		{
-			Application.LoadLevel("Main Menu");
+			Application.LoadLevel("MainMenu");
 		}
 	}
 
@@ -100,7 +100,7 @@ public class DemoEnd : MonoBehaviour
 	
       			for (int i = resolutions.Length - 1; i > -1; i--)
       			{
-					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.fourPointThree)
+					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 					{
 						if ( (resolutions[i].width % 16 == 0) && (resolutions[i].height  % 10 == 0) )
 						{
@@ -126,7 +126,7 @@ public class DemoEnd : MonoBehaviour
 					Resolution[] resolutions = Screen.resolutions;
       				for (int i = resolutions.Length - 1; i > -1; i--)
       				{
-						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.fourPointThree)
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 						{
 							if ( (resolutions[i].width % 16 == 0) && (resolutions[i].height  % 10 == 0) )
 							{

@@ -103,7 +103,7 @@ public class DeveloperLogo : MonoBehaviour {
 				// example 1920x1200 qualifies.
 				for (int i = resolutions.Length - 1; i > -1; i --)
 				{
-					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Ratio_16_9) {
+					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) {
 						if(resolutions[i].width % 16 == 0 && resolutions[i].height % 10 == 0 && resolutions[i].width >= 1024 && resolutions[i].height >= 768) {
 							Screen.SetResolution(resolutions[i].width, resolutions[i].height, true);
 			              	return;
@@ -127,7 +127,7 @@ public class DeveloperLogo : MonoBehaviour {
 
 					for (int i = resolutions.Length - 1; i > -1; i --)
 					{
-						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Ratio_16_9) {
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) {
 							if(resolutions[i].width % 16 == 0 && resolutions[i].height % 10 == 0 && resolutions[i].width >= 1024 && resolutions[i].height >= 768) {
 								Screen.SetResolution(resolutions[i].width, resolutions[i].height, true);
 								_SettingSaveLoad.SettingData().keepAspectRatio = true;

@@ -107,7 +107,7 @@ public class FlashBack : MonoBehaviour
 				// to lastScene.
 				if(_GameSaveLoad._GameData.Count > 0)
 				{
-					if(GlobalDefines.Instance.GAME_MODE == GameMode.normal)
+					if(GlobalDefines.Instance.GAME_MODE == GameMode.onMainMenu)
 					{
 						Application.LoadLevel("Decoy");
 					}
@@ -146,7 +146,7 @@ public class FlashBack : MonoBehaviour
 				}
 				else
 				{
-					if(GlobalDefines.Instance.GAME_MODE == GameMode.normal)
+					if(GlobalDefines.Instance.GAME_MODE == GameMode.onMainMenu)
 					{
 						Application.LoadLevel("Decoy");
 					}
@@ -182,7 +182,7 @@ public class FlashBack : MonoBehaviour
       			// wins.
       			for (int i = resolutions.Length - 1; i > -1; i--)
       			{
-					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.fourPointThree)
+					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 					{
 						if ( (resolutions[i].width % 16 == 0) && (resolutions[i].height  % 10 == 0) 
 						     && (resolutions[i].width > 1024) && (resolutions[i].height > 768) )
@@ -209,7 +209,7 @@ public class FlashBack : MonoBehaviour
 					Resolution[] resolutions = Screen.resolutions;
       				for (int i = resolutions.Length - 1; i > -1; i--)
       				{
-						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.fourPointThree)
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 						{
 							if ( (resolutions[i].width % 16 == 0) && (resolutions[i].height  % 10 == 0) 
 							     && (resolutions[i].width > 1024) && (resolutions[i].height > 768) )

@@ -88,7 +88,7 @@ public class MainMenu : MonoBehaviour
 		GlobalDefines.Instance.SPECIAL_DRAGGING = false;
 		GlobalDefines.Instance.INSIDE_FOREST_COUNT = -1;
 		
-		if(Application.isEditor && GlobalDefines.Instance.GAME_STATUS == GameStatus.DEMO_GAME)
+		if(Application.isEditor && GlobalDefines.Instance.GAME_STATUS == GameStatus.Demo)
 			StartCoroutine(LoadSurveyData());
 		
 		try
@@ -151,7 +151,7 @@ public class MainMenu : MonoBehaviour
 			TextManager.LoadLanguage(GlobalDefines.Instance.GAME_LANGUAGE);
 		}
 		
-		if(GlobalDefines.Instance.GAME_STATUS == GameStatus.DEMO_GAME)
+		if(GlobalDefines.Instance.GAME_STATUS == GameStatus.Demo)
 			bgDemo.Hide(false);
 		
 		UIManager.instance.blockInput = true;

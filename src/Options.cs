@@ -230,7 +230,7 @@ public class Options : MonoBehaviour
 					
 					for(int i = resolutions.Length - 1; i > -1; i--)
 					{
-						if(GlobalDefines.Instance.ASPECT_RATIO == ASPECT_RATIO.ASPECT_16_10) //to support  16:10 dimension
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) //to support  16:10 dimension
 						{
 							if(resolutions[i].width % 16 == 0 && resolutions[i].height % 10 == 0 &&
 							   resolutions[i].width >= 1024 && 
@@ -278,7 +278,7 @@ public class Options : MonoBehaviour
 					
 					for(int i = resolutions.Length - 1; i > -1; i--)
 					{
-						if(GlobalDefines.Instance.ASPECT_RATIO == ASPECT_RATIO.ASPECT_16_10) //to support  16:10 dimension
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) //to support  16:10 dimension
 						{
 							if(resolutions[i].width % 16 == 0 && resolutions[i].height % 10 == 0 &&
 							   resolutions[i].width >= 1024 && 
@@ -324,7 +324,7 @@ public class Options : MonoBehaviour
 		{
 			if(keepAspectRatio.StateName == "On")
 			{
-				if(GlobalDefines.Instance.ASPECT_RATIO == ASPECT_RATIO.ASPECT_16_10) //to support  16:10 dimension
+				if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) //to support  16:10 dimension
 				{
 					GlobalDefines.Instance.DEFAULT_ASPECT_RATIO = true;
 
@@ -350,7 +350,7 @@ public class Options : MonoBehaviour
 		{
 			if(keepAspectRatio.StateName == "On")
 			{
-				if(GlobalDefines.Instance.ASPECT_RATIO == ASPECT_RATIO.ASPECT_16_10) //to support  16:10 dimension
+				if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep) //to support  16:10 dimension
 				{
 					Module.setFullScreen(false);
 					

@@ -238,7 +238,7 @@ public class Scene1 : SceneBase {
         // Restores the collider that RemovePopUpDelegate shrank to zero when the pop-up closed.
         GameObject.Find("Seatbelt").GetComponent<BoxCollider>().size = new Vector3(436, 226, 0);
 
-        if(_GameSaveLoad.GameData().itemState.cutter.itemState != ItemState.Map &&
+        if(_GameSaveLoad.GameData().itemState.cutter.itemState != ItemState.Remained &&
             _GameSaveLoad.GameData().tutoDone[11] && !_GameSaveLoad.GameData().tutoDone[3]) {
             CallTutorial("4");
         }
@@ -363,8 +363,8 @@ public class Scene1 : SceneBase {
 
                 // Writing lastScene makes it non-empty, so PreviousScene skips the intro on later
                 // loads. This is the only place the shown code sets it.
-                this._GameSaveLoad.GameData().lastScene = GlobalDefines.Instance.PREVIOUS_SCENE;
-                this._GameSaveLoad.Save();
+                _GameSaveLoad.GameData().lastScene = GlobalDefines.Instance.PREVIOUS_SCENE;
+                _GameSaveLoad.Save();
                 CustomCursor.HideCursor(false);
                 UIManager.instance.UnlockInput();                
                 

@@ -41,8 +41,8 @@ public class Scene16 : SceneBase {
 		}
 		
 		if (name == "HOG Basement") {
-			if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Normal
-				|| _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Remained
+				|| _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Remained) {
                 GlobalDefines.Instance.CURSOR_STATUS = CursorStatus.zoom;
                 showText.ShowTextBox("hog_basement");
             }
@@ -52,8 +52,8 @@ public class Scene16 : SceneBase {
 			if (_GameSaveLoad.GameData().itemState.matches2.itemState != ItemState.Used1) {
 				GlobalDefines.Instance.CURSOR_STATUS = CursorStatus.zoom;
 			}
-			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState == ItemState.Normal
-				|| _GameSaveLoad.GameData().itemState.wallscraper.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState == ItemState.Remained
+				|| _GameSaveLoad.GameData().itemState.wallscraper.itemState == ItemState.Remained) {
 				GlobalDefines.Instance.CURSOR_STATUS = CursorStatus.zoom;
 			}
 		}
@@ -70,8 +70,8 @@ public class Scene16 : SceneBase {
 		base.CheckDropItem(obj);
         if (obj.name == "HOG Basement")
         {
-            if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Normal
-                || _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Normal)
+            if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Remained
+                || _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Remained)
             {
                 if (interfaceController.objToDrag == null)
                 {
@@ -230,7 +230,7 @@ public class Scene16 : SceneBase {
 			GameObject.Find("item_wallscraper").GetComponent<UIButton>().Hide(true);
 			// The sack popup closes only when both the scraper and the filled bucket are gone from
 			// it. Whichever of the two is picked up second closes it.
-			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState != ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState != ItemState.Remained) {
 				GameObject.Find("PopUp SackBasement").GetComponent<UIButton>().Hide(true);
 				ClosePopUp();
 			}
@@ -241,7 +241,7 @@ public class Scene16 : SceneBase {
 			_GameSaveLoad.GameData().itemState.woodBucketWithSand.useFor = useFor;
 			RefreshPopUpBlink(obj.transform.parent.parent.name);
 			// Mirrors the scraper check above, so the two pickups can happen in either order.
-			if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Remained) {
 				GameObject.Find("PopUp SackBasement").GetComponent<UIButton>().Hide(true);
 				ClosePopUp();
 			}
@@ -316,7 +316,7 @@ public class Scene16 : SceneBase {
 				} else if (popUpButton[i].name == "wallscraper") {
 					// Once the scraper is taken it stays hidden on every later opening of the
 					// popup.
-					if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Normal) {
+					if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Remained) {
 						popUpButton[i].Hide(true);
 					}
 				}
@@ -491,21 +491,21 @@ public class Scene16 : SceneBase {
 			GameObject.Find("PopUp CandleBasement").GetComponent<UIButton>().Hide(true);
 			// The sack popup stays reachable while either the filled bucket or the scraper is
 			// still left to take, and is hidden only when both are gone.
-			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState == ItemState.Remained) {
 				GameObject.Find("PopUp SackBasement").GetComponent<UIButton>().Hide(false);
 				GameObject.Find("PopUp SackBasement").GetComponent<BoxCollider>().enabled = true;
 				GameObject.Find("PopUp SackBasement").GetComponent<BoxCollider>().size = new Vector3(100, 200, 0);
-			} else if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Normal) {
+			} else if (_GameSaveLoad.GameData().itemState.wallscraper.itemState != ItemState.Remained) {
 				GameObject.Find("PopUp SackBasement").GetComponent<UIButton>().Hide(true);
 			} else {
 				GameObject.Find("PopUp SackBasement").GetComponent<UIButton>().Hide(false);
 				GameObject.Find("PopUp SackBasement").GetComponent<BoxCollider>().enabled = true;
 				GameObject.Find("PopUp SackBasement").GetComponent<BoxCollider>().size = new Vector3(100, 200, 0);
 			}
-			if (_GameSaveLoad.GameData().itemState.woodBucket.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.woodBucket.itemState == ItemState.Remained) {
 				GameObject.Find("woodbucket").GetComponent<UIButton>().Hide(false);
 			}
-			if (_GameSaveLoad.GameData().itemState.wallscraper.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.wallscraper.itemState == ItemState.Remained) {
 				GameObject.Find("item_wallscraper").GetComponent<UIButton>().Hide(false);
 			}
 			if (_GameSaveLoad.GameData().itemState.knife.itemState != ItemState.Used1) {
@@ -519,14 +519,14 @@ public class Scene16 : SceneBase {
 			// The hidden-object scene is offered while the bug spray is still to be found, or,
 			// after the door knob is used, while the iron brush is still to be found. This matches
 			// the checks in CheckDropItem and SetCursorOrShowTextMode.
-			if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Normal) {
+			if (_GameSaveLoad.GameData().itemState.bugspray.itemState == ItemState.Remained) {
 				hogBasement.Hide(false);
 				hogBasement.GetComponent<BoxCollider>().enabled = true;
 				hogBasement.SetInputDelegate(ChangeCursor);
 				hogBasement.SetValueChangedDelegate(CheckDropItem);
                 ShowParticleHOGSparkle(true);
 			} else if (_GameSaveLoad.GameData().itemState.doorKnob.itemState == ItemState.Used1
-				&& _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Normal) {
+				&& _GameSaveLoad.GameData().itemState.ironbrush.itemState == ItemState.Remained) {
 				hogBasement.Hide(false);
 				hogBasement.GetComponent<BoxCollider>().enabled = true;
 				hogBasement.SetInputDelegate(ChangeCursor);

@@ -219,7 +219,7 @@ public class Scene3 : SceneBase
         base.SetDelegate();
 
         // The rag is shown only while it has never been taken.
-        if(_GameSaveLoad.GameData().itemState.rag.itemState == ItemState.None)
+        if(_GameSaveLoad.GameData().itemState.rag.itemState == ItemState.Remained)
         {
             for(int count = 0; count < itemToGet.Length; count++)
             {
@@ -285,7 +285,7 @@ public class Scene3 : SceneBase
 
         // Both branches set the same handlers; only a covered glass (Used1) drops the hover
         // handler.
-        if (_GameSaveLoad.GameData().itemState.leatherSeat.itemState == ItemState.None)
+        if (_GameSaveLoad.GameData().itemState.leatherSeat.itemState == ItemState.Remained)
         {
             rearGlass.SetInputDelegate(CheckOverDropItem);
             rearGlass.SetValueChangedDelegate(CheckDropItem); 

@@ -196,7 +196,7 @@ public class SceneBase : MonoBehaviour {
 			HintSystem.RemoveThisHint("Scene 21,tuts3,PopUp PianoOffice");
 		}
 		
-		if (_GameSaveLoad.GameData().itemState.bulb2.itemState != ItemState.NotUsed)
+		if (_GameSaveLoad.GameData().itemState.bulb2.itemState != ItemState.Remained)
 		{
 			HintSystem.RemoveThisHint("Scene 47,BackBulb,PopUp Bulb");
 		}
@@ -210,7 +210,7 @@ public class SceneBase : MonoBehaviour {
 		if (_GameSaveLoad.GameData().itemState.box.itemState == ItemState.Used1)
 			HintSystem.RemoveThisHint("Scene 50,hint4,");
 		
-		if (_GameSaveLoad.GameData().itemState.dullaxe.itemState != ItemState.NotUsed)
+		if (_GameSaveLoad.GameData().itemState.dullaxe.itemState != ItemState.Remained)
 		{
 			HintSystem.RemoveThisHint("Scene 29,dullaxe,PopUp Axe");
 		}
@@ -1207,6 +1207,18 @@ public class SceneBase : MonoBehaviour {
 	{
 	}
 	
+	// A click while an inventory item is dragged is its drop and goes to DropEvent; true means no
+	// item was dragged, so the scene handles the click itself.
+	public virtual bool CheckDropItemReturn(UIButton obj)
+	{
+		if (interfaceController.objToDrag != null)
+		{
+			DropEvent(obj);
+			return false;
+		}
+		return true;
+	}
+	
 	public virtual void SetCursorOrShowTextMode(string name)
 	{
 	}
@@ -1523,7 +1535,7 @@ public class SceneBase : MonoBehaviour {
 		onPopUp = false;
 		whichPopUp = string.Empty;
 		// Pop-up sparkles exist only in Gameplay1, so they need cancelling only there.
-		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.Gameplay1)
+		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal)
 			CancelInvokePopUpBlink();
 		ClosePopUp();
 	}
@@ -1534,7 +1546,7 @@ public class SceneBase : MonoBehaviour {
 
 	public virtual void PopUpPanelFinish(UIPanelBase panel, EZTransition transision)
 	{
-		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.Gameplay1)
+		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal)
 		{
 			// The panel's parent is the "<pop-up> Manager" object, so removing the last eight
 			// characters gives the pop-up name that CheckForPopUpPosBlink matches against field 3
@@ -1593,7 +1605,7 @@ public class SceneBase : MonoBehaviour {
 			interfaceController.UpdateJournal(8);
 			// Outside normal play the cut-scene is skipped, and the first-visit flag is cleared at
 			// once.
-			if (GlobalDefines.Instance.GAME_STATUS == GameStatus.playGame)
+			if (GlobalDefines.Instance.GAME_STATUS == GameStatus.Full)
 			{
 				interfaceController.menu.controlIsEnabled = false;
 				CustomCursor.HideCursor(false);
@@ -1896,7 +1908,7 @@ public class SceneBase : MonoBehaviour {
 			{
 				onPopUp = false;
 				whichPopUp = string.Empty;
-				if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.Gameplay1)
+				if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal)
 					CancelInvokePopUpBlink();
 				ClosePopUp();
 			}

@@ -191,7 +191,7 @@ public class Soup : SceneBase {
 		}
 		// The gas loop sounds whenever the pot is on the stove in any Used state. LoadLevel stops
 		// it under the same condition.
-		if(_GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Obtained && _GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.NoItem){
+		if(_GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Obtained && _GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Remained){
 			interfaceController.PlaySFXLoop("MG_Soup_Gas");
 		}
 	}
@@ -746,7 +746,7 @@ public class Soup : SceneBase {
 	/// inventory. The cooked pieces are never consumed, so nothing is lost.
 	/// </summary>
 	override public void LoadLevel(string name){
-		if(_GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Obtained && _GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.NoItem){
+		if(_GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Obtained && _GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.Remained){
 			interfaceController.StopSFX("MG_Soup_Gas");
 		}
 		// slicedcarrot turns Used1 only when the stage completes or is skipped. An unfinished

@@ -167,7 +167,7 @@ public class SplashScreen : MonoBehaviour
 				
 				for(int i = screenRes.Length - 1; i > -1; i--)
 				{
-					if(GlobalDefines.Instance.ASPECT_RATIO == Const.ASPECT_TYPE.ASPECT_4_3)
+					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 					{
 						if(
 							(screenRes[i].width % 16 == 0)
@@ -203,7 +203,7 @@ public class SplashScreen : MonoBehaviour
 				
 					for(int i = screenRes.Length - 1; i > -1; i--)
 					{
-						if(GlobalDefines.Instance.ASPECT_RATIO == Const.ASPECT_TYPE.ASPECT_4_3)
+						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 						{
 							if(
 								(screenRes[i].width % 16 == 0)

@@ -1,8 +1,4 @@
 /// <summary>
-/// JessicaView comes first, so default(StateCamera) is JessicaView, not None.
+/// None is zero, so default(StateCamera) is None; Camera_Effect sets JessicaView in Start.
 /// </summary>
-public enum StateCamera
-{
-    JessicaView,
-    None,
-}
+public enum StateCamera {None=0,JessicaView,CameraSetOperator};

@@ -1,0 +1,101 @@
+// Stand-in for UnityEngine.Transform: the hierarchy, local/world position, rotation and scale composed through parents.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { World = 0, Self = 1 }
+
+	public class Transform : Component, IEnumerable
+	{
+		[NonSerialized] internal List<Transform> children = new List<Transform>();
+		[NonSerialized] Transform m_Parent;
+		Vector3 m_LocalPosition = Vector3.zero;
+		Quaternion m_LocalRotation = Quaternion.identity;
+		Vector3 m_LocalScale = Vector3.one;
+		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+
+		internal Transform() {}
+
+		// Setting the parent keeps the world position, rotation and scale, as in Unity.
+		public Transform parent {
+			get { return m_Parent; }
+			set {
+				Vector3 p = position; Quaternion r = rotation; Vector3 s = lossyScale;
+				SetParentRaw(value);
+				position = p; rotation = r;
+				Vector3 ps = ReferenceEquals(m_Parent, null) ? Vector3.one : m_Parent.lossyScale;
+				localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
+				Engine.Refresh(go);
+			}
+		}
+		internal void SetParentRaw(Transform value)
+		{
+			if (!ReferenceEquals(m_Parent, null)) m_Parent.children.Remove(this);
+			m_Parent = value;
+			if (!ReferenceEquals(value, null)) value.children.Add(this);
+		}
+		static float Div(float a, float b) { return b == 0f ? a : a / b; }
+
+		public Transform root { get { return ReferenceEquals(m_Parent, null) ? this : m_Parent.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		public bool IsChildOf(Transform parent) { for (Transform t = this; !ReferenceEquals(t, null); t = t.m_Parent) if (t == parent) return true; return false; }
+		// Finds a child by name or by path "a/b" below this transform (active or not).
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/')) {
+				Transform next = null;
+				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
+				if (next == null) return null;
+				t = next;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+
+		public Vector3 position {
+			get { return ReferenceEquals(m_Parent, null) ? localPosition : m_Parent.TransformPoint(localPosition); }
+			set { localPosition = ReferenceEquals(m_Parent, null) ? value : m_Parent.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation {
+			get { return ReferenceEquals(m_Parent, null) ? localRotation : m_Parent.rotation * localRotation; }
+			set { localRotation = ReferenceEquals(m_Parent, null) ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return ReferenceEquals(m_Parent, null) ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = localRotation * Vector3.Scale(localScale, p) + localPosition;
+			return ReferenceEquals(m_Parent, null) ? v : m_Parent.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 v = ReferenceEquals(m_Parent, null) ? p : m_Parent.InverseTransformPoint(p);
+			v = Quaternion.Inverse(localRotation) * (v - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
+		public void Rotate(Vector3 eulerAngles, Space relativeTo)
+		{
+			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulerAngles);
+			else rotation = Quaternion.Euler(eulerAngles) * rotation;
+		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+	}
+}

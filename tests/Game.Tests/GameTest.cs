@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine, a fresh run state and a data folder of its own.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataFolder;
+
+	protected GameTest()
+	{
+		DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(DataFolder);
+		Restart();
+	}
+
+	/// <summary>As if the player quit and started the game again on the same data folder.</summary>
+	protected void Restart()
+	{
+		EngineHost.Reset(DataFolder);
+		GlobalDefines.Instance = null;
+		_GameSaveLoad._GameData = null;
+	}
+
+	public virtual void Dispose()
+	{
+		EngineHost.Reset();
+		try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+	}
+}
