@@ -28,6 +28,23 @@ public abstract class GameTest : IDisposable
 		_GameSaveLoad._GameData = null;
 	}
 
+	/// <summary>Hands a control one pointer event, the way EZ GUI's UIManager does.</summary>
+	protected static void Pointer(IUIObject control, POINTER_INFO.INPUT_EVENT evt)
+	{
+		POINTER_INFO ptr = new POINTER_INFO();
+		ptr.evt = evt;
+		ptr.targetObj = control;
+		ptr.devicePos = Input.mousePosition;
+		control.OnInput(ref ptr);
+	}
+
+	/// <summary>A click: press, then tap.</summary>
+	protected static void Click(IUIObject control)
+	{
+		Pointer(control, POINTER_INFO.INPUT_EVENT.PRESS);
+		Pointer(control, POINTER_INFO.INPUT_EVENT.TAP);
+	}
+
 	public virtual void Dispose()
 	{
 		EngineHost.Reset();
