@@ -41,6 +41,7 @@ public class Bezier : MonoBehaviour
 			
 			if(bezierTime >= 1.0f)
 			{
+				bezierTime = 1.0f;
 				moveBezier = false;
 			}
 			

@@ -13,14 +13,14 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
 	public float delay;
 
-	protected bool m_controlIsEnabled = true;
+	[SerializeField] protected bool m_controlIsEnabled = true;
 	protected string m_text = "";
 	protected EZInputDelegate inputDelegate;
 	protected EZValueChangedDelegate changeDelegate;
 	protected GameObject dropTarget;
 	protected bool dropHandled;
-	Vector3 savedColliderSize;
-	bool savedColliderEnabled;
+	[SerializeField] Vector3 savedColliderSize;
+	[SerializeField] bool savedColliderEnabled;
 
 	public virtual bool controlIsEnabled
 	{

@@ -8,7 +8,7 @@ public abstract class SpriteRoot : MonoBehaviour
 	public float width;
 	public float height;
 	public int drawLayer;
-	protected bool m_hidden;
+	[SerializeField] protected bool m_hidden;
 
 	public virtual void SetColor(Color c)
 	{

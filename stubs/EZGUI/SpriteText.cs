@@ -9,7 +9,7 @@ public class SpriteText : MonoBehaviour
 	public float characterSize = 1f;
 	// Lines wider than this wrap at word breaks (0: no wrapping).
 	public float maxWidth;
-	protected bool m_hidden;
+	[SerializeField] protected bool m_hidden;
 
 	public string Text
 	{

@@ -5,7 +5,7 @@ public class UIButton : AutoSpriteControlBase
 {
 	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
 
-	protected CONTROL_STATE m_ctrlState;
+	[SerializeField] protected CONTROL_STATE m_ctrlState;
 
 	public CONTROL_STATE controlState
 	{

@@ -24,6 +24,12 @@ public abstract class UIPanelBase : MonoBehaviour
 
 	// Order of the panel in its UIPanelManager.
 	public int index;
+	// The panel's Translate transitions, as set in the inspector: with translate on, a finished
+	// bring-in leaves the panel at the local position bringInPosition, a finished dismiss at
+	// dismissPosition.
+	public bool translate;
+	public Vector3 bringInPosition;
+	public Vector3 dismissPosition;
 	protected EZTransition prevTransition;
 	protected UIPanelManager.SHOW_MODE prevMode;
 	protected int transitionFrame;
@@ -73,8 +79,11 @@ public abstract class UIPanelBase : MonoBehaviour
 			return true;
 		EZTransition trans = prevTransition;
 		prevTransition = null;
-		if (prevMode == UIPanelManager.SHOW_MODE.DismissForward || prevMode == UIPanelManager.SHOW_MODE.DismissBack)
+		bool dismissed = prevMode == UIPanelManager.SHOW_MODE.DismissForward || prevMode == UIPanelManager.SHOW_MODE.DismissBack;
+		if (dismissed)
 			ShowControls(false);
+		if (translate)
+			transform.localPosition = dismissed ? dismissPosition : bringInPosition;
 		TransitionCompleteDelegate temp = tempTransCompleteDel;
 		tempTransCompleteDel = null;
 		if (temp != null)

@@ -110,7 +110,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunRoutines(false);
 			Broadcast("LateUpdate", true);
-			GUI.color = Color.white; GUI.enabled = true;
+			GUI.color = Color.white; GUI.enabled = true; GUI.shown.Length = 0;
 			Broadcast("OnGUI", true);
 			RunRoutines(true);
 			RunDestroys();

@@ -80,6 +80,19 @@ namespace UnityEngine
 			Resources.registered[path] = asset;
 		}
 
+		// The physics engine's part: a and b start (enter) or stop touching; each gets OnCollisionEnter/Exit with a Collision on the other.
+		public static void Collide(GameObject a, GameObject b, bool enter)
+		{
+			string msg = enter ? "OnCollisionEnter" : "OnCollisionExit";
+			Collision ab = new Collision(), ba = new Collision();
+			ab.m_Collider = b.GetComponent<Collider>(); ab.m_Rigidbody = b.GetComponent<Rigidbody>();
+			ba.m_Collider = a.GetComponent<Collider>(); ba.m_Rigidbody = a.GetComponent<Rigidbody>();
+			Vector3 va = ba.m_Rigidbody != null ? ba.m_Rigidbody.velocity : Vector3.zero, vb = ab.m_Rigidbody != null ? ab.m_Rigidbody.velocity : Vector3.zero;
+			ab.m_RelativeVelocity = vb - va; ba.m_RelativeVelocity = va - vb;
+			a.SendMessage(msg, ab, SendMessageOptions.DontRequireReceiver);
+			b.SendMessage(msg, ba, SendMessageOptions.DontRequireReceiver);
+		}
+
 		public static Vector3 mousePosition { get { return Input.m_MousePosition; } set { Input.m_MousePosition = value; } }
 		// Takes effect at the next frame: Down/Up report during that frame only, the held state while it stays down.
 		public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
@@ -87,5 +100,7 @@ namespace UnityEngine
 		public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", false, focus); }
 		public static bool QuitRequested { get { return quit; } }
 		public static string LogText { get { return Debug.text.ToString(); } }
+		// What the last frame's OnGUI showed through GUI.TextArea and GUI.Button, one text a line.
+		public static string GuiText { get { return GUI.shown.ToString(); } }
 	}
 }

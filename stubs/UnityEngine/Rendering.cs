@@ -128,9 +128,11 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), Vector3.forward); }
 	}
 
-	// Immediate-mode GUI: keeps colour/enabled/depth; buttons are never pressed.
+	// Immediate-mode GUI: keeps colour/enabled/depth; a button is pressed when the left mouse button is released
+	// over it; text areas and buttons note what they show (EngineHost.GuiText).
 	public static class GUI
 	{
+		internal static System.Text.StringBuilder shown = new System.Text.StringBuilder();
 		public static Color color = Color.white;
 		public static bool enabled = true;
 		public static int depth;
@@ -138,7 +140,12 @@ namespace UnityEngine
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) {}
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) {}
 		public static void Label(Rect position, string text) {}
-		public static bool Button(Rect position, string text) { return false; }
-		public static string TextArea(Rect position, string text) { return text; }
+		// GUI coordinates run down from the screen's top.
+		public static bool Button(Rect position, string text)
+		{
+			shown.Append(text).Append('\n');
+			return enabled && Input.GetMouseButtonUp(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+		}
+		public static string TextArea(Rect position, string text) { shown.Append(text).Append('\n'); return text; }
 	}
 }
