@@ -93,9 +93,9 @@ public class ChangePlayer : MonoBehaviour {
 		// still matches it.
 		deleteButton[GlobalDefines.Instance.USER_NAME.Count()-1].Hide(true);
 		GlobalDefines.Instance.USER_NAME.RemoveAt(indexToDeleted);
-		// If the selection pointed past the new end, it moves back one; with no users left it ends
-		// at -1.
-		if(GlobalDefines.Instance.USER_NAME._selected == GlobalDefines.Instance.USER_NAME.Count()) {
+		// If the selection came after the removed entry or past the new end, it moves back one; with
+		// no users left it ends at -1.
+		if(GlobalDefines.Instance.USER_NAME._selected > indexToDeleted || GlobalDefines.Instance.USER_NAME._selected == GlobalDefines.Instance.USER_NAME.Count()) {
 			GlobalDefines.Instance.USER_NAME._selected--;	
 		}
 		

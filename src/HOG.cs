@@ -1079,6 +1079,9 @@ public class HOG : SceneBase
         // positions 7 to 20 are dropped. The full pool was saved to allItem just before this cut,
         // so the dropped names stay available as replacements.
         tempItemList = Module.CutText(tempItemList, objectToFind.Count + 1, Module.GetItemCount(tempItemList));
+        // A won item drawn at position 3 or later trades places with position 2 (via the swap below),
+        // so the forced rewards and the group label cannot overwrite it.
+        tempItemList = Module.SwapItemByPos(tempItemList, Module.CheckItem(objectToGet[stage].name, tempItemList), Module.GetItemPos(tempItemList, 2));
         if (Module.CheckItem(objectToGet[stage].name, tempItemList) == -1)
         {
             // When the stage's won item is missing from the trimmed list, it overwrites whatever

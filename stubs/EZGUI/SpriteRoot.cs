@@ -20,9 +20,14 @@ public abstract class SpriteRoot : MonoBehaviour
 		drawLayer = layer;
 	}
 
+	// The panel whose dismiss hid the sprite: its bring-in shows the sprite again unless a script
+	// has hidden or shown it since.
+	internal UIPanelBase hiddenBy;
+
 	// Hiding turns the renderer off; the sprite keeps its other state.
 	public virtual void Hide(bool tf)
 	{
+		hiddenBy = null;
 		m_hidden = tf;
 		Renderer r = GetComponent<Renderer>();
 		if (r != null)

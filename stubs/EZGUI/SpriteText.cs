@@ -22,8 +22,12 @@ public class SpriteText : MonoBehaviour
 		color = c;
 	}
 
+	// The panel whose dismiss hid the text (see SpriteRoot.hiddenBy).
+	internal UIPanelBase hiddenBy;
+
 	public void Hide(bool tf)
 	{
+		hiddenBy = null;
 		m_hidden = tf;
 		Renderer r = GetComponent<Renderer>();
 		if (r != null)

@@ -91,7 +91,8 @@ public abstract class UIPanelBase : MonoBehaviour
 		return prevTransition != null;
 	}
 
-	// Dismissing hides the visible sprites and texts under the panel; bringing in shows those again.
+	// Dismissing hides the visible sprites and texts under the panel; bringing in shows those again,
+	// except those a script has hidden or shown in between.
 	protected void ShowControls(bool show)
 	{
 		if (show)
@@ -101,8 +102,11 @@ public abstract class UIPanelBase : MonoBehaviour
 				if (o == null)
 					continue;
 				if (o is SpriteRoot)
-					((SpriteRoot)o).Hide(false);
-				else
+				{
+					if (((SpriteRoot)o).hiddenBy == this)
+						((SpriteRoot)o).Hide(false);
+				}
+				else if (((SpriteText)o).hiddenBy == this)
 					((SpriteText)o).Hide(false);
 			}
 			hiddenByPanel.Clear();
@@ -112,12 +116,14 @@ public abstract class UIPanelBase : MonoBehaviour
 			if (!s.IsHidden() && !IsRemoved(s.transform))
 			{
 				s.Hide(true);
+				s.hiddenBy = this;
 				hiddenByPanel.Add(s);
 			}
 		foreach (SpriteText t in GetComponentsInChildren<SpriteText>())
 			if (!t.IsHidden() && !IsRemoved(t.transform))
 			{
 				t.Hide(true);
+				t.hiddenBy = this;
 				hiddenByPanel.Add(t);
 			}
 	}
