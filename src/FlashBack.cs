@@ -336,8 +336,8 @@ public class FlashBack : MonoBehaviour
 		if( playMovie != null && playMovie.mTex != null )
 		{
 			// A movie that is ready but no longer playing has ended; the timeScale check stops a
-			// focus-loss pause from counting as an ending, and sequence 150 is not restarted.
-			if(playMovie.mTex.isReadyToPlay && Time.timeScale > 0 && !playMovie.mTex.isPlaying && sequence != 150)
+			// focus-loss pause from counting as an ending, and the fade-out or exit is not undone.
+			if(playMovie.mTex.isReadyToPlay && Time.timeScale > 0 && !playMovie.mTex.isPlaying && sequence < 150)
 			{
 				sequence = 150;
 			}

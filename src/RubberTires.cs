@@ -54,6 +54,17 @@ public class RubberTires : SceneBase
 	#endregion
 	
 	//start override
+	public override void SetGameMode()
+	{
+		GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
+	}
+	
+	public override void SetDelegate()
+	{
+		base.SetDelegate();
+		GameObject.Find("Skip").GetComponent<UIButton>().SetValueChangedDelegate(CheckSkip);
+	}
+	
 	public override void LoadLevel(string name)
 	{
 		GlobalDefines.Instance.GAME_MODE = GameMode.onGame3;

@@ -1595,8 +1595,8 @@ public class UserInterface : MonoBehaviour {
 				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, 1, task[slot].text);
 				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, 2, "InProgress");
 			} else {
-				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, (slot + 2), task[slot].text);
-				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, (slot + 3), "InProgress");
+				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, (slot * 2 + 1), task[slot].text);
+				_GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, (slot * 2 + 2), "InProgress");
 			}
 			_GameSaveLoad.Save();
 		}
@@ -1638,12 +1638,15 @@ public class UserInterface : MonoBehaviour {
     private void NextNewObjective(EZAnimation anim) {
     	if(anim != null)
     		anim.nullifySprite();
-    	// The shown entry is removed from the queue. The next one shows, or the pop-up hides when
-    	// none is left.
+    	// The shown entry is removed from the queue. The next one shows (a queued completion is
+    	// marked finished), or the pop-up hides when none is left.
     	showObjective = Module.CutText(showObjective, 1);
     	
     	if(showObjective != string.Empty){
-	    	ShowObjectiveNow();
+	    	if(Module.GetItemPos(showObjective, 1).Contains("ObjectiveCompleted"))
+	    		MarkObjectiveFinished(Module.GetItemPos(showObjective, 1).Substring(18));
+	    	else
+	    		ShowObjectiveNow();
 	    } else {
 	    	if(taskToShow[0] != null)
 	    		taskToShow[0].Hide(true);
@@ -1691,7 +1694,7 @@ public class UserInterface : MonoBehaviour {
 	}
     
 	/// <summary>
-	/// If another pop-up is showing, this completion is queued as "ObjectiveCompleted,Task…" and
+	/// If another pop-up is showing, this completion is queued as "ObjectiveCompletedTask…" and
 	/// handled when it ends. With newTaskName set, the row is given the new task instead of being
 	/// greyed.
 	/// </summary>
@@ -1701,7 +1704,7 @@ public class UserInterface : MonoBehaviour {
 		
 		if(showObjective != string.Empty){
 			if(!Module.GetItemPos(showObjective, 1).Contains (taskName)){
-				showObjective = Module.AddItem(showObjective, "ObjectiveCompleted" + "," + taskName);
+				showObjective = Module.AddItem(showObjective, "ObjectiveCompleted" + taskName);
 				return;
 			}
 		} else

@@ -69,8 +69,9 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; }
 		public static bool showCursor { get; set; } = true;
 		public static bool lockCursor { get; set; }
-		// The desktop this stand-in pretends to run on: 1920x1080, with the usual modes up to it.
-		public static Resolution currentResolution { get { return Res(1920, 1080); } }
+		// The desktop this stand-in pretends to run on (EngineHost.Desktop; 1920x1080 after a Reset), with the usual modes up to 1920x1080.
+		internal static Resolution desktop = Res(1920, 1080);
+		public static Resolution currentResolution { get { return desktop; } }
 		public static Resolution[] resolutions {
 			get {
 				int[] m = { 800, 600, 1024, 768, 1280, 720, 1280, 800, 1280, 1024, 1366, 768, 1440, 900, 1600, 900, 1680, 1050, 1920, 1080 };

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal static bool quit;
 
 		// Destroys every object at once and puts the engine back to its start: time 0, timeScale 1, no input, no
-		// PlayerPrefs, no registered resources or level requests, Screen 1280x720 windowed, Random reseeded, no
+		// PlayerPrefs, no registered resources or level requests, Screen 1280x720 windowed on a 1920x1080 desktop, Random reseeded, no
 		// LevelLoading handlers and no log callback. persistentDataPath = dataFolder (a new temp folder when null),
 		// dataPath = the folder holding the build's Resources/ and StreamingAssets/.
 		public static void Reset(string dataFolder = null)
@@ -21,7 +21,7 @@ namespace UnityEngine
 			levels.Clear(); quit = false; LevelLoading = null;
 			Input.Clear();
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Time.deltaTime = 0f;
-			Screen.SetResolution(1280, 720, false); Screen.showCursor = true; Screen.lockCursor = false;
+			Screen.SetResolution(1280, 720, false); Screen.showCursor = true; Screen.lockCursor = false; Desktop(1920, 1080);
 			Application.persistentDataPath = dataFolder ?? NewTempFolder();
 			Directory.CreateDirectory(Application.persistentDataPath);
 			Application.dataPath = BaseFolder();
@@ -97,6 +97,8 @@ namespace UnityEngine
 		// Takes effect at the next frame: Down/Up report during that frame only, the held state while it stays down.
 		public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
 		public static void SetKey(KeyCode key, bool down) { if (down) Input.pending.Add(key); else Input.pending.Remove(key); }
+		// The desktop's size (Screen.currentResolution), e.g. a portrait monitor; set it before GlobalDefines is made.
+		public static void Desktop(int width, int height) { Screen.desktop = new Resolution { width = width, height = height, refreshRate = 60 }; }
 		public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", false, focus); }
 		public static bool QuitRequested { get { return quit; } }
 		public static string LogText { get { return Debug.text.ToString(); } }
