@@ -86,7 +86,7 @@ public class Credits : MonoBehaviour {
 			if(!Screen.fullScreen) {
                 Screen.fullScreen = true;
 				_SettingSaveLoad.SettingData().fullscreen = true;
-                _GameSaveLoad.Save();
+                _SettingSaveLoad.Save();
 			} 
 		}
 	}

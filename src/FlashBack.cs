@@ -326,7 +326,7 @@ public class FlashBack : MonoBehaviour
 			if(GlobalDefines.Instance.LAST_USER_INDEX > -1)
 			{
 				_SettingSaveLoad.SettingData().fullscreen = false;
-				_GameSaveLoad.Save();
+				_SettingSaveLoad.Save();
 			}
 
 			GlobalDefines.Instance.WAS_FULL_SCREEN = Screen.fullScreen;
@@ -353,7 +353,7 @@ public class FlashBack : MonoBehaviour
 			{
 				Screen.fullScreen = true;
 				_SettingSaveLoad.SettingData().fullscreen = true;
-				_GameSaveLoad.Save();
+				_SettingSaveLoad.Save();
 			}
 		}
 	}

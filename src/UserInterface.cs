@@ -757,6 +757,7 @@ public class UserInterface : MonoBehaviour {
 		
 		sfxLoopAS.clip = Resources.Load ("Audio/SFX/" + name, typeof(AudioClip)) as AudioClip;
 		sfxLoopAS.name = name;
+		sfxLoopAS.loop = false;
 		sfxLoopAS.volume = _SettingSaveLoad.SettingData().voiceVolume;
 		sfxLoopAS.Play();
 	}
@@ -774,8 +775,8 @@ public class UserInterface : MonoBehaviour {
 		
 		sfxLoopAS.clip = Resources.Load ("Audio/SFX/" + name, typeof(AudioClip)) as AudioClip;
 		sfxLoopAS.name = name;
-		// loop stays true on sfxLoopAS until something resets it. PlaySFXWithoutLoop and
-		// PlayVoiceOver do not reset it.
+		// loop stays true on sfxLoopAS until something resets it. PlayVoiceOver resets it;
+		// PlaySFXWithoutLoop does not.
 		sfxLoopAS.loop = true;
 		sfxLoopAS.volume = _SettingSaveLoad.SettingData().sfxVolume;
 		sfxLoopAS.Play();
