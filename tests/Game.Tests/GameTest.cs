@@ -24,6 +24,8 @@ public abstract class GameTest : IDisposable
 	protected void Restart()
 	{
 		EngineHost.Reset(DataFolder);
+		// A pause in an earlier test leaves the sprite pump's own time scale behind.
+		SpriteAnimationPump.timeScale = 1f;
 		GlobalDefines.Instance = null;
 		_GameSaveLoad._GameData = null;
 	}
