@@ -286,11 +286,11 @@ public class Soup : SceneBase {
 
             if (i <= 0)
             {
-                FadeSprite.Do(bt_Carrot[i], EZAnimation.ANIM_MODE.FromTo, new Color(1f, 1f, 1f, 0f), new Color(1f, 1f, 1f, 1f), EZAnimation.linear, 0.5f, 0, null, FinishShowCarrot);
+                FadeSprite.Do(bt_Tomato[i], EZAnimation.ANIM_MODE.FromTo, new Color(1f, 1f, 1f, 0f), new Color(1f, 1f, 1f, 1f), EZAnimation.linear, 0.5f, 0, null, FinishShowCarrot);
             }
             else
             {
-                FadeSprite.Do(bt_Carrot[i], EZAnimation.ANIM_MODE.FromTo, new Color(1f, 1f, 1f, 0f), new Color(1f, 1f, 1f, 1f), EZAnimation.linear, 0.5f, 0, null, null);
+                FadeSprite.Do(bt_Tomato[i], EZAnimation.ANIM_MODE.FromTo, new Color(1f, 1f, 1f, 0f), new Color(1f, 1f, 1f, 1f), EZAnimation.linear, 0.5f, 0, null, null);
             }
 			
 			bt_Tomato[i].SetInputDelegate(KlikStove);
