@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Run-wide state shared by every scene: one instance, made on first use and kept across level
 /// loads. The save data (USER_NAME, LAST_USER_INDEX, FILE_CORRUPTED) is filled by
-/// _GameSaveLoad.CreateGameData. GAME_STATUS is never set, so it stays Demo. Setting Instance to
-/// null starts a fresh run state (as a restart does).
+/// _GameSaveLoad.CreateGameData. GAME_STATUS is never set, so it stays Demo. Nothing in the game
+/// sets Instance; setting it to null makes the next use start a fresh run state.
 /// </summary>
 public class GlobalDefines
 {

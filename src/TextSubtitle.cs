@@ -7,28 +7,28 @@ using System.Collections.Generic;
 /// </summary>
 public static class TextSubtitle {
 	
-	static List<string[]> rows = new List<string[]>();
+	static List<string> rows = new List<string>();
 	
 	public static void LoadSubtitle(string table)
 	{
-		rows = new List<string[]>();
+		rows = new List<string>();
 		TextAsset asset = Resources.Load("Subtitle/" + table) as TextAsset;
 		if(asset == null)
 			return;
 		foreach(string line in asset.text.Split('\n'))
 		{
 			if(line.Trim() != string.Empty)
-				rows.Add(line.TrimEnd('\r').Split(','));
+				rows.Add(line.TrimEnd('\r'));
 		}
 	}
 	
 	/// <summary>Column 1 speaker, 2 seconds, 3 text key of the row named rowKey; "" when absent.</summary>
 	public static string GetText(string rowKey, int column)
 	{
-		foreach(string[] row in rows)
+		foreach(string row in rows)
 		{
-			if(row[0] == rowKey)
-				return column < row.Length ? row[column].Trim() : string.Empty;
+			if(row.GetItemPos(1) == rowKey)
+				return row.GetItemPos(column + 1).Trim();
 		}
 		return string.Empty;
 	}

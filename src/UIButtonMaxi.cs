@@ -117,10 +117,9 @@ public class UIButtonMaxi : UIButton, IObjMaxi, IFrameAnimatable {
 	
 	public void playAnimCode(int code)
 	{
-		string[] parts = animCode[code].Split(',');
-		int[] frames = new int[parts.Length];
-		for(int i = 0; i < parts.Length; i++)
-			frames[i] = int.Parse(parts[i].Trim());
+		int[] frames = new int[animCode[code].GetItemCount()];
+		for(int i = 0; i < frames.Length; i++)
+			frames[i] = int.Parse(animCode[code].GetItemPos(i + 1).Trim());
 		PlayFrames(frames);
 	}
 	

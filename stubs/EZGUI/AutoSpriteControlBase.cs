@@ -119,11 +119,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 		changeDelegate -= del;
 	}
 
-	public void OnInput(POINTER_INFO ptr)
-	{
-		OnInput(ref ptr);
-	}
-
 	public virtual void OnInput(ref POINTER_INFO ptr)
 	{
 		PassInput(ref ptr);

@@ -22,11 +22,6 @@ public abstract class EZAnimation
 	protected int startFrame;
 	protected CompletionDelegate startDelegate, completedDelegate;
 
-	public bool Running
-	{
-		get { return running; }
-	}
-
 	public object GetSubject()
 	{
 		return subject;

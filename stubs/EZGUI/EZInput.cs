@@ -13,9 +13,7 @@ public struct POINTER_INFO
 	public INPUT_EVENT evt;
 	public IUIObject targetObj;
 	public Vector3 devicePos;
-	public Ray ray;
 	public RaycastHit hitInfo;
-	public bool callerIsControl;
 }
 
 public enum EZDragDropEvent { Begin, Update, DragEnter, DragExit, Cancelled, CancelDone, Dropped }
@@ -24,13 +22,11 @@ public struct EZDragDropParams
 {
 	public EZDragDropEvent evt;
 	public IUIObject dragObj;
-	public POINTER_INFO ptr;
 }
 
 public interface IEZDragDrop
 {
 	object Data { get; set; }
-	bool IsDraggable { get; set; }
 	GameObject DropTarget { get; set; }
 	bool DropHandled { get; set; }
 	GameObject gameObject { get; }
@@ -40,14 +36,9 @@ public interface IEZDragDrop
 public interface IUIObject : IEZDragDrop
 {
 	string name { get; set; }
-	bool controlIsEnabled { get; set; }
-	void OnInput(POINTER_INFO ptr);
 	void OnInput(ref POINTER_INFO ptr);
 	void SetInputDelegate(EZInputDelegate del);
-	void AddInputDelegate(EZInputDelegate del);
 	void RemoveInputDelegate(EZInputDelegate del);
-	void SetValueChangedDelegate(EZValueChangedDelegate del);
-	void AddValueChangedDelegate(EZValueChangedDelegate del);
 	void RemoveValueChangedDelegate(EZValueChangedDelegate del);
 }
 
@@ -62,6 +53,4 @@ public interface IKeyFocusable
 public interface IUIListObject : IUIObject
 {
 	int Index { get; set; }
-	string Text { get; set; }
-	bool selected { get; set; }
 }

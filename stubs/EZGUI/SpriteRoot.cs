@@ -50,7 +50,6 @@ public class UVAnimation
 	public int loopCycles;
 	public bool loopReverse;
 
-	public UVAnimation() { }
 	public UVAnimation(string n, int frames) { name = n; frameCount = frames; }
 
 	public int GetFrameCount()
@@ -81,11 +80,6 @@ public abstract class SpriteBase : SpriteRoot
 	public UVAnimation GetCurAnim()
 	{
 		return curAnim;
-	}
-
-	public int CurrentFrame
-	{
-		get { return curFrame; }
 	}
 
 	public virtual void PlayAnim(UVAnimation anim)

@@ -8,7 +8,6 @@ public class TextureAnim
 {
 	public string name;
 
-	public TextureAnim() { }
 	public TextureAnim(string n) { name = n; }
 }
 
@@ -102,18 +101,11 @@ public class UIListItem : UIButton, IUIListObject
 {
 	public UIScrollList list;
 	protected int m_index;
-	protected bool m_selected;
 
 	public int Index
 	{
 		get { return m_index; }
 		set { m_index = value; }
-	}
-
-	public bool selected
-	{
-		get { return m_selected; }
-		set { m_selected = value; }
 	}
 
 	public override void OnInput(ref POINTER_INFO ptr)
@@ -132,7 +124,6 @@ public class UIScrollList : MonoBehaviour
 	public string methodToInvoke = "";
 	protected List<IUIListObject> items = new List<IUIListObject>();
 	protected IUIListObject selectedItem;
-	protected float scrollPos;
 
 	public int Count
 	{
@@ -142,12 +133,6 @@ public class UIScrollList : MonoBehaviour
 	public IUIListObject SelectedItem
 	{
 		get { return selectedItem; }
-	}
-
-	public float ScrollPosition
-	{
-		get { return scrollPos; }
-		set { scrollPos = Mathf.Clamp01(value); }
 	}
 
 	public IUIListObject GetItem(int index)
@@ -184,16 +169,11 @@ public class UIScrollList : MonoBehaviour
 
 	public void SetSelectedItem(int index)
 	{
-		if (selectedItem != null)
-			selectedItem.selected = false;
 		selectedItem = GetItem(index);
-		if (selectedItem != null)
-			selectedItem.selected = true;
 	}
 
 	public void ScrollToItem(int index, float scrollTime)
 	{
-		ScrollPosition = items.Count > 1 ? (float)index / (items.Count - 1) : 0f;
 	}
 
 	public void DidSelect(IUIListObject item)

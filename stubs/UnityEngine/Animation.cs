@@ -5,12 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 	}
 
@@ -19,10 +18,9 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
-		public float speed = 1f, time, weight;
+		public float speed = 1f, time;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -34,14 +32,12 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { State(null); return states.ToArray().GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			AnimationState s = this[newName];
 			if (s == null) states.Add(s = new AnimationState { name = newName });
 			s.clip = clip; s.wrapMode = clip.wrapMode;
 		}
-		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 		AnimationState State(string name)
 		{
 			if (name == null) { if (clip == null) return null; name = clip.name; if (this[name] == null) AddClip(clip, name); }
@@ -49,19 +45,16 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public bool Play() { return Play(null); }
 		public bool Play(string animation)
 		{
 			AnimationState s = State(animation);
 			if (s == null || !enabled || !gameObject.activeInHierarchy) return false;
 			foreach (AnimationState o in states) if (o != s) o.enabled = false;
-			s.enabled = true; s.time = 0f; s.weight = 1f;
+			s.enabled = true; s.time = 0f;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 
 		void Start() { if (playAutomatically && clip != null) Play(); }
 		void OnDisable() { Stop(); }
@@ -78,17 +71,9 @@ namespace UnityEngine
 		}
 	}
 
-	// Legacy particle emitter: `emit` turns emission on and off; Emit/ClearParticles keep a particle count.
+	// Legacy particle emitter: `emit` turns emission on and off.
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true;
 		public bool emit = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
-		public bool useWorldSpace = true;
-		[NonSerialized] int count;
-		public int particleCount { get { return count; } }
-		public void Emit() { count += (int)((minEmission + maxEmission) / 2f); }
-		public void Emit(int count) { this.count += count; }
-		public void ClearParticles() { count = 0; }
 	}
 }

@@ -8,9 +8,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5, WindowsEditor = 7, LinuxPlayer = 13 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
+	public enum ThreadPriority { BelowNormal = 1, Normal = 2 }
 
 	public static class Application
 	{
@@ -30,18 +30,11 @@ namespace UnityEngine
 		public static string dataPath { get; internal set; } = EngineHost.BaseFolder();
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; }
-		public static bool isLoadingLevel { get { return Engine.pendingLoads.Count > 0; } }
 
 		// The load happens at the end of the frame (see Engine.RunLoads); the host learns the name at once.
 		public static void LoadLevel(string name) { Request(name, false); }
-		public static void LoadLevel(int index) { Request(index.ToString(), false); }
 		public static void LoadLevelAdditive(string name) { Request(name, true); }
-		public static void LoadLevelAdditive(int index) { Request(index.ToString(), true); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Request(name, false); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Request(index.ToString(), false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, true); }
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) { return Request(index.ToString(), true); }
 		static AsyncOperation Request(string level, bool additive)
 		{
 			EngineHost.levels.Add(level);
@@ -53,7 +46,6 @@ namespace UnityEngine
 		// Marks the quit; OnApplicationQuit goes to every behaviour at the end of the frame.
 		public static void Quit() { EngineHost.quit = true; Engine.quitPending = true; }
 		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public struct Resolution
@@ -82,7 +74,6 @@ namespace UnityEngine
 		}
 		static Resolution Res(int w, int h) { return new Resolution { width = w, height = h, refreshRate = 60 }; }
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
 	}
 
 	// Advances only by the frames EngineHost runs.
@@ -109,24 +100,17 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !last.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && last.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in held) if (!last.Contains(k)) return true; return false; } }
 	}
 
 	// Writes go to EngineHost.LogText and the handler given to Application.RegisterLogCallback.
 	public static class Debug
 	{
 		internal static StringBuilder text = new StringBuilder();
-		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Write(message, LogType.Log, ""); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write(message, LogType.Warning, ""); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write(message, LogType.Error, ""); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception)
 		{
 			Console.Error.WriteLine(exception);
@@ -141,7 +125,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Kept in memory; Save writes them to persistentDataPath/PlayerPrefs.txt, read back on first use after a Reset.
+	// Kept in memory; read from persistentDataPath/PlayerPrefs.txt on first use after a Reset.
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> prefs;
@@ -164,38 +148,12 @@ namespace UnityEngine
 			}
 		}
 		static T Get<T>(string key, T defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
-		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { Prefs[key] = value; }
-		public static void SetFloat(string key, float value) { Prefs[key] = value; }
-		public static void SetString(string key, string value) { Prefs[key] = value; }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
-		public static void Save()
-		{
-			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, object> p in Prefs)
-				sb.Append(p.Value is int ? "i" : p.Value is float ? "f" : "s").Append('\t').Append(Uri.EscapeDataString(p.Key)).Append('\t')
-					.Append(Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))).Append('\n');
-			Directory.CreateDirectory(Application.persistentDataPath);
-			System.IO.File.WriteAllText(File, sb.ToString());
-		}
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadEnter = 271,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, F13, F14, F15,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+		Return = 13, A = 97, I = 105, M = 109, X = 120, KeypadEnter = 271, Insert = 277, F1 = 282, F2 = 283,
+		LeftShift = 304, LeftControl = 306, Mouse0 = 323
 	}
 }

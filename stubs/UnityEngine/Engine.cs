@@ -271,8 +271,6 @@ namespace UnityEngine
 					foreach (GameObject go in objects.ToArray())
 						if (!go.destroyed && !go.isAsset && !go.transform.parent && !go.keepOnLoad) DestroyNow(go);
 				Application.loadedLevelName = op.level;
-				int index;
-				if (int.TryParse(op.level, out index)) Application.loadedLevel = index;
 				EngineHost.RaiseLevelLoading(op.level, op.additive);
 				op.m_Progress = 1f;
 			}

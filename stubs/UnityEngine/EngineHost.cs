@@ -25,13 +25,13 @@ namespace UnityEngine
 			Application.persistentDataPath = dataFolder ?? NewTempFolder();
 			Directory.CreateDirectory(Application.persistentDataPath);
 			Application.dataPath = BaseFolder();
-			Application.loadedLevelName = ""; Application.loadedLevel = 0;
+			Application.loadedLevelName = "";
 			Application.runInBackground = false; Application.backgroundLoadingPriority = ThreadPriority.Normal;
 			Application.logCallback = null;
 			Debug.text.Length = 0;
 			PlayerPrefs.Unload();
 			Random.seed = 0;
-			AudioListener.pause = false; AudioListener.volume = 1f;
+			AudioListener.pause = false;
 			GUI.color = Color.white; GUI.enabled = true; GUI.depth = 0;
 			RenderTexture.active = null;
 		}
@@ -87,8 +87,6 @@ namespace UnityEngine
 			Collision ab = new Collision(), ba = new Collision();
 			ab.m_Collider = b.GetComponent<Collider>(); ab.m_Rigidbody = b.GetComponent<Rigidbody>();
 			ba.m_Collider = a.GetComponent<Collider>(); ba.m_Rigidbody = a.GetComponent<Rigidbody>();
-			Vector3 va = ba.m_Rigidbody != null ? ba.m_Rigidbody.velocity : Vector3.zero, vb = ab.m_Rigidbody != null ? ab.m_Rigidbody.velocity : Vector3.zero;
-			ab.m_RelativeVelocity = vb - va; ba.m_RelativeVelocity = va - vb;
 			a.SendMessage(msg, ab, SendMessageOptions.DontRequireReceiver);
 			b.SendMessage(msg, ba, SendMessageOptions.DontRequireReceiver);
 		}

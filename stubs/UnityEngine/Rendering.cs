@@ -3,8 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum ScaleMode { StretchToFill = 0 }
 
 	public class Renderer : Component
 	{
@@ -19,15 +18,12 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = m_Instance = value; }
 		}
-		public Material[] materials { get { return new Material[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public bool isVisible { get { return enabled && go.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer {}
 
 	public class Shader : Object
 	{
 		internal Shader() {}
-		public bool isSupported { get { return true; } }
 		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
@@ -38,7 +34,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset = Vector2.zero;
 		public Vector2 mainTextureScale = Vector2.one;
-		internal Material() {}
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; name = source.name; }
 	}
@@ -54,20 +49,14 @@ namespace UnityEngine
 	{
 		internal Texture2D() {}
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) {}
 		public void ReadPixels(Rect source, int destX, int destY) {}
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) {}
-		public void Apply() {}
 		public void Apply(bool updateMipmaps) {}
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) {}
 	}
 
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
-		public int depth;
-		internal RenderTexture() {}
-		public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; this.depth = depth; }
+		public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; }
 	}
 
 	// A movie that plays (in real time) for its duration, then stops unless it loops. A blank Resources placeholder lasts 1 second.
@@ -76,7 +65,6 @@ namespace UnityEngine
 		[NonSerialized] double started = -1, pausedAt = -1;
 		public float duration = 1f;
 		public bool loop;
-		public AudioClip audioClip;
 		public bool isReadyToPlay { get { return true; } }
 		public bool isPlaying { get { return started >= 0 && pausedAt < 0 && (loop || Engine.realtime - started < duration); } }
 		public void Play()
@@ -84,7 +72,6 @@ namespace UnityEngine
 			if (pausedAt >= 0) { started += Engine.realtime - pausedAt; pausedAt = -1; }
 			else if (!isPlaying) started = Engine.realtime;
 		}
-		public void Pause() { if (isPlaying) pausedAt = Engine.realtime; }
 		public void Stop() { started = -1; pausedAt = -1; }
 	}
 
@@ -96,9 +83,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public RenderTexture targetTexture;
 
@@ -111,19 +95,12 @@ namespace UnityEngine
 			}
 		}
 		public static Camera[] allCameras { get { return Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o); } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Vector3 c = transform.position; float k = UnitsPerPixel;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 c = transform.position; float k = UnitsPerPixel;
-			return new Vector3((p.x - c.x) / k + Screen.width / 2f, (p.y - c.y) / k + Screen.height / 2f, p.z - c.z);
 		}
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), Vector3.forward); }
 	}
@@ -138,8 +115,6 @@ namespace UnityEngine
 		public static int depth;
 		public static void DrawTexture(Rect position, Texture image) {}
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) {}
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) {}
-		public static void Label(Rect position, string text) {}
 		// GUI coordinates run down from the screen's top.
 		public static bool Button(Rect position, string text)
 		{

@@ -17,16 +17,13 @@ namespace UnityEngine
 		internal string level; internal bool additive; internal float m_Progress;
 		public bool isDone { get { return m_Progress >= 1f; } }
 		public float progress { get { return m_Progress; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; }
-		internal AsyncOperation() { allowSceneActivation = true; }
+		internal AsyncOperation() {}
 	}
 
 	public class TextAsset : Object
 	{
 		internal byte[] m_Bytes = new byte[0];
 		public string text { get { return WWW.Decode(m_Bytes); } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public override string ToString() { return text; }
 	}
 
@@ -37,7 +34,6 @@ namespace UnityEngine
 		static readonly string[] textExtensions = { ".txt", ".csv", ".xml", ".bytes", ".json", ".html", ".htm", ".yaml" };
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		// A registered asset; else a text file under dataPath/Resources as a TextAsset; else a blank placeholder
 		// of the asked type named after the path's last part (a prefab GameObject for Object/GameObject/component types).
 		public static Object Load(string path, Type systemTypeInstance)
@@ -77,17 +73,15 @@ namespace UnityEngine
 			return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_Progress = 1f }; }
-		public static void UnloadAsset(Object assetToUnload) {}
 	}
 
-	// Reads file:// URLs and plain paths for real; done one frame after it was made. Other URLs fail with an error.
+	// Reads file:// URLs and plain paths for real; done one frame after it was made. Other URLs give no data.
 	public sealed class WWW : IDisposable
 	{
 		readonly int frameMade;
 		byte[] m_Bytes = new byte[0];
 		Texture2D m_Texture;
 		public string url { get; private set; }
-		public string error { get; private set; }
 
 		public WWW(string url)
 		{
@@ -96,13 +90,11 @@ namespace UnityEngine
 			string path = url;
 			if (path.StartsWith("file://")) path = Uri.UnescapeDataString(path.Substring(7));
 			if (path.Length > 3 && path[0] == '/' && path[2] == ':') path = path.Substring(1);   // file:///C:/...
-			if (path.Contains("://")) { error = "Couldn't resolve host"; return; }
+			if (path.Contains("://")) return;
 			try { m_Bytes = File.ReadAllBytes(path); }
-			catch (Exception) { error = "Couldn't open file " + path; }
+			catch (Exception) {}
 		}
 		public bool isDone { get { return Engine.frame > frameMade; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Decode(m_Bytes); } }
 		// A blank texture, sized from the PNG header when the data is a PNG.
 		public Texture2D texture {
@@ -115,7 +107,6 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D tex) { Texture2D t = texture; tex.m_Width = t.width; tex.m_Height = t.height; }
 		public void Dispose() {}
 		static int BigEndian(byte[] b, int i) { return (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3]; }
 		internal static string Decode(byte[] b)

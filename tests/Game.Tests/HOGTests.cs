@@ -12,7 +12,6 @@ public class HOGTests : GameTest
 	const int Which = 6;
 	static readonly string[] Plain = { "CUP", "HAT", "PEN", "SOCK", "BELL", "FORK", "LAMP", "COMB" };
 	static readonly string[] Special = { "SCREWDRIVER", "DUCTTAPE", "KEY", "BOX", "RING", "BUTTON1", "BUTTON2", "BUTTON3" };
-	static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f, 1f);
 	HOG hog;
 	UserInterface ui;
 	Dictionary<string, UIButtonCheckPixel> items = new Dictionary<string, UIButtonCheckPixel>();
@@ -20,13 +19,10 @@ public class HOGTests : GameTest
 	public HOGTests()
 	{
 		// A profile that has seen the tutorials and came to the HOG from Scene 15.
-		_GameSaveLoad.CreateGameData();
-		GlobalDefines.Instance.USER_NAME.AddEntry("Anna");
-		_GameSaveLoad._GameData.Add(new SaveStructure.GameItems());
-		GlobalDefines.Instance.LAST_USER_INDEX = 0;
-		_GameSaveLoad.GameData().lastScene = "Scene 15";
-		for (int i = 0; i < _GameSaveLoad.GameData().tutoDone.Length; i++)
-			_GameSaveLoad.GameData().tutoDone[i] = true;
+		SaveStructure.GameItems data = SceneKit.NewProfile();
+		data.lastScene = "Scene 15";
+		for (int i = 0; i < data.tutoDone.Length; i++)
+			data.tutoDone[i] = true;
 		_GameSaveLoad.Save();
 	}
 
@@ -48,186 +44,53 @@ public class HOGTests : GameTest
 		_GameSaveLoad.Save();
 	}
 
-	// ---- scene building ----
-
-	static T Make<T>(Transform parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		return go.AddComponent<T>();
-	}
-
-	static T Button<T>(Transform parent, string name) where T : Component
-	{
-		T b = Make<T>(parent, name);
-		b.gameObject.AddComponent<BoxCollider>();
-		return b;
-	}
-
-	static ParticleEmitter Emitter(Transform parent, string name)
-	{
-		return Make<ParticleEmitter>(parent, name);
-	}
-
-	// The "User Interface" prefab: UIController on the root, the cameras, and UserInterface on
-	// "InterfaceController" (two levels down) with every inspector field it and SceneBase use.
-	static void RegisterInterfacePrefab()
-	{
-		GameObject root = new GameObject("User Interface");
-		root.SetActive(false);
-		Transform r = root.transform;
-		UIController uic = root.AddComponent<UIController>();
-		uic.mainCam = Make<Camera>(r, "Main Camera");
-		uic.mainCam.gameObject.AddComponent<CC_DoubleVision>();
-		uic.mainCam.gameObject.AddComponent<BlurEffect>();
-		uic.captureTexture = Button<PackedSprite>(r, "Capture");
-		uic.captureTexture.gameObject.AddComponent<MeshRenderer>();
-		uic.bgBlack = Button<UIButton>(r, "BG Black");
-		uic.bgBlackMG = Button<UIButton>(r, "BG Black MG");
-		uic.bgHelpMG = Button<UIButton>(r, "BG Help MG");
-		Button<UIButton>(r, "PreventPopUpClick");
-		Camera uiCam = Make<Camera>(r, "UI Camera");
-		uiCam.orthographic = true;
-		uiCam.orthographicSize = 360f;
-		uiCam.gameObject.AddComponent<exPixelPerfectCamera>();
-
-		UserInterface ui = Make<UserInterface>(uiCam.transform, "InterfaceController");
-		Transform c = ui.transform;
-		ui.mainCam = uiCam;
-		ui.screenGrabCam = Make<Camera>(c, "Screen Grab Camera");
-		ui.screenGrabCam.targetTexture = new RenderTexture(1024, 768, 24);
-		ui.sfxAS = Make<AudioSource>(c, "SFX");
-		ui.sfxLoopAS = Make<AudioSource>(c, "SFX Loop");
-		ui.colorHOGTextDone = Grey;
-		ui.draggingManager = Make<UIPanel>(c, "Dragging Panel");
-		ui.confirmationManager = Make<UIPanel>(c, "Confirmation Panel");
-		ui.interfaceManager = Make<UIPanel>(c, "Interface Panel");
-		Transform p = ui.interfaceManager.transform;
-		ui.uiGame = Button<UIButton>(p, "UI Game");
-		ui.uiMiniGame = Button<UIButton>(p, "UI MiniGame");
-		ui.menu = Button<UIButton>(p, "Menu");
-		ui.journal = Button<UIButtonMaxi>(p, "Journal");
-		ui.objective = Button<UIButton>(p, "Objective");
-		ui.hint = Button<UIButton>(p, "Hint");
-		ui.hintNightmare = Button<UIButton>(p, "Hint Nightmare");
-		ui.help = Button<UIButton>(p, "Help");
-		ui.inventory = Button<UIButton>(p, "Inventory");
-		ui.findItem = Button<UIButton>(p, "FindItem");
-		ui.bgHelp = Button<UIButton>(p, "BG Help");
-		ui.back = Button<UIButton>(p, "Back");
-		ui.skip = Button<UIButton>(p, "Skip");
-		ui.skipBar = Make<UIProgressBar>(p, "Skip Bar");
-		ui.leftButton = Button<UIButton>(p, "Left");
-		ui.rightButton = Button<UIButton>(p, "Right");
-		ui.confirmationBG = Button<UIButton>(p, "Confirmation BG");
-		ui.closeConfirmation = Button<UIButton>(p, "Close Confirmation");
-		ui.animHint = Make<PackedSprite>(p, "Anim Hint");
-		ui.slot = Enumerable.Range(0, 8).Select(i => Button<UIButton>(p, "Slot" + i)).ToArray();
-		ui.task = Enumerable.Range(0, 3).Select(i => Make<SpriteText>(p, "Task" + i)).ToArray();
-		ui.find10 = Make<SpriteText>(p, "Find10");
-		ui.taskToShow = Enumerable.Range(0, 2).Select(i => Button<UIButtonMaxi>(c, "TaskToShow" + i)).ToArray();
-		ui.hogText = new GameObject("HOG Text");
-		ui.hogText.transform.parent = p;
-		ui.hogTextSlot = Enumerable.Range(0, 6).Select(i => Make<SpriteText>(ui.hogText.transform, "HOG Text" + i)).ToArray();
-		for (int i = 0; i < 6; i++)
-			ui.hogTextSlot[i].transform.localPosition = new Vector3(-300f + 120f * i, -340f, 0f);
-		ui.parSkip = new[] { Emitter(c, "Par Skip") };
-		ui.parHintFull = new[] { Emitter(c, "Par Hint Full") };
-		ui.parHintParent = new GameObject("Par Hint");
-		ui.parHintParent.transform.parent = c;
-		ui.parHintMove = new[] { Emitter(ui.parHintParent.transform, "Par Hint Move") };
-		ui.mergeItem = Make<MergeItem>(c, "Merge Item");
-		ui.mergeItem.sfbtn_merge = Button<UIButton>(ui.mergeItem.transform, "Merge");
-		ui.mergeItem.checkCancel = Button<UIButton>(ui.mergeItem.transform, "Cancel Merge");
-		UIButtonMaxi[] parts = Enumerable.Range(0, 5).Select(i => Button<UIButtonMaxi>(ui.mergeItem.transform, "Part" + i)).ToArray();
-		ui.mergeItem.leftSideItem = parts[0];
-		ui.mergeItem.middleSideItem = parts[1];
-		ui.mergeItem.final1 = parts[2];
-		ui.mergeItem.final2 = parts[3];
-		ui.mergeItem.final3 = parts[4];
-
-		TextBox box = Make<TextBox>(c, "Text Box");
-		box.bar = Button<UIButton>(box.transform, "Bar");
-		box.textShow = Make<SpriteText>(box.transform, "Text");
-		LabelItem label = Make<LabelItem>(c, "Label Item");
-		label.bar = Button<UIButton>(label.transform, "Bar");
-		label.textShow = Make<SpriteText>(label.transform, "Text");
-		Comment comment = Make<Comment>(c, "Comment");
-		comment.panel = Make<UIPanel>(comment.transform, "Comment Panel");
-		comment.bar1 = Make<UIProgressBar>(comment.panel.transform, "Bar1");
-		comment.bar2 = Make<UIProgressBar>(comment.panel.transform, "Bar2");
-		comment.closeBar1 = Button<UIButton>(comment.panel.transform, "Close1");
-		comment.closeBar2 = Button<UIButton>(comment.panel.transform, "Close2");
-		comment.textShow = Make<SpriteText>(comment.panel.transform, "Text");
-		StaticComment still = Make<StaticComment>(c, "Static Comment");
-		still.panel = Make<UIPanel>(still.transform, "Static Panel");
-		still.bar1 = Button<UIButton>(still.panel.transform, "Bar");
-		still.textShow = Make<SpriteText>(still.panel.transform, "Text");
-		still.textShow2 = Make<SpriteText>(still.panel.transform, "Text2");
-		ui.showText = box;
-		ui.showLabelItem = label;
-		ui.showComment = comment;
-		ui.showStaticComment = still;
-		EngineHost.RegisterResource("User Interface", uic);
-	}
-
 	// Opens the HOG as "Scene 15" does (CallHOG, then the level): a two-stage HOG with eight plain
 	// items, the won items SCREWDRIVER (stage 0) and DUCTTAPE (stage 1), a tool puzzle (KEY on BOX
 	// shows RING, which is forced onto the list) and a counted group BUTTON1..3.
 	void OpenHOG()
 	{
-		GameObject bgm = new GameObject("Prefab_BGM");
-		bgm.SetActive(false);
-		bgm.AddComponent<BGM>().audioSource = bgm.AddComponent<AudioSource>();
-		bgm.SetActive(true);
-		RegisterInterfacePrefab();
+		SceneKit.BuildUserInterface(false);
 		GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 15";
 		GlobalDefines.Instance.GAME_MODE = GameMode.onHOG;
-
-		GameObject root = new GameObject("HOG Storage");
-		root.SetActive(false);
-		Transform s = new GameObject("Objects").transform;
-		s.parent = root.transform;
-		hog = Make<HOG>(s, "Controller");
-		hog.background = Button<UIButton>(s, "Background");
-		hog.nextLocation = new[] { Button<UIButton>(s, "Bottom Location") };
-		hog.popUp = hog.itemToGet = hog.closePopUp = hog.clickUnusedEvent = new UIButton[0];
-		hog.effect = new GameObject[0];
-		hog.popUpParticle = hog.particleMGFinished = new ParticleEmitter[0];
-		hog.hogName = "Storage";
-		hog.whichHOG = Which;
-		hog.objectToFind = new List<SpriteText>(new SpriteText[6]);
-		hog.item = new List<UIButtonCheckPixel>();
-		foreach (string n in Plain.Concat(Special))
-		{
-			UIButtonCheckPixel b = Button<UIButtonCheckPixel>(s, n);
-			b.transform.localPosition = new Vector3(-400f + 50f * hog.item.Count, 200f - 20f * hog.item.Count, 0f);
-			hog.item.Add(b);
-			items[n] = b;
-		}
-		items["RING"].Hide(true);
-		hog.objectToGet = new List<UIButtonCheckPixel> { items["SCREWDRIVER"], items["DUCTTAPE"] };
-		hog.yellowTextColor = new[] { items["RING"] };
-		PuzzleObject spot = new PuzzleObject { objectToCheck = items["BOX"], disable = true };
-		spot.requirement.Add(new Requirement { itemRequire = items["KEY"], objectToShow = { items["RING"] } });
-		StagePuzzleObjects stage0 = new StagePuzzleObjects();
-		stage0.puzzleObjects.Add(spot);
-		hog.stagePuzzleObjects = new List<StagePuzzleObjects> { stage0 };
-		hog.stageObjectPuzzleToGet = new List<StageObjectPuzzleToGet> { new StageObjectPuzzleToGet { objectPuzzleToGet = { items["RING"] } } };
-		hog.multipleObject = new List<ListObject> { new ListObject { multipleObjectToGet = { items["BUTTON1"], items["BUTTON2"], items["BUTTON3"] } } };
-		root.SetActive(true);
+		hog = SceneKit.BuildScene<HOG>("HOG Storage", h => {
+			Transform s = h.transform.parent;
+			h.nextLocation = new[] { SceneKit.Button("Bottom Location", s) };
+			h.hogName = "Storage";
+			h.whichHOG = Which;
+			h.objectToFind = new List<SpriteText>(new SpriteText[6]);
+			h.item = new List<UIButtonCheckPixel>();
+			foreach (string n in Plain.Concat(Special))
+			{
+				GameObject go = new GameObject(n);
+				go.transform.parent = s;
+				go.transform.localPosition = new Vector3(-400f + 50f * h.item.Count, 200f - 20f * h.item.Count, 0f);
+				go.AddComponent<BoxCollider>();
+				h.item.Add(items[n] = go.AddComponent<UIButtonCheckPixel>());
+			}
+			items["RING"].Hide(true);
+			h.objectToGet = new List<UIButtonCheckPixel> { items["SCREWDRIVER"], items["DUCTTAPE"] };
+			h.yellowTextColor = new[] { items["RING"] };
+			PuzzleObject spot = new PuzzleObject { objectToCheck = items["BOX"], disable = true };
+			spot.requirement.Add(new Requirement { itemRequire = items["KEY"], objectToShow = { items["RING"] } });
+			StagePuzzleObjects stage0 = new StagePuzzleObjects();
+			stage0.puzzleObjects.Add(spot);
+			h.stagePuzzleObjects = new List<StagePuzzleObjects> { stage0 };
+			h.stageObjectPuzzleToGet = new List<StageObjectPuzzleToGet> { new StageObjectPuzzleToGet { objectPuzzleToGet = { items["RING"] } } };
+			h.multipleObject = new List<ListObject> { new ListObject { multipleObjectToGet = { items["BUTTON1"], items["BUTTON2"], items["BUTTON3"] } } };
+		});
 		EngineHost.Run(0.1f);
 		ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
 	}
 
+	// The list as the HOG wrote it into its text slots.
 	string[] Slots()
 	{
-		return ui.hogTextSlot.Select(t => t.Text).ToArray();
+		return hog.objectToFind.Select(t => t.Text).ToArray();
 	}
 
 	SpriteText Slot(string text)
 	{
-		return ui.hogTextSlot.First(t => t.Text == text);
+		return hog.objectToFind.First(t => t.Text == text);
 	}
 
 	void AssertNoException()
@@ -275,7 +138,7 @@ public class HOGTests : GameTest
 		{
 			Assert.False(items[found].gameObject.activeSelf);
 			Assert.True(items[found].IsHidden());
-			Assert.Equal(Grey, Slot(found).color);
+			Assert.Equal(ui.colorHOGTextDone, Slot(found).color);
 		}
 		Assert.True(items["BUTTON1"].IsHidden());
 		Assert.False(items["BUTTON2"].IsHidden());
@@ -349,7 +212,7 @@ public class HOGTests : GameTest
 		Assert.True(found.IsHidden());
 		Assert.NotNull(GameObject.Find("Particle_Item_Find"));
 		EngineHost.Run(1.5f);
-		Assert.Equal(Grey, Slot(name).color);
+		Assert.Equal(ui.colorHOGTextDone, Slot(name).color);
 		AssertNoException();
 
 		SaveStructure.HogState saved = Saved();
@@ -376,7 +239,7 @@ public class HOGTests : GameTest
 
 		Click(items["BUTTON3"]);
 		EngineHost.Run(2.5f);
-		Assert.Equal(Grey, label.color);
+		Assert.Equal(ui.colorHOGTextDone, label.color);
 		Assert.All(new[] { "BUTTON1", "BUTTON2", "BUTTON3" }, n => Assert.False(items[n].gameObject.activeSelf));
 		AssertNoException();
 

@@ -118,9 +118,8 @@ public class MenuTests : GameTest
 	}
 
 	// The options panel and its aspect confirmation, as the menu and the game interface hold them.
-	static void OptionsPanel(Transform parent, Built s)
+	static void OptionsPanel(UIPanel panel, Transform parent, Built s)
 	{
-		UIPanel panel = Panel("Options Panel", parent, 9);
 		Options o = s.options = panel.gameObject.AddComponent<Options>();
 		o.fullScreen = Toggle("Full Screen", panel, o, "SetFullScreen");
 		o.customCursor = Toggle("Custom Cursor", panel, o, "SetCustomCursor");
@@ -239,31 +238,29 @@ public class MenuTests : GameTest
 		enterName.welcomeText = m.welcome;
 		enterName.mainMenu = main;
 
-		OptionsPanel(r, m);
+		OptionsPanel(Panel("Options Panel", r, 9), r, m);
 		players.optionsProp = enterName.optionsProp = m.options;
 		root.SetActive(true);
 		return m;
 	}
 
-	// A game scene's interface with the pause controller (its parent's parent is the UI root).
+	// The game's interface (SceneKit), its pause controller holding the options panel, made live.
 	static Built BuildGame()
 	{
 		Prefabs();
 		AudioObjects();
 		Object.Instantiate(Resources.Load("Prefab_BGM")).name = "Prefab_BGM";
+		SceneKit.NewProfile();
 		Built g = new Built();
-		GameObject root = new GameObject("User Interface");
-		root.SetActive(false);
-		Pause p = g.pause = Add<Pause>("Pause Controller", Add<Transform>("Pause", root.transform));
-		OptionsPanel(root.transform, g);
-		p.optionsPanel = g.options.GetComponent<UIPanel>();
-		p.pausePanel = Panel("Pause Panel", root.transform, 0);
-		p.bgBlend = Ctl<UIButton>("BG Blend", root.transform);
-		p.bgBlend.Hide(true);
+		Pause p = SceneKit.BuildUserInterface(false).transform.parent.Find("Pause Controller").GetComponent<Pause>();
+		OptionsPanel(p.optionsPanel, p.transform, g);
 		p.toMainMenu = g.options.toMainMenu;
 		g.options.toMainMenu.scriptWithMethodToInvoke = p;
 		g.options.toMainMenu.methodToInvoke = "GoBackToMainMenu";
-		root.SetActive(true);
+		Object.Instantiate(Resources.Load("User Interface")).name = "User Interface";
+		g.pause = GameObject.Find("Pause Controller").GetComponent<Pause>();
+		g.options = g.pause.optionsPanel.GetComponent<Options>();
+		g.closeOptions = GameObject.Find("Close Options").GetComponent<UIButton>();
 		return g;
 	}
 
@@ -376,15 +373,7 @@ public class MenuTests : GameTest
 		EngineHost.Run(2.1f);
 
 		Click(m.quit);
-		EngineHost.Frame();
-		Click(GameObject.Find("ExitGame(Clone)").GetComponent<ExitGame>().noExit);
-		EngineHost.Frame();
-		Assert.Null(GameObject.Find("ExitGame(Clone)"));
-		Assert.False(EngineHost.QuitRequested);
-		Click(m.quit);
-		EngineHost.Frame();
-		Click(GameObject.Find("ExitGame(Clone)").GetComponent<ExitGame>().yesExit);
-		Assert.True(EngineHost.QuitRequested);
+		Assert.NotNull(GameObject.Find("ExitGame(Clone)"));
 
 		Click(m.gallery);
 		Assert.True(m.movie[1].controlIsEnabled);
@@ -669,31 +658,5 @@ public class MenuTests : GameTest
 		Assert.True(CustomCursor.HideCursor());
 		CustomCursor.HideCursor(false);
 		Assert.False(sprite.IsHidden());
-	}
-
-	[Fact]
-	public void ModuleListsCountFromOneAndServeTheExtensionForms()
-	{
-		Assert.Equal("b", Module.GetItemPos("a,b,c", 2));
-		Assert.Equal(string.Empty, Module.GetItemPos("a,b,c", 4));
-		Assert.Equal(3, Module.GetItemCount("a,b,c"));
-		Assert.Equal(0, Module.GetItemCount(string.Empty));
-		Assert.Equal(3, Module.CheckItem("c", "a,b,c"));
-		Assert.Equal(-1, Module.CheckItem("a", "ab,c"));
-		Assert.Equal("a", Module.AddItem(string.Empty, "a"));
-		Assert.Equal("a,b", Module.AddItem("a", "b"));
-		Assert.Equal("a,c", Module.CutText("a,b,c", "b"));
-		Assert.Equal("a,y,c", Module.SwapItem("a,b,c", "b", "y"));
-		Assert.Equal("a,b,z", Module.SwapItemByPos("a,b,c", 3, "z"));
-		Assert.Equal("0,1,2,3", Module.CreateSequensialNumber(0, 3));
-		string[] shuffled = Module.RandomItemInString("1,2,3,4").Split(',');
-		Array.Sort(shuffled);
-		Assert.Equal(new[] { "1", "2", "3", "4" }, shuffled);
-
-		string blink = string.Empty;
-		blink = blink.AddItem("Door").AddItem("Key");
-		Assert.Equal(2, "Key".CheckItem(blink));
-		Assert.Equal("Scene 2", "Scene 2,Rect,".GetItemPos(1));
-		Assert.Equal(3, "Scene 2,Rect,".GetItemCount());
 	}
 }

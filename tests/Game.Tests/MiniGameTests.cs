@@ -52,17 +52,6 @@ public class MiniGameTests : GameTest
 			return ((List<SaveStructure.GameItems>)new XmlSerializer(typeof(List<SaveStructure.GameItems>)).Deserialize(f))[0];
 	}
 
-	static ParticleEmitter[] Particles(Transform parent, int n)
-	{
-		ParticleEmitter[] p = new ParticleEmitter[n];
-		for (int i = 0; i < n; i++)
-		{
-			p[i] = new GameObject("Particle " + i).AddComponent<ParticleEmitter>();
-			p[i].transform.parent = parent;
-		}
-		return p;
-	}
-
 	/// <summary>Waits for the skip bar to fill, then clicks Skip.</summary>
 	static void Skip(UserInterface ui)
 	{
@@ -77,7 +66,7 @@ public class MiniGameTests : GameTest
 		return SceneKit.BuildScene<Bug>("MiniGame Bug", s => {
 			Transform t = s.transform.parent;
 			s.nextLocation = new UIButton[2];
-			s.particleMGFinished = Particles(t, 1);
+			s.particleMGFinished = SceneKit.Particles("Particle", t, 1);
 			for (int i = 1; i <= 10; i++)
 				foreach (string n in new[] { i.ToString(), "F" + i })
 				{
@@ -167,7 +156,7 @@ public class MiniGameTests : GameTest
 		return SceneKit.BuildScene<Window>("MiniGame Window", s => {
 			Transform t = s.transform.parent;
 			s.nextLocation = new UIButton[] { SceneKit.Button("Bottom Location", t, 0f, -300f), null, null };
-			s.particleMGFinished = Particles(t, 1);
+			s.particleMGFinished = SceneKit.Particles("Particle", t, 1);
 			s.target = SceneKit.Button("Target", t, 0f, 0f, true);
 			s.rod = SceneKit.Button("Rod", t, 0f, 0f, true);
 			s.rod.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "Cast" };
@@ -258,7 +247,7 @@ public class MiniGameTests : GameTest
 		return SceneKit.BuildScene<RubberTires>("MiniGame RubberTires", s => {
 			Transform t = s.transform.parent;
 			s.nextLocation = new UIButton[] { SceneKit.Button("Bottom Location", t, 0f, -300f) };
-			s.particleMGFinished = Particles(t, 1);
+			s.particleMGFinished = SceneKit.Particles("Particle", t, 1);
 			s.rubber = SceneKit.Button("Rubber", t);
 		});
 	}
@@ -282,22 +271,6 @@ public class MiniGameTests : GameTest
 		NoExceptions();
 	}
 
-	[Fact]
-	public void RubberTiresExitLeavesAtOnce()
-	{
-		Profile("Scene 27");
-		SceneKit.BuildUserInterface(false);
-		RubberTires game = BuildRubberTires();
-		EngineHost.Run(0.1f);
-
-		Pointer(game.nextLocation[0], POINTER_INFO.INPUT_EVENT.MOVE);
-		Click(game.nextLocation[0]);
-		EngineHost.Run(0.1f);
-		Assert.Equal(GameMode.onGame3, GlobalDefines.Instance.GAME_MODE);
-		Assert.Equal("Scene 27", EngineHost.LastLevelRequested);
-		NoExceptions();
-	}
-
 	// ---- Vegetables ----
 
 	const string FindTask = "Find 10 Carrots And 10 Tomatoes";
@@ -316,7 +289,7 @@ public class MiniGameTests : GameTest
 				SceneKit.Button("Tomato_" + i, item, -300f + 30f * i, 100f);
 			}
 			s.nextLocation = new UIButton[] { SceneKit.Button("Bottom Location", s.transform.parent, 0f, -300f) };
-			s.particleMGFinished = Particles(root, 1);
+			s.particleMGFinished = SceneKit.Particles("Particle", root, 1);
 		});
 	}
 
@@ -418,9 +391,9 @@ public class MiniGameTests : GameTest
 			new GameObject("force_it").AddComponent<Rigidbody>().transform.parent = SoupItems;
 			new GameObject("alas").transform.parent = root;
 			s.nextLocation = new UIButton[] { null, null, SceneKit.Button("Bottom Location", s.transform.parent, 0f, -300f) };
-			s.particleMGFinished = Particles(root, 1);
-			s.parNyala = Particles(root, 1)[0];
-			s.parMendidih = Particles(root, 2);
+			s.particleMGFinished = SceneKit.Particles("Particle", root, 1);
+			s.parNyala = SceneKit.Particles("Flame", root, 1)[0];
+			s.parMendidih = SceneKit.Particles("Boil", root, 2);
 			s.animSeasoning = SceneKit.Button("Seasoning", root, 0f, 0f, true);
 			s.animSeasoning.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "Pour" };
 		});

@@ -56,17 +56,6 @@ public class MovieSceneTests : GameTest
 		return m;
 	}
 
-	// The persistent music object the main menu leaves behind.
-	static BGM Music()
-	{
-		GameObject g = new GameObject("Prefab_BGM");
-		g.SetActive(false);
-		BGM b = g.AddComponent<BGM>();
-		b.audioSource = g.AddComponent<AudioSource>();
-		g.SetActive(true);
-		return b;
-	}
-
 	static MovieTexture Movie(string name, float seconds)
 	{
 		MovieTexture m = new MovieTexture();
@@ -259,7 +248,7 @@ public class MovieSceneTests : GameTest
 	static Loading LoadingScene()
 	{
 		Loading l = new Loading();
-		l.music = Music();
+		l.music = SceneKit.Music();
 		EngineHost.LevelLoading += (level, add) => { if (add) l.additive.Add(level); };
 		GameObject root = new GameObject("Loading");
 		root.SetActive(false);
@@ -386,7 +375,7 @@ public class MovieSceneTests : GameTest
 	{
 		Movie("hans_flashback", 60f);
 		SceneKit.NewProfile();
-		Music();
+		SceneKit.Music();
 		GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "hans_flashback";
 		FlashBack f = Flash();
 		SpriteText other = f.GetComponent<MovieSubtitle>().subtitle[1];
@@ -429,7 +418,7 @@ public class MovieSceneTests : GameTest
 		g.MovieScene61 = "the_fact";
 		GlobalDefines.Instance.GAME_MODE = GameMode.onGame12;
 		GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "the_fact";
-		Music();
+		SceneKit.Music();
 		LoadRelayScenes();
 		Relay();
 		Assert.True(EngineHost.RunUntil(() => EngineHost.LastLevelRequested == "MainMenu", 30f));
@@ -445,7 +434,7 @@ public class MovieSceneTests : GameTest
 		_GameSaveLoad.GameData().MovieScene61 = string.Empty;
 		GlobalDefines.Instance.GAME_MODE = GameMode.onGame3;
 		GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "annie2_flashback";
-		Music();
+		SceneKit.Music();
 		LoadRelayScenes();
 		Relay();
 		Assert.True(EngineHost.RunUntil(() => EngineHost.LastLevelRequested == "Scene 61", 10f));
@@ -468,7 +457,7 @@ public class MovieSceneTests : GameTest
 	[Fact]
 	public void CreditsPlayTheirMusicAndRepeatTheirPanelUntilAClick()
 	{
-		Music();
+		SceneKit.Music();
 		_SettingSaveLoad.SettingData().musicVolume = 0.3f;
 		EngineHost.Frame();
 		Credits c = CreditsScene();
@@ -498,7 +487,7 @@ public class MovieSceneTests : GameTest
 	[Fact]
 	public void DemoEndPlaysTheTeaserOnAClickThenTheMenu()
 	{
-		Music();
+		SceneKit.Music();
 		DemoEnd d = DemoEndScene();
 		EngineHost.Frame();
 		Assert.Null(GameObject.Find("Prefab_BGM"));
@@ -533,7 +522,7 @@ public class MovieSceneTests : GameTest
 		{
 			Restart();
 			SceneKit.NewProfile();
-			Music();
+			SceneKit.Music();
 			Screen.SetResolution(1920, 1080, true);
 			GlobalDefines.Instance.WAS_FULL_SCREEN = true;
 			string scene = make().name;
@@ -573,7 +562,7 @@ public class MovieSceneTests : GameTest
 		SceneKit.NewProfile();
 		_SettingSaveLoad.SettingData().fullscreen = false;
 		_SettingSaveLoad.Save();
-		Music();
+		SceneKit.Music();
 		CreditsScene();
 		EngineHost.Frame();
 		Assert.True(Screen.fullScreen);

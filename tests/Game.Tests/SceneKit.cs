@@ -28,9 +28,13 @@ using UnityEngine;
 ///                                       registers those of the save and of the merge recipes.
 ///   SceneKit.Button / Maxi / Text       a UIButton / UIButtonMaxi (with a BoxCollider) / SpriteText
 ///                                       under a parent.
+///   SceneKit.Particles(name, parent, n) n ParticleEmitters, not emitting.
+///   SceneKit.Music()                    the persistent "Prefab_BGM" and "Prefab_Ambience", made once;
+///                                       returns the BGM.
 /// The interface's parts are named as the scripts look them up: "Menu", "Journal", "Inventory",
 /// "Objective", "FindItem", "Hint", "Help", "Back", "Skip", "PreventPopUpClick",
-/// "Pause Controller", "UI Camera", "User Interface/Main Camera", "Tuto Panel" with BG13..BG16.
+/// "Pause Controller", "UI Camera" (with exPixelPerfectCamera), "User Interface/Main Camera", "Tuto
+/// Panel" with BG13..BG16. The pause panel waits at local x 2000 and is brought in to 0.
 /// The bar ("Interface Panel") sits at local y -298 and its transitions move it to -389 (dismissed)
 /// and back.
 /// </summary>
@@ -107,7 +111,7 @@ public static class SceneKit
 		return Child(name, parent).AddComponent<T>();
 	}
 
-	static ParticleEmitter[] Particles(string name, Transform parent, int count)
+	public static ParticleEmitter[] Particles(string name, Transform parent, int count)
 	{
 		ParticleEmitter[] p = new ParticleEmitter[count];
 		for (int i = 0; i < count; i++)
@@ -126,7 +130,7 @@ public static class SceneKit
 	}
 
 	/// <summary>The persistent music and ambience objects, made once (as the main menu does).</summary>
-	static void Persistent()
+	public static BGM Music()
 	{
 		if (GameObject.Find("Prefab_BGM") == null)
 		{
@@ -142,11 +146,12 @@ public static class SceneKit
 			amb.AddComponent<Ambience>().audioSource = new AudioSource[] { amb.AddComponent<AudioSource>() };
 			amb.SetActive(true);
 		}
+		return GameObject.Find("Prefab_BGM").GetComponent<BGM>();
 	}
 
 	public static UserInterface BuildUserInterface(bool live = true)
 	{
-		Persistent();
+		Music();
 		GameObject root = new GameObject("User Interface");
 		root.SetActive(false);
 		UIController uc = root.AddComponent<UIController>();
@@ -159,6 +164,7 @@ public static class SceneKit
 		Camera uiCam = Add<Camera>("UI Camera", rt);
 		uiCam.orthographic = true;
 		uiCam.orthographicSize = Screen.height / 2f;
+		uiCam.gameObject.AddComponent<exPixelPerfectCamera>();
 		uc.mainCam.orthographic = true;
 		uc.mainCam.orthographicSize = uiCam.orthographicSize;
 		Transform cam = uiCam.transform;
@@ -305,6 +311,8 @@ public static class SceneKit
 		p.optionsPanel = Panel("Options Panel", pt);
 		p.pausePanel = Panel("Pause Panel", pt);
 		p.pausePanel.transform.localPosition = new Vector3(2000f, 0f, 0f);
+		p.pausePanel.translate = true;
+		p.pausePanel.dismissPosition = p.pausePanel.transform.localPosition;
 		p.bgBlend = Button("BG Blend", pt, 0f, 0f, true);
 		p.bgPause = Button("BG Pause", p.pausePanel.transform);
 		p.toMainMenu = Button("To Main Menu", p.optionsPanel.transform);

@@ -267,7 +267,7 @@ public class SceneTests : GameTest
 				s.matchesPar[i] = Node(r, "Matches Particle " + i);
 			s.candlePar = new GameObject[] { Node(r, "Candle Particle") };
 			s.effect = new GameObject[] { Node(r, "Particle-HOG") };
-			s.effect[0].AddComponent<ParticleEmitter>();
+			s.effect[0].AddComponent<ParticleEmitter>().emit = false;
 		});
 	}
 
@@ -509,8 +509,7 @@ public class SceneTests : GameTest
 		UserInterface ui = Ui();
 		Bug bug = SceneKit.BuildScene<Bug>("MiniGame Bug", s => {
 			s.nextLocation = new UIButton[2];
-			s.particleMGFinished = new ParticleEmitter[] { s.gameObject.AddComponent<ParticleEmitter>() };
-			s.particleMGFinished[0].emit = false;
+			s.particleMGFinished = SceneKit.Particles("Particle", s.transform.parent, 1);
 		});
 		EngineHost.Run(0.5f);
 		Assert.Equal(Text("Help_MG_Bug"), ui.helpHint.Text);

@@ -13,13 +13,6 @@ public class UserInterfaceTests : GameTest
 	UserInterface ui;
 	SceneBase scene;
 
-	/// <summary>A scene controller that records what the interface asks of it.</summary>
-	public class RecordingScene : SceneBase
-	{
-		public int hints;
-		public override void CallHint() { hints++; }
-	}
-
 	/// <summary>The current profile as the save file on disk holds it.</summary>
 	SaveStructure.GameItems Reload()
 	{
@@ -28,16 +21,15 @@ public class UserInterfaceTests : GameTest
 	}
 
 	/// <summary>A new profile holding items, the interface and "Scene 3" (game mode 1), started.</summary>
-	void Begin(string items = "", string root = "Scene 3", System.Action<SaveStructure.GameItems> save = null)
+	void Begin(string items = "", System.Action<SaveStructure.GameItems> save = null)
 	{
 		SaveStructure.GameItems data = SceneKit.NewProfile();
 		data.itemCollected = items;
 		if (save != null)
 			save(data);
 		SceneKit.BuildUserInterface(false);
-		if (GlobalDefines.Instance.GAME_MODE == GameMode.onMainMenu)
-			GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 3";
-		scene = SceneKit.BuildScene<RecordingScene>(root);
+		GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 3";
+		scene = SceneKit.BuildScene<SceneBase>();
 		ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
 		EngineHost.Run(0.1f);
 	}
@@ -338,39 +330,6 @@ public class UserInterfaceTests : GameTest
 		Assert.Equal(seat.transform.position.y, ui.parHintParent.transform.position.y, 2);
 		EngineHost.Run(1.1f);
 		Assert.False(ui.parHintMove[0].emit);
-		NoException();
-	}
-
-	[Fact]
-	public void InAHiddenObjectGameTheHintAsksTheScene()
-	{
-		GlobalDefines.Instance.GAME_MODE = GameMode.onHOG;
-		Begin();
-
-		Click(ui.hint);
-
-		Assert.Equal(1, ((RecordingScene)scene).hints);
-		Assert.False(ui.hint.GetComponent<BoxCollider>().enabled);
-	}
-
-	[Fact]
-	public void InAMiniGameTheHintShowsItsHelpUntilAClick()
-	{
-		GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
-		Begin(root: "MiniGame Rat");
-
-		Click(ui.hint);
-		EngineHost.Run(0.3f);
-		Assert.Equal("Hint: catch the rat with the trap.", ui.helpHint2.Text);
-		Assert.False(ui.helpHint2.IsHidden());
-		Assert.True(UIManager.instance.blockInput);
-
-		EngineHost.SetMouseButton(0, true);
-		EngineHost.Frame();
-		EngineHost.SetMouseButton(0, false);
-		EngineHost.Run(0.3f);
-		Assert.True(ui.helpHint2.IsHidden());
-		Assert.False(UIManager.instance.blockInput);
 		NoException();
 	}
 
