@@ -135,14 +135,7 @@ public class UIButtonMaxi : UIButton, IObjMaxi, IFrameAnimatable {
 		codeStep = 1;
 		while(codeStep < codeFrames.Length && codeFrames[codeStep] == curFrame)
 			codeStep++;
-		timeSinceLastFrame = 0;
-		animPaused = false;
-		animStartFrame = Time.frameCount;
-		if(!animating)
-		{
-			animating = true;
-			SpriteAnimationPump.Add(this);
-		}
+		StartStepping();
 	}
 	
 	public override bool StepAnim(float time)

@@ -88,6 +88,12 @@ public abstract class SpriteBase : SpriteRoot
 		curFrame = 0;
 		stepDir = 1;
 		cyclesDone = 0;
+		StartStepping();
+	}
+
+	// Hands the sprite to the pump, which steps its frames from this frame on.
+	protected void StartStepping()
+	{
 		timeSinceLastFrame = 0;
 		animPaused = false;
 		animStartFrame = Time.frameCount;
