@@ -444,26 +444,13 @@ public class HOG : SceneBase
                 }
             }
             // Objects hidden by earlier drops are hidden again, and their colliders turned off, so
-            // they stay gone after a reload.
-            for (int i1 = 0; i1 < Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectHide[stage]); i1++)
+            // they stay gone after a reload. On later stages the hide lists of the earlier stages are
+            // read too, each to its own length.
+            for (int s1 = 0; s1 <= stage; s1++)
             {
-                if (Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectHide[stage], i1 + 1) == item[i].name)
+                for (int i1 = 0; i1 < Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectHide[s1]); i1++)
                 {
-                    item[i].Hide(true);
-                    if (item[i].GetComponent<MeshCollider>())
-                    {
-                        item[i].GetComponent<MeshCollider>().enabled = false;
-                    }
-                    else
-                    {
-                        item[i].GetComponent<BoxCollider>().enabled = false;
-                    }
-                }
-                // On later stages the hide list saved at index 1 is checked as well. The loop
-                // bound comes from the current stage's list count.
-                if (stage > 0)
-                {
-                    if (Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectHide[1], i1 + 1) == item[i].name)
+                    if (Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectHide[s1], i1 + 1) == item[i].name)
                     {
                         item[i].Hide(true);
                         if (item[i].GetComponent<MeshCollider>())
@@ -476,7 +463,6 @@ public class HOG : SceneBase
                         }
                     }
                 }
-                
             }
             
         }
@@ -1003,18 +989,12 @@ public class HOG : SceneBase
             tempItemList = Module.AddItem(tempItemList, item[i].name);            
         }
 
-        if (stage < multipleObject.Count)
+        // Every stage's group members are cut from the pool.
+        for (int s1 = 0; s1 < multipleObject.Count; s1++)
         {
-            for (int i = 0; i < multipleObject[stage].multipleObjectToGet.Count; i++)
+            for (int i = 0; i < multipleObject[s1].multipleObjectToGet.Count; i++)
             {
-                tempItemList = Module.CutText(tempItemList, multipleObject[stage].multipleObjectToGet[i].name);
-            }
-        }
-        else if (multipleObject.Count > 0)
-        {
-            for (int i = 0; i < multipleObject[0].multipleObjectToGet.Count; i++)
-            {
-                tempItemList = Module.CutText(tempItemList, multipleObject[0].multipleObjectToGet[i].name);
+                tempItemList = Module.CutText(tempItemList, multipleObject[s1].multipleObjectToGet[i].name);
             }
         }
 

@@ -46,8 +46,9 @@ public class HOGTests : GameTest
 
 	// Opens the HOG as "Scene 15" does (CallHOG, then the level): a two-stage HOG with eight plain
 	// items, the won items SCREWDRIVER (stage 0) and DUCTTAPE (stage 1), a tool puzzle (KEY on BOX
-	// shows RING, which is forced onto the list) and a counted group BUTTON1..3.
-	void OpenHOG()
+	// shows RING, which is forced onto the list) and a counted group BUTTON1..3. extra names more
+	// items, which more (run last) puts to use.
+	void OpenHOG(System.Action<HOG> more = null, params string[] extra)
 	{
 		SceneKit.BuildUserInterface(false);
 		GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 15";
@@ -59,7 +60,7 @@ public class HOGTests : GameTest
 			h.whichHOG = Which;
 			h.objectToFind = new List<SpriteText>(new SpriteText[6]);
 			h.item = new List<UIButtonCheckPixel>();
-			foreach (string n in Plain.Concat(Special))
+			foreach (string n in Plain.Concat(Special).Concat(extra))
 			{
 				GameObject go = new GameObject(n);
 				go.transform.parent = s;
@@ -77,6 +78,8 @@ public class HOGTests : GameTest
 			h.stagePuzzleObjects = new List<StagePuzzleObjects> { stage0 };
 			h.stageObjectPuzzleToGet = new List<StageObjectPuzzleToGet> { new StageObjectPuzzleToGet { objectPuzzleToGet = { items["RING"] } } };
 			h.multipleObject = new List<ListObject> { new ListObject { multipleObjectToGet = { items["BUTTON1"], items["BUTTON2"], items["BUTTON3"] } } };
+			if (more != null)
+				more(h);
 		});
 		EngineHost.Run(0.1f);
 		ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
@@ -192,6 +195,53 @@ public class HOGTests : GameTest
 		Assert.Equal(string.Join(",", shown), saved.listItem[1]);
 		Assert.Equal(saved.listItem[1], saved.remaining[1]);
 		Assert.Equal("SCREWDRIVER,CUP,HAT,RING,3 BUTTON2,PEN", saved.listItem[0]);
+	}
+
+	[Fact]
+	public void CoverTakenAwayOnStageZeroStaysGoneOnStageOne()
+	{
+		System.Action<HOG> lid = h => h.stagePuzzleObjects[0].puzzleObjects[0].objectToHide = items["LID"];
+		StartedStage("SCREWDRIVER,CUP,HAT,RING,3 BUTTON2,PEN", "SCREWDRIVER", "");
+		OpenHOG(lid, "LID");
+		Click(items["KEY"]);
+		Click(items["BOX"]);
+		Assert.True(items["LID"].IsHidden());
+		Click(items["SCREWDRIVER"]);
+		Assert.True(EngineHost.RunUntil(() => EngineHost.LastLevelRequested != null, 5f));
+		Assert.Equal(1, Saved().stage);
+
+		OpenHOG(lid, "LID");
+		EngineHost.Run(0.5f);
+		Assert.True(items["LID"].IsHidden());
+		Assert.False(items["LID"].GetComponent<BoxCollider>().enabled);
+		AssertNoException();
+	}
+
+	[Fact]
+	public void StageOneNeverListsTheGroupMembersOfStageZero()
+	{
+		System.Action<HOG> bolts = h => h.multipleObject.Add(new ListObject { multipleObjectToGet = { items["BOLT1"], items["BOLT2"], items["BOLT3"] } });
+		for (int seed = 1; seed <= 12; seed++)
+		{
+			Restart();
+			_GameSaveLoad.CreateGameData();
+			State.stage = 1;
+			StartedStage("SCREWDRIVER,CUP,HAT,RING,3 BUTTON2,PEN", "", "BUTTON1,BUTTON2,BUTTON3");
+			Random.seed = seed;
+			OpenHOG(bolts, "BOLT1", "BOLT2", "BOLT3");
+			EngineHost.Run(0.5f);
+			Assert.Contains("3 BOLT2", Slots());
+			Assert.DoesNotContain(Slots(), n => n.StartsWith("BUTTON") || n.EndsWith("BUTTON2"));
+		}
+		// The last list plays to its end.
+		foreach (string n in Slots().Where(n => !n.EndsWith("BOLT2") && n != "DUCTTAPE").Concat(new[] { "BOLT1", "BOLT2", "BOLT3", "DUCTTAPE" }))
+		{
+			Click(items[n]);
+			EngineHost.Run(2.5f);
+		}
+		Assert.Equal("Scene 15", EngineHost.LastLevelRequested);
+		Assert.Equal("ducttape", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+		AssertNoException();
 	}
 
 	// ---- 2. find ----
