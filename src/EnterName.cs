@@ -59,7 +59,7 @@ public class EnterName : MonoBehaviour {
 		}
 		
 		if(can_create) {
-			// In edit mode, save only: the name itself is not changed here.
+			// In edit mode, the current profile is renamed.
 			if(GlobalDefines.Instance.ENTER_NAME_STATE != EnterNameState.onEditName) {
 				GlobalDefines.Instance.USER_NAME.AddEntry(userNameInput);
 				listUser.Add(userNameInput);
@@ -86,6 +86,10 @@ public class EnterName : MonoBehaviour {
 				optionsProp.SetVolumeAmbience();
 				optionsProp.SetVolumeSound();
 				optionsProp.SetVolumeVoiceOver();
+			} else {
+				GlobalDefines.Instance.USER_NAME.list()[GlobalDefines.Instance.LAST_USER_INDEX].name = userNameInput;
+				_GameSaveLoad._GameData[GlobalDefines.Instance.LAST_USER_INDEX].userName = userNameInput;
+				changePlayerProp.ShowUserName();
 			}
 			
 			_GameSaveLoad.Save();

@@ -383,8 +383,8 @@ public class Options : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This runs when the toggle is pressed. The state it reads is the one before the press, and
-	/// ToggleState then flips it, so "On" here means switching to full screen.
+	/// This runs when the toggle is pressed. The state it reads is the one the press gave, so "On"
+	/// here means switching to full screen; fullScreenIdx follows it (1 full screen, 0 windowed).
 	/// </summary>
 	public void SetFullScreen()
 	{
@@ -393,7 +393,7 @@ public class Options : MonoBehaviour
 			clickFullScreen = false;
 			Screen.fullScreen = true;
 			_SettingSaveLoad.SettingData().fullscreen = true;
-			fullScreenIdx = fullScreen.ToggleState();
+			fullScreenIdx = 1;
 			keepAspectRatio.controlIsEnabled = true;
 		}
 		else
@@ -401,7 +401,7 @@ public class Options : MonoBehaviour
 			clickFullScreen = true;
 			Screen.fullScreen = false;
 			_SettingSaveLoad.SettingData().fullscreen = false;
-			fullScreenIdx = fullScreen.ToggleState();
+			fullScreenIdx = 0;
 			keepAspectRatio.controlIsEnabled = false;
 		}
 		

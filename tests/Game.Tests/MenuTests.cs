@@ -17,7 +17,7 @@ public class MenuTests : GameTest
 		public UIPanelManager manager, title;
 		public UIPanel playName, gameLevel;
 		public UIButton play, gallery, quit, credits, playOK, hard, confirmLevel, nameOK, errorOK, closeOptions, bgDemo;
-		public UIBtnChangePanel profiles, create, cancel;
+		public UIBtnChangePanel profiles, create, edit, cancel;
 		public UITextField nameField, playField;
 		public SpriteText welcome;
 		public UIButton[] bg, movie;
@@ -224,6 +224,9 @@ public class MenuTests : GameTest
 		m.create.panelManager = m.manager;
 		m.create.changeType = UIBtnChangePanel.ChangeType.Forward;
 		players.btnCreate = m.create;
+		m.edit = Ctl<UIBtnChangePanel>("Edit Name", change, main, "OnEditName");
+		m.edit.panelManager = m.manager;
+		m.edit.changeType = UIBtnChangePanel.ChangeType.Forward;
 		players.welcomeText = m.welcome;
 
 		EnterName enterName = enter.gameObject.AddComponent<EnterName>();
@@ -451,6 +454,37 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void RenamingAProfileRenamesItEverywhereUnlessAnotherHoldsTheName()
+	{
+		Profiles("", "Anna", "Ben");
+		Built m = BuildMenu();
+		EngineHost.Run(2.1f);
+		Click(m.profiles);
+		Click(m.edit);
+		Assert.Equal("Ben", m.nameField.Text);
+
+		m.nameField.Text = "ANNA";
+		EngineHost.Frame();
+		Click(m.nameOK);
+		Assert.Equal("Name Error", m.manager.CurrentPanel.name);
+		Assert.Equal("Anna,Ben", string.Join(",", GlobalDefines.Instance.USER_NAME.list().ConvertAll(e => e.name)));
+		Click(m.errorOK);
+
+		m.nameField.Text = "Benny";
+		EngineHost.Frame();
+		Click(m.nameOK);
+		Assert.Equal("Change Player", m.manager.CurrentPanel.name);
+		Assert.Equal("Benny", m.welcome.Text);
+		Assert.Equal("Benny", ((UIListItem)m.players.list.GetItem(1)).Text);
+
+		Restart();
+		_GameSaveLoad.CreateGameData();
+		Assert.Equal("Anna,Benny", string.Join(",", GlobalDefines.Instance.USER_NAME.list().ConvertAll(e => e.name)));
+		Assert.Equal("Benny", _GameSaveLoad.GameData().userName);
+		Assert.Equal(2, _GameSaveLoad._GameData.Count);
+	}
+
+	[Fact]
 	public void OptionsApplyVolumesFullScreenAspectAndCursorAndSaveThemOnClose()
 	{
 		Profiles("", "Anna");
@@ -496,6 +530,35 @@ public class MenuTests : GameTest
 		Assert.True(s.fullscreen);
 		Assert.True(s.keepAspectRatio);
 		Assert.False(s.customCursor);
+	}
+
+	[Fact]
+	public void FullScreenToggleTakesAReturningPlayerToAWindowAndBack()
+	{
+		Profiles("", "Anna");
+		_SettingSaveLoad.SettingData().fullscreen = true;
+		_SettingSaveLoad.SettingData().keepAspectRatio = true;
+		_SettingSaveLoad.Save();
+		Screen.SetResolution(1920, 1200, true);
+		GlobalDefines.Instance.WAS_FULL_SCREEN = true;
+		Built m = BuildMenu();
+		EngineHost.Run(2.1f);
+		Options o = m.options;
+		Assert.Equal("On", o.fullScreen.StateName);
+
+		Click(o.fullScreen);
+		EngineHost.Run(0.5f);
+		Assert.False(Screen.fullScreen);
+		Assert.Equal(new[] { 1024, 768 }, new[] { Screen.width, Screen.height });
+		Assert.Equal("Off", o.fullScreen.StateName);
+		_SettingSaveLoad.CreateSettingData();            // read back from the file
+		Assert.False(_SettingSaveLoad.SettingData().fullscreen);
+
+		Click(o.fullScreen);
+		EngineHost.Run(0.5f);
+		Assert.True(Screen.fullScreen);
+		Assert.Equal(1920, Screen.width);
+		Assert.Equal("On", o.fullScreen.StateName);
 	}
 
 	[Fact]
