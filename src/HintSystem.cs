@@ -4,15 +4,16 @@ using System.Collections.Generic;
 /// <summary>
 /// The hint table: one entry "Scene N,object,popup" per spot that a hint or sparkle can point at,
 /// read in order from the text asset Resources/HintSystem (one entry a line). An empty popup part
-/// means the object lies directly in the scene. Scripts remove an entry once its task is done;
-/// picked-up objects drop out by themselves because they can no longer be found.
+/// means the object lies directly in the scene. Scripts remove an entry once its task is done, and
+/// the profile's save keeps it out; picked-up objects drop out by themselves because they can no
+/// longer be found.
 /// </summary>
 public static class HintSystem {
 	
 	public static List<string> itemList = new List<string>();
 	
 	/// <summary>
-	/// Rebuilds the full table, so a new interface starts from every entry.
+	/// Rebuilds the table, leaving out the entries the current profile has removed.
 	/// </summary>
 	public static void CreateHintSystem()
 	{
@@ -23,14 +24,19 @@ public static class HintSystem {
 		foreach(string line in table.text.Split('\n'))
 		{
 			string entry = line.Trim();
-			if(entry != string.Empty)
+			if(entry != string.Empty && !_GameSaveLoad.GameData().hintRemoved.Contains(entry))
 				itemList.Add(entry);
 		}
 	}
 	
+	/// <summary>
+	/// Removes an entry and records it in the current profile's save, written by the caller's Save.
+	/// </summary>
 	public static void RemoveThisHint(string key)
 	{
 		itemList.Remove(key);
+		if(!_GameSaveLoad.GameData().hintRemoved.Contains(key))
+			_GameSaveLoad.GameData().hintRemoved.Add(key);
 	}
 	
 	/// <summary>

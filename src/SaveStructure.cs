@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Collections.Generic;
 
 /// <summary>
 /// The save data of one profile (GameItems) and its parts, written with XmlSerializer: public
@@ -19,6 +20,7 @@ public class SaveStructure
 		public MiniGameState miniGameState = new MiniGameState();
 		public bool[] tutoDone = new bool[14];				// tutorial n at n-1; 15 and up share 14
 		public bool[] journalPicAvailable = new bool[18];	// UpdateJournal(idx), idx up to 17
+		public List<string> hintRemoved = new List<string>();	// HintSystem keys done, left out of the table
 		
 		public bool firstTimeScene3 = true;
 		public bool firstTimeScene13 = true;

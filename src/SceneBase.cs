@@ -1464,8 +1464,8 @@ public class SceneBase : MonoBehaviour {
 			interfaceController.HideObjectiveNow();
 			CancelInvokeBlink();
 			CustomCursor.HideCursor(true);
-			// These three scenes always fade through black instead of a captured screenshot, and
-			// the flag stays set after they have used it.
+			// These three scenes always fade through black instead of a captured screenshot; the
+			// flag is cleared once that fade into the next scene has ended (UIController).
 			if (transform.parent.parent.name == "Scene 56" || 
 				transform.parent.parent.name == "Scene 57" || 
 				transform.parent.parent.name == "Scene 49")

@@ -4,8 +4,9 @@ using UnityEngine;
 /// Root of the "User Interface" prefab, kept across scene loads. Its children hold UserInterface,
 /// TextBox, Comment, StaticComment, LabelItem and the cameras. SceneBase sets seqCapture to 100
 /// when it asks for the next level; once that level is in, the screenshot on captureTexture (or
-/// bgBlack, when USE_BGBLACK_TO_FADE) fades out over 0.5 s, clicks go through again and
-/// IS_LOADING is cleared.
+/// bgBlack, when USE_BGBLACK_TO_FADE, which is then cleared) fades out over 0.5 s, clicks go
+/// through again, IS_LOADING is cleared, the journal and menu take clicks again, and an item won in
+/// a HOG (HOG_ITEM_IN_SCENE) shows its pop-up, whose close turns the menu on.
 /// </summary>
 public class UIController : MonoBehaviour {
 	
@@ -44,9 +45,24 @@ public class UIController : MonoBehaviour {
 	void CaptureFinished(EZAnimation anim)
 	{
 		if(GlobalDefines.Instance.USE_BGBLACK_TO_FADE)
+		{
 			bgBlack.Hide(true);
+			GlobalDefines.Instance.USE_BGBLACK_TO_FADE = false;
+		}
 		captureTexture.GetComponent<BoxCollider>().enabled = false;
 		GlobalDefines.Instance.IS_LOADING = false;
 		seqCapture = 0;
+		
+		UserInterface ui = GetComponentInChildren<UserInterface>();
+		ui.journal.GetComponent<BoxCollider>().enabled = true;
+		if(GlobalDefines.Instance.HOG_ITEM_IN_SCENE == string.Empty)
+		{
+			ui.SetMenuCollider(true);
+		}
+		else
+		{
+			ui.ShowConfirmation(GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+			GlobalDefines.Instance.HOG_ITEM_IN_SCENE = string.Empty;
+		}
 	}
 }

@@ -2657,6 +2657,7 @@ public class UserInterface : MonoBehaviour {
 		SetHintFinishedHOG (name);
 		
 		if(name == string.Empty){
+			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, "item_" + confirmationItem.name.ToLower ());
 			_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, "item_" + confirmationItem.name.ToLower ());
 			
 			string itemName = confirmationItem.name.ToLower ();
@@ -2671,6 +2672,7 @@ public class UserInterface : MonoBehaviour {
 			closeConfirmItem = false;
 			_GameSaveLoad.Save ();
 		} else {
+			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, "item_" + name.ToLower ());
 			_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, "item_" + name.ToLower ());
 			SetConfirmationItemObtained (name.ToLower ());
 			_GameSaveLoad.Save ();

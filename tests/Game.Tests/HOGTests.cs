@@ -240,7 +240,7 @@ public class HOGTests : GameTest
 			EngineHost.Run(2.5f);
 		}
 		Assert.Equal("Scene 15", EngineHost.LastLevelRequested);
-		Assert.Equal("ducttape", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+		Assert.Contains("item_ducttape", _GameSaveLoad.GameData().itemCollected.Split(','));
 		AssertNoException();
 	}
 
@@ -406,6 +406,44 @@ public class HOGTests : GameTest
 		Assert.Contains("item_screwdriver", game.itemCollected.Split(','));
 		Assert.Equal(ItemState.Obtained, game.itemState.screwdriver.itemState);
 		Assert.Equal("item_rubbergloves", game.itemState.screwdriver.useFor);
+	}
+
+	// The scene the HOG returns to, as the engine loads it once the HOG asked for it.
+	void BackInScene15()
+	{
+		Assert.True(EngineHost.RunUntil(() => EngineHost.LastLevelRequested != null, 5f));
+		SceneKit.BuildScene<SceneBase>("Scene 15");
+		EngineHost.Run(1.5f);
+	}
+
+	[Fact]
+	public void WonItemShowsItsPopUpInTheSceneAfterAndItsCloseFliesItIntoTheBar()
+	{
+		StartedStage("SCREWDRIVER,CUP,HAT,PEN,SOCK,BELL", "SCREWDRIVER", "");
+		OpenHOG();
+		Click(items["SCREWDRIVER"]);
+		BackInScene15();
+		Assert.False(ui.closeConfirmation.IsHidden());
+		Assert.NotNull(GameObject.Find("screwdriver"));
+		Assert.Equal(string.Empty, GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+
+		Click(ui.closeConfirmation);
+		EngineHost.Run(1.5f);
+		Assert.True(ui.itemCollected.Exists(u => u.name == "item_screwdriver"));
+		Assert.True(ui.menu.GetComponent<BoxCollider>().enabled);
+		AssertNoException();
+	}
+
+	[Fact]
+	public void MenuAndJournalTakeClicksAgainInTheSceneAfterTheHogsExit()
+	{
+		OpenHOG();
+		Click(hog.nextLocation[0]);
+		BackInScene15();
+		Assert.Equal("Scene 15", EngineHost.LastLevelRequested);
+		Assert.True(ui.menu.GetComponent<BoxCollider>().enabled);
+		Assert.True(ui.journal.GetComponent<BoxCollider>().enabled);
+		AssertNoException();
 	}
 
 	[Fact]

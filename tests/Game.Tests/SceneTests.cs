@@ -544,6 +544,30 @@ public class SceneTests : GameTest
 		NoExceptions();
 	}
 
+	[Fact]
+	public void CutSeatStaysOutOfTheHintsAfterARestart()
+	{
+		SaveStructure.GameItems data = Profile("Scene 2", "item_cutter");
+		data.firstTimeScene3 = false;
+		Own(ref data.itemState.cutter, "leatherseat");
+		SceneKit.RegisterItems("leatherseat");
+		UserInterface ui = Ui();
+		Scene3 scene = BuildScene3();
+		EngineHost.Run(0.1f);
+		Carry(ui, "item_cutter");
+		Click(scene.animLeatherSeat);
+		Assert.True(EngineHost.RunUntil(() => !Blocked(), 8f));
+		EngineHost.Run(1.5f);
+
+		Saved();
+		Ui();
+		BuildScene3();
+		EngineHost.Run(0.1f);
+		Assert.DoesNotContain("Scene 3,leatherseat,", HintSystem.itemList);
+		Assert.Contains("Scene 3,Rear Glass,", HintSystem.itemList);
+		NoExceptions();
+	}
+
 	// ---- Scene57: the forest crossroads; Scene59: the dizzy corridor ----
 
 	static Scene57 BuildScene57()
@@ -593,6 +617,30 @@ public class SceneTests : GameTest
 		Assert.Equal(Text("forest_lost2"), Caption(ui));
 		Enter(scene.nextLocation[2]);
 		Leaves("Scene 5");
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AfterTheForestFadesThroughBlackTheNextChangeUsesTheScreenshot()
+	{
+		Profile("Scene 56");
+		GlobalDefines.Instance.INSIDE_FOREST_COUNT = -2;
+		Ui();
+		Scene57 forest = BuildScene57();
+		EngineHost.Run(1.2f);
+		Enter(forest.nextLocation[2]);
+		EngineHost.Run(0.1f);
+		Assert.False(Uc().bgBlack.IsHidden());
+		Leaves("Scene 5");
+
+		Scene5 scene = SceneKit.BuildScene<Scene5>("Scene 5", s => B(s.transform.parent, "PopUp Window", true));
+		EngineHost.Run(1.5f);
+		Assert.True(Uc().bgBlack.IsHidden());
+		scene.AnimWindowFinished();
+		Leaves("MiniGame Window");
+		Assert.True(Uc().bgBlack.IsHidden());
+		Assert.Equal(1f, Uc().captureTexture.color.a);
+		Assert.True(Uc().captureTexture.GetComponent<BoxCollider>().enabled);
 		NoExceptions();
 	}
 

@@ -480,6 +480,23 @@ public class UserInterfaceTests : GameTest
 		NoException();
 	}
 
+	[Fact]
+	public void AHogsWonItemIsSavedOnceThroughItsPopUpAndOnceUsedStaysGone()
+	{
+		Begin("item_rag");
+		SceneKit.RegisterItems("wrench");
+		ui.SetConfirmationItemUseFor("wrench");          // as the HOG's finish does
+		ui.ShowConfirmation("wrench");
+		EngineHost.Run(0.1f);
+		Click(ui.closeConfirmation);
+		EngineHost.Run(1.5f);
+		Assert.Equal("item_rag,item_wrench", Reload().itemCollected);
+
+		ui.UsedItem(Item("item_wrench"));
+		Assert.Equal("item_rag", Reload().itemCollected);
+		NoException();
+	}
+
 	// 10
 	static AudioSource OneShot(string clip)
 	{
