@@ -20,7 +20,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 	protected GameObject dropTarget;
 	protected bool dropHandled;
 	[SerializeField] Vector3 savedColliderSize;
-	[SerializeField] bool savedColliderEnabled;
 
 	public virtual bool controlIsEnabled
 	{
@@ -64,7 +63,8 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 	}
 
 	// Hiding also hides the label and takes the control out of the way of the pointer: its
-	// BoxCollider shrinks to nothing and is switched off; showing it again restores both.
+	// BoxCollider shrinks to nothing; showing it again restores the size. Its enabled flag is
+	// left to the game.
 	public override void Hide(bool tf)
 	{
 		bool wasHidden = m_hidden;
@@ -77,16 +77,10 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 		if (tf)
 		{
 			savedColliderSize = col.size;
-			savedColliderEnabled = col.enabled;
 			col.size = Vector3.zero;
-			col.enabled = false;
 		}
-		else
-		{
-			if (col.size == Vector3.zero)
-				col.size = savedColliderSize;
-			col.enabled = col.enabled || savedColliderEnabled;
-		}
+		else if (col.size == Vector3.zero)
+			col.size = savedColliderSize;
 	}
 
 	public void SetInputDelegate(EZInputDelegate del)

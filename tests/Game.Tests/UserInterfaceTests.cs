@@ -403,6 +403,34 @@ public class UserInterfaceTests : GameTest
 	}
 
 	[Fact]
+	public void ItemsSentBackWhileTheBarIsDownShowWhenItComesBack()
+	{
+		// A used item keeps the bar up for 2 s; it hides itself while the cutter flies back.
+		Begin("item_key,item_rag,item_cutter");
+		ui.UsedItem(Item("item_key"), "Door");
+		EngineHost.mousePosition = new Vector3(640f, 400f, 0f);
+		EngineHost.Run(1f);
+		Click(Item("item_cutter"));
+		EngineHost.Run(0.3f);
+		EngineHost.SetMouseButton(1, true);
+		EngineHost.Frame();
+		EngineHost.SetMouseButton(1, false);
+		EngineHost.Run(1.5f);
+		Assert.Equal(-389f, ui.interfaceManager.transform.position.y);
+
+		EngineHost.mousePosition = new Vector3(640f, 40f, 0f);
+		Pointer(ui.uiGame, POINTER_INFO.INPUT_EVENT.MOVE);
+		EngineHost.Run(0.1f);
+		Assert.False(Item("item_rag").IsHidden());
+		Assert.False(Item("item_cutter").IsHidden());
+		Assert.True(Item("item_cutter").GetComponent<BoxCollider>().enabled);
+		Click(Item("item_cutter"));
+		EngineHost.Run(0.3f);
+		Assert.Same(Item("item_cutter"), ui.objToDrag);
+		NoException();
+	}
+
+	[Fact]
 	public void EachGameModeGetsItsOwnLayout()
 	{
 		Begin("item_rag");
