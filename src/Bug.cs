@@ -124,7 +124,7 @@ public class Bug : SceneBase
 				}
 				
 				// Time until release the bug.
-				StartCoroutine(CheckTimer());
+				StartCoroutine("CheckTimer");
 				
 				found = true;
 			}
@@ -234,7 +234,9 @@ public class Bug : SceneBase
                                           	null, null);
 			SetGlowDisable(firstBug.name);
 			
-			// Clearing the selection lets the next click start a new pair.
+			// Clearing the selection lets the next click start a new pair; its pending CheckTimer
+			// must not release the next bug chosen.
+			StopCoroutine("CheckTimer");
 			activeBug = null;
 			
 			// Check if player's finished the mini game.

@@ -1515,14 +1515,16 @@ public class HOG : SceneBase
                     checkHidden = true;
                     break;
                 }
-                if (stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<MeshCollider>())
-                {
-                    stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<MeshCollider>().enabled = true;
-                }
-                else
-                {
-                    stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<BoxCollider>().enabled = true;
-                }
+                // A group may have no cover.
+                if (stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide != null)
+                    if (stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<MeshCollider>())
+                    {
+                        stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<MeshCollider>().enabled = true;
+                    }
+                    else
+                    {
+                        stagePuzzleObjects[i].puzzleObjectToCheck.objectToHide.GetComponent<BoxCollider>().enabled = true;
+                    }
             }
             if (!checkHidden)
             {
@@ -2204,7 +2206,10 @@ public class HOG : SceneBase
         {
             rotateDirection = -1;
         }
-        rotateDirection = 1;
+        else
+        {
+            rotateDirection = 1;
+        }
         if (isPuzzle)
         {
             animateHintRot = AnimateRotationEuler.Do(interfaceController.parHintParent.gameObject, EZAnimation.ANIM_MODE.FromTo, Vector3.zero, rotateDirection * Vector3.forward * 360, EZAnimation.linear, 0.5f, 0f, null, HintRotationFinished);

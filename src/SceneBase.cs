@@ -1562,9 +1562,9 @@ public class SceneBase : MonoBehaviour {
 			preventClick.Hide(true);
 		for (int i = 0; i < closePopUp.Length; i++)
 		{
-			// Close buttons stay active but go back to the normal state, so the hover look does
-			// not linger on the next opening.
-			closePopUp[i].Hide(false);
+			// Close buttons are hidden with the panel and go back to the normal state, so the
+			// hover look does not linger on the next opening.
+			closePopUp[i].Hide(true);
 			closePopUp[i].SetControlState(UIButton.CONTROL_STATE.NORMAL);
 		}
 		RemovePopUpDelegate();

@@ -349,6 +349,18 @@ public class HOGTests : GameTest
 		Assert.Contains(listed, saved.remaining[0].Split(','));
 	}
 
+	[Fact]
+	public void GroupWithoutACoverIsHiddenOnceAllItsMembersShow()
+	{
+		OpenHOG(h => h.stagePuzzleObjects[0].puzzleObjectToCheck.objectToCheck.Add(items["RING"]));
+		Click(items["KEY"]);
+		EngineHost.Run(0.1f);
+		Click(items["BOX"]);
+		EngineHost.Run(1f);
+		Assert.True(items["RING"].IsHidden());
+		AssertNoException();
+	}
+
 	// ---- 4. hint ----
 
 	// Clicks the interface's hint button once it has charged; the particle flies to the item and

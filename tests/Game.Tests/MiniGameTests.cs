@@ -96,6 +96,11 @@ public class MiniGameTests : GameTest
 		EngineHost.Run(0.6f);
 		Assert.Equal(0f, three.color.a);
 		Assert.False(f3.GetComponent<BoxCollider>().enabled);
+		// the matched pair's 5 s timer does not release a bug picked after it
+		UIButton one = bug.bug.Find(b => b.name == "1");
+		Click(one);
+		EngineHost.Run(4.5f);
+		Assert.False(one.controlIsEnabled);
 		for (int i = 1; i <= 10; i++)
 			if (i != 3)
 			{

@@ -355,6 +355,7 @@ public class SceneTests : GameTest
 		Click(scene.closePopUp[0]);
 		EngineHost.Run(0.1f);
 		Assert.False(ui.secondCam.GetComponent<BlurEffect>().enabled);
+		Assert.True(scene.closePopUp[0].IsHidden());
 		Assert.True(sackOpen.IsHidden());
 
 		// the bucket from the room, filled with sand at the open sack
