@@ -436,7 +436,10 @@ public class Scene16 : SceneBase {
 		CustomCursor.HideCursor(false);
 		UIManager.instance.blockInput = false;
 		// SetPopUpDelegate only wires SackOpen when the popup opens after the knife was used, so
-		// it has to be wired here for the popup that is already open.
+		// it has to be wired here for the popup that is already open, and Sack unwired, as
+		// RemovePopUpDelegate no longer will.
+		GameObject.Find("Sack").GetComponent<UIButton>().RemoveInputDelegate(CheckOverDropItem);
+		GameObject.Find("Sack").GetComponent<UIButton>().RemoveValueChangedDelegate(CheckDropItem);
 		GameObject.Find("SackOpen").GetComponent<UIButton>().AddInputDelegate(CheckOverDropItem);
 		GameObject.Find("SackOpen").GetComponent<UIButton>().AddValueChangedDelegate(CheckDropItem);
 	}

@@ -1053,6 +1053,11 @@ public class SceneBase : MonoBehaviour {
 		{
 			(closePopUp[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClosePopUp);
 		}
+		for (int i = 0; i < clickUnusedEvent.Length; i++)
+		{
+			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveInputDelegate(CheckOverDisableComment);
+			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClickEvent);
+		}
 		RemoveDelegate();
 	}
 	

@@ -68,6 +68,8 @@ public class StaticComment : MonoBehaviour
 		}
 
 		isDone = false;
+		// A click counts only once this caption's own fade in has finished.
+		canSkip = false;
 		
         panel.AddTempTransitionDelegate(FadeInCompleted);
         panel.BringIn();

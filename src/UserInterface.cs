@@ -775,8 +775,7 @@ public class UserInterface : MonoBehaviour {
 		
 		sfxLoopAS.clip = Resources.Load ("Audio/SFX/" + name, typeof(AudioClip)) as AudioClip;
 		sfxLoopAS.name = name;
-		// loop stays true on sfxLoopAS until something resets it. PlayVoiceOver resets it;
-		// PlaySFXWithoutLoop does not.
+		// loop stays true on sfxLoopAS until PlayVoiceOver or PlaySFXWithoutLoop resets it.
 		sfxLoopAS.loop = true;
 		sfxLoopAS.volume = _SettingSaveLoad.SettingData().sfxVolume;
 		sfxLoopAS.Play();
@@ -790,6 +789,7 @@ public class UserInterface : MonoBehaviour {
 		
 		sfxLoopAS.clip = Resources.Load ("Audio/SFX/" + name, typeof(AudioClip)) as AudioClip;
 		sfxLoopAS.name = name;
+		sfxLoopAS.loop = false;
 		sfxLoopAS.volume = _SettingSaveLoad.SettingData().sfxVolume;
 		sfxLoopAS.Play();
 	}
@@ -2072,7 +2072,7 @@ public class UserInterface : MonoBehaviour {
 
 	IEnumerator SetInputDelegate(IUIObject obj){
 		yield return new WaitForSeconds (0.4f);
-		obj.SetInputDelegate(ShowItemName);
+		obj.AddInputDelegate(ShowItemName);
 	}
 
 	/// <summary>
@@ -2280,7 +2280,7 @@ public class UserInterface : MonoBehaviour {
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
 				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
 				mergeItem.final1.name = tempString1;
-				GetItem (mergeItem.final1, mergeItem.middleDataItem);
+				GetItem (mergeItem.final1, mergeItem.leftDataItem);
 			}
 			
 			if(!mergeItem.middleSideItem.IsHidden()){
@@ -2294,7 +2294,7 @@ public class UserInterface : MonoBehaviour {
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
 				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
 				mergeItem.final2.name = tempString1;
-				GetItem (mergeItem.final2, mergeItem.leftDataItem);
+				GetItem (mergeItem.final2, mergeItem.middleDataItem);
 			}
 			
 			mergeItem.HideMergeItem();

@@ -133,7 +133,7 @@ public class Vegetables : SceneBase {
 		interfaceController.PlaySFX("S35_UseGardenShear");
 		// The particle appears at the button's local x/y with a fixed z of 963.
 		Instantiate(Resources.Load("MiniGames/Vegetables/ParticleObj",typeof(PackedSprite)),new Vector3(objectClick.transform.localPosition.x, objectClick.transform.localPosition.y, 963),Quaternion.identity);
-		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
 		// The collider is turned off at once. Without this, a second click during the 0.5 s fade
 		// would decrease the counter and save the same name twice.
 		objectClick.GetComponent<BoxCollider>().enabled = false;
@@ -172,7 +172,7 @@ public class Vegetables : SceneBase {
 		objectClick = (UIButton)obj;
 		interfaceController.PlaySFX("S35_UseGardenShear");
 		Instantiate(Resources.Load("MiniGames/Vegetables/ParticleObj",typeof(PackedSprite)),new Vector3(objectClick.transform.localPosition.x, objectClick.transform.localPosition.y, 963),Quaternion.identity);
-		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
 		objectClick.GetComponent<BoxCollider>().enabled = false;
        	StartCoroutine(HideObjectNow(objectClick));
 		
@@ -266,7 +266,7 @@ public class Vegetables : SceneBase {
 		rotateDirection = Random.Range(0, 2);
 		
 		if(rotateDirection == 0) rotateDirection = -1;
-		rotateDirection = 1;
+		else rotateDirection = 1;
 
 		// The particles spin one full turn about z, relative to their current rotation, over 0.5
 		// s. HintSecondDestination then settles them.

@@ -38,6 +38,7 @@ public interface IUIObject : IEZDragDrop
 	string name { get; set; }
 	void OnInput(ref POINTER_INFO ptr);
 	void SetInputDelegate(EZInputDelegate del);
+	void AddInputDelegate(EZInputDelegate del);
 	void RemoveInputDelegate(EZInputDelegate del);
 	void RemoveValueChangedDelegate(EZValueChangedDelegate del);
 }

@@ -399,6 +399,17 @@ public class UserInterfaceTests : GameTest
 		Assert.Equal(-298f, ui.interfaceManager.transform.position.y);
 		Assert.False(Item("item_rag").IsHidden());
 		Assert.Equal(new Vector3(620f, 90f, 1f), ui.uiGame.GetComponent<BoxCollider>().size);
+
+		// once its label was shown and left, hovering an item still holds the bar up
+		Pointer(Item("item_rag"), POINTER_INFO.INPUT_EVENT.MOVE);
+		Pointer(Item("item_rag"), POINTER_INFO.INPUT_EVENT.MOVE_OFF);
+		EngineHost.Run(0.5f);
+		EngineHost.mousePosition = new Vector3(640f, 400f, 0f);
+		EngineHost.Frame();
+		EngineHost.mousePosition = new Vector3(640f, 40f, 0f);
+		Pointer(Item("item_rag"), POINTER_INFO.INPUT_EVENT.MOVE);
+		EngineHost.Run(0.3f);
+		Assert.Equal(-298f, ui.interfaceManager.transform.position.y);
 		NoException();
 	}
 
@@ -549,6 +560,8 @@ public class UserInterfaceTests : GameTest
 		Assert.True(loop.isPlaying);
 		Assert.True(loop.loop);
 		Assert.Equal(0.3f, loop.volume);
+		ui.PlaySFXWithoutLoop("MG_Soup_Gas");
+		Assert.False(loop.loop);
 		ui.StopSFX("MG_Soup_Gas");
 		Assert.False(loop.isPlaying);
 		ui.StopSFX("Nothing");
