@@ -60,6 +60,7 @@ public class ACheckMultiExe : MonoBehaviour
 			else
 			{
 				Time.timeScale = 1f;
+				AudioListener.pause = false;
 			}
 		}
 	}

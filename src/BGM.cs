@@ -142,7 +142,7 @@ public class BGM : MonoBehaviour {
 	}
 
 	public string GetBGMName() {
-		return audioSource.name;
+		return bgmName;
 	}
 
 	/// <summary>

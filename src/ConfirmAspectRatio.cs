@@ -54,6 +54,7 @@ public class ConfirmAspectRatio : MonoBehaviour
 	private void Confirm(IUIObject obj)
 	{
 		this.bg.Hide(true);
+		this.bg.GetComponent<BoxCollider>().enabled = false;
 		this.okBtn.Hide(true);
 		this.countDown.Hide(true);
 		

@@ -44,6 +44,7 @@ public class Credits : MonoBehaviour {
 	    		Time.timeScale = 0;
 	    	} else {
 	    		Time.timeScale = 1;
+	    		AudioListener.pause = false;
 	    	}
 	    }
 	}

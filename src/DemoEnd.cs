@@ -47,7 +47,7 @@ public class DemoEnd : MonoBehaviour
 
 	IEnumerator LoadSurveyData()
 	{
-		www = new WWW("file://" + Application.dataPath + "/StreamingAssets/Survey.txt");
+		www = new WWW("file://" + Application.streamingAssetsPath + "/Survey.txt");
 		yield return www;
 		
 		GlobalDefines.Instance.SURVEY_PATH = www.text;
@@ -261,6 +261,7 @@ public class DemoEnd : MonoBehaviour
 			else
 			{
 				Time.timeScale = 1f;
+				AudioListener.pause = false;
 			}
 		}
 	}

@@ -286,6 +286,7 @@ public class DeveloperLogo : MonoBehaviour {
 	    		Time.timeScale = 0;
 	    	} else {
 	    		Time.timeScale = 1;
+	    		AudioListener.pause = false;
 	    	}
 	    }
 	}

@@ -396,6 +396,7 @@ public class FlashBack : MonoBehaviour
 			else
 			{
 				Time.timeScale = 1f;
+				AudioListener.pause = false;
 			}
 		}
 	}

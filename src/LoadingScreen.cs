@@ -307,6 +307,7 @@ public class LoadingScreen : MonoBehaviour
 			else
 			{
 				Time.timeScale = 1.0f;
+				AudioListener.pause = false;
 			}
 		}
 	}

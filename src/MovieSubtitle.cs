@@ -8,7 +8,7 @@ public class MovieSubtitle : MonoBehaviour {
 	protected string subName=string.Empty;
 	/// <summary>
 	/// Subtitle rows are keyed "Text1", "Text2" and so on, so counting starts at 1. indexSub is
-	/// reset only in Start.
+	/// reset in Start and for each new subtitle set.
 	/// </summary>
 	protected int indexSub=1;
 
@@ -20,6 +20,9 @@ public class MovieSubtitle : MonoBehaviour {
 	public void SetAndShowSubtitle(string name)
 	{
 		subName = name;
+		// A new set starts at its first row and replaces the chain of the one before.
+		indexSub = 1;
+		StopCoroutine("CheckingSubtitle");
 		TextSubtitle.LoadSubtitle(subName);
 		ShowSubtitle();
 	}

@@ -35,9 +35,9 @@ public class Options : MonoBehaviour
 		{
 			fullScreenIdx = fullScreen.ToggleState();
 		}
-		// LAST_USER_INDEX of -1 marks a new user, who gets keep aspect ratio on while full screen
-		// whatever the saved setting says.
-		if(GlobalDefines.Instance.LAST_USER_INDEX == -1)
+		// LAST_USER_INDEX of -1 marks a new user, who alone keeps aspectRatio and so gets keep
+		// aspect ratio on while full screen whatever the saved setting says.
+		if(GlobalDefines.Instance.LAST_USER_INDEX != -1)
 		{
 			aspectRatio = false;
 		}

@@ -161,6 +161,8 @@ public class Pause : MonoBehaviour
 	{
 		SpriteAnimationPump.timeScale = 1;
 		Time.timeScale = 1;
+		// Update pauses the audio again while the pause panel is dismissed.
+		AudioListener.pause = false;
 	}
 	
 	public void GoBackToMainMenu()

@@ -442,7 +442,7 @@ public class SplashScreen : MonoBehaviour
 	
 	private IEnumerator LoadSurveyData()
 	{
-		WWW www = new WWW("file://" + Application.dataPath + "/StreamingAssets/Survey.txt");
+		WWW www = new WWW("file://" + Application.streamingAssetsPath + "/Survey.txt");
 		
 		yield return www;
 
@@ -457,7 +457,7 @@ public class SplashScreen : MonoBehaviour
 	private void OnApplicationFocus(bool focus)
     {
 		// Outside the editor, losing focus freezes game time and regaining it sets the scale back
-		// to 1.
+		// to 1 and lets the audio play again.
 		if(!Application.isEditor)
 		{
 	        if(!focus)
@@ -467,6 +467,7 @@ public class SplashScreen : MonoBehaviour
 	        else
 	        {
 	            Time.timeScale = 1.0f;
+	            AudioListener.pause = false;
 	        }
 		}
 	}

@@ -511,6 +511,7 @@ public class MenuTests : GameTest
 		Click(m.confirm.okBtn);
 		EngineHost.Run(10f);
 		Assert.True(m.confirm.bg.IsHidden());
+		Assert.False(m.confirm.bg.GetComponent<BoxCollider>().enabled);
 		Assert.False(o.sliderMusic.IsHidden());
 		Assert.Equal(1920, Screen.width);
 
@@ -559,6 +560,17 @@ public class MenuTests : GameTest
 		Assert.True(Screen.fullScreen);
 		Assert.Equal(1920, Screen.width);
 		Assert.Equal("On", o.fullScreen.StateName);
+	}
+
+	[Fact]
+	public void ANewPlayerInFullScreenFindsKeepAspectRatioOn()
+	{
+		Screen.SetResolution(1920, 1200, true);
+		Built m = BuildMenu();
+		EngineHost.Run(2.1f);
+		Assert.Equal(-1, GlobalDefines.Instance.LAST_USER_INDEX);
+		Assert.Equal("On", m.options.keepAspectRatio.StateName);
+		Assert.True(m.options.keepAspectRatio.controlIsEnabled);
 	}
 
 	[Fact]

@@ -231,6 +231,14 @@ public class MovieSceneTests : GameTest
 		EngineHost.Run(3f);
 		Assert.Equal(0f, other.color.a);
 		Assert.Equal(0f, jess.color.a);
+
+		// a new set starts at its first row and replaces a chain still running
+		m.SetAndShowSubtitle("TimingMovie4");
+		EngineHost.Run(1f);
+		m.SetAndShowSubtitle("TimingMovie4");
+		EngineHost.Run(2.5f);
+		Assert.Equal(Text("movie4_1"), other.Text);
+		Assert.Equal(0f, jess.color.a);
 		Assert.DoesNotContain("Exception", EngineHost.LogText);
 	}
 
@@ -554,6 +562,8 @@ public class MovieSceneTests : GameTest
 			Assert.True(AudioListener.pause);
 			EngineHost.Focus(true);
 			Assert.Equal(1f, Time.timeScale);
+			EngineHost.Frame();
+			Assert.False(AudioListener.pause, scene);
 			Assert.DoesNotContain("Exception", EngineHost.LogText);
 		}
 
