@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 8: the mini-game scenes Bug, Soup, Vegetables, Window and RubberTires, each built as its
+/// The mini-game scenes Bug, Soup, Vegetables, Window and RubberTires, each built as its
 /// scene holds it ("MiniGame X" > "Scene Manager" > "Controller") and played through its buttons.
 /// </summary>
 public class MiniGameTests : GameTest

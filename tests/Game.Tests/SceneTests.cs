@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>SceneBase on each scene's "Controller" and the point-and-click locations (issue 7).</summary>
+/// <summary>SceneBase on each scene's "Controller" and the point-and-click locations.</summary>
 public class SceneTests : GameTest
 {
 	// ---- helpers ----

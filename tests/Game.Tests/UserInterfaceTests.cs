@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The in-game interface (issue 6): UserInterface on "InterfaceController" with its captions,
+/// The in-game interface: UserInterface on "InterfaceController" with its captions,
 /// built as the "User Interface" prefab holds it, in a scene whose controller is SceneBase.
 /// </summary>
 public class UserInterfaceTests : GameTest
