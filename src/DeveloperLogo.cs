@@ -109,7 +109,7 @@ public class DeveloperLogo : MonoBehaviour {
 			              	return;
 						}
 					} else {
-						// Any aspect other than 16:9 goes straight to 1024x768.
+						// Any ASPECT_RATIO other than Keep goes straight to 1024x768.
 						Screen.SetResolution(1024, 768, true);
 						return;
 					}

@@ -166,8 +166,8 @@ public class FlashBack : MonoBehaviour
 
 	/// <summary>
 	/// On entering fullscreen, picks the highest listed resolution whose width is a multiple of 16
-	/// and height a multiple of 10, above 1024x768; if none matches, or the ratio is not
-	/// fourPointThree, it falls back to 1024x768.
+	/// and height a multiple of 10, above 1024x768; if none matches, or ASPECT_RATIO is not
+	/// Keep, it falls back to 1024x768.
 	/// </summary>
 	private void SetAspectRatio()
 	{

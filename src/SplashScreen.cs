@@ -153,8 +153,8 @@ public class SplashScreen : MonoBehaviour
 	/// <summary>
 	/// Scans Screen.resolutions from the last entry and takes the first mode with width divisible
 	/// by 16, height divisible by 10, and at least 1024x768. Otherwise it falls back to 1024x768
-	/// fullscreen. 1920x1200 qualifies; 1366x768 fails because 1366 % 16 = 6. Any aspect type other
-	/// than 4:3 goes straight to 1024x768.
+	/// fullscreen. 1920x1200 qualifies; 1366x768 fails because 1366 % 16 = 6. Any ASPECT_RATIO other
+	/// than Keep goes straight to 1024x768.
 	/// </summary>
 	private void SetAspectRatio()
 	{
