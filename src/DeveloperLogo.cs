@@ -173,17 +173,17 @@ public class DeveloperLogo : MonoBehaviour {
 		// Runs once per change between windowed and full screen, tracked with WAS_FULL_SCREEN.
 		if(!GlobalDefines.Instance.WAS_FULL_SCREEN && Screen.fullScreen) {
 			
-			Resolution resolutions = Screen.currentResolution;
+			Resolution screenRes = Screen.currentResolution;
 
 			// A desktop taller than wide uses the largest 4:3 window below its width, for example
 			// width 900 gives 800x600.
-			if(resolutions.height > resolutions.width) {
+			if(screenRes.height > screenRes.width) {
 				// fixing overscan
-				if(resolutions.width > 1024){
+				if(screenRes.width > 1024){
 					Screen.SetResolution(1024, 768, false);
-				} else if(resolutions.width > 800) {
+				} else if(screenRes.width > 800) {
 					Screen.SetResolution(800, 600, false);
-				} else if(resolutions.width > 640) {
+				} else if(screenRes.width > 640) {
 					Screen.SetResolution(640, 480, false);
 				} 
 				else {
@@ -203,15 +203,15 @@ public class DeveloperLogo : MonoBehaviour {
 			
 		} else if(GlobalDefines.Instance.WAS_FULL_SCREEN && !Screen.fullScreen) {
 			
-			Resolution resolutions = Screen.currentResolution;
+			Resolution screenRes = Screen.currentResolution;
 			
-			if(resolutions.height > resolutions.width) {
+			if(screenRes.height > screenRes.width) {
 				// fixing overscan
-				if(resolutions.width > 1024){
+				if(screenRes.width > 1024){
 					Screen.SetResolution(1024, 768, false);
-				} else if(resolutions.width > 800) {
+				} else if(screenRes.width > 800) {
 					Screen.SetResolution(800, 600, false);
-				} else if(resolutions.width > 640) {
+				} else if(screenRes.width > 640) {
 					Screen.SetResolution(640, 480, false);
 				} 
 				else {
