@@ -163,20 +163,20 @@ public class SplashScreen : MonoBehaviour
 			// With no saved user, nothing changes unless keepAspectRatio is set.
 			if(keepAspectRatio)
 			{
-				Resolution[] screenRes = Screen.resolutions;
+				Resolution[] resolutions = Screen.resolutions;
 				
-				for(int i = screenRes.Length - 1; i > -1; i--)
+				for(int i = resolutions.Length - 1; i > -1; i--)
 				{
 					if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 					{
 						if(
-							(screenRes[i].width % 16 == 0)
-							&& (screenRes[i].height % 10 == 0)
-							&& (screenRes[i].width >= 1024)
-							&& (screenRes[i].height >= 768)
+							(resolutions[i].width % 16 == 0)
+							&& (resolutions[i].height % 10 == 0)
+							&& (resolutions[i].width >= 1024)
+							&& (resolutions[i].height >= 768)
 						)
 						{
-							Screen.SetResolution(screenRes[i].width, screenRes[i].height, true);
+							Screen.SetResolution(resolutions[i].width, resolutions[i].height, true);
 							
 							return;
 						}
@@ -199,20 +199,20 @@ public class SplashScreen : MonoBehaviour
 			{
 				if(_SettingSaveLoad.SettingData().keepAspectRatio)
 				{
-					Resolution[] screenRes = Screen.resolutions;
+					Resolution[] resolutions = Screen.resolutions;
 				
-					for(int i = screenRes.Length - 1; i > -1; i--)
+					for(int i = resolutions.Length - 1; i > -1; i--)
 					{
 						if(GlobalDefines.Instance.ASPECT_RATIO == AspectRatio.Keep)
 						{
 							if(
-								(screenRes[i].width % 16 == 0)
-								&& (screenRes[i].height % 10 == 0)
-								&& (screenRes[i].width >= 1024)
-								&& (screenRes[i].height >= 768)
+								(resolutions[i].width % 16 == 0)
+								&& (resolutions[i].height % 10 == 0)
+								&& (resolutions[i].width >= 1024)
+								&& (resolutions[i].height >= 768)
 							)
 							{
-								Screen.SetResolution(screenRes[i].width, screenRes[i].height, true);
+								Screen.SetResolution(resolutions[i].width, resolutions[i].height, true);
 								
 								_SettingSaveLoad.SettingData().keepAspectRatio = true;
 								
