@@ -36,9 +36,8 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		// A registered asset; else a text file under dataPath/Resources as a TextAsset; else a blank placeholder
 		// of the asked type named after the path's last part (a prefab GameObject for Object/GameObject/component types).
-		public static Object Load(string path, Type systemTypeInstance)
+		public static Object Load(string path, Type type)
 		{
-			Type type = systemTypeInstance;
 			Object asset;
 			if (registered.TryGetValue(path, out asset) && asset) return Pick(asset, type);
 			string key = path + "|" + type.FullName;
