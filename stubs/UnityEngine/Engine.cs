@@ -167,7 +167,7 @@ namespace UnityEngine
 			routines.Remove(r);
 			if (r.child != null) Finish(r.child);
 			foreach (Routine w in r.waiters.ToArray())
-				if (!w.done && w.wait == (object)r.handle && w.owner && w.owner.go.activeInHierarchy) Step(w);
+				if (!w.done && w.wait == r.handle && w.owner && w.owner.go.activeInHierarchy) Step(w);
 		}
 		static bool Ready(Routine r, bool endOfFrame)
 		{
