@@ -889,7 +889,7 @@ public class UserInterface : MonoBehaviour {
 
 			this.help.Hide (true);
 			
-			if((int)GlobalDefines.Instance.GAME_LEVEL == 0){
+			if(GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal){
 				this.animHint.UnpauseAnim ();
 			}
 			this.animHint.Hide (false);
@@ -2125,7 +2125,7 @@ public class UserInterface : MonoBehaviour {
 					// Tutorial flags 12 and 13 run the merge tutorial once. Step 13 or 15/16
 					// depends on whether the wrench was ever obtained and which part was placed.
 					if(!_GameSaveLoad.GameData().tutoDone[12]){
-						if((int) _GameSaveLoad.GameData().itemState.wrench.itemState == 0){
+						if(_GameSaveLoad.GameData().itemState.wrench.itemState == ItemState.Remained){
 							GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("13");
 						} else {
 							// Done
