@@ -304,10 +304,10 @@ public class UserInterface : MonoBehaviour {
 					tempItem [0].name = Module.GetItemPos (_GameSaveLoad.GameData().itemCollected, i + 1);
 					tempItem [0].SetInputDelegate (ShowItemName);
 					tempItem [0].AddInputDelegate (DismissCoroutine);
-					SetDropObjectForDrag (tempItem [0] as UIButton);
+					SetDropObjectForDrag (tempItem [0]);
 					tempItem [0].SetValueChangedDelegate (this.DragItem);
 					
-					itemCollected.Add(tempItem [0] as UIButton);
+					itemCollected.Add(tempItem [0]);
 					interfaceManager.MakeChild (tempItem [0].gameObject);
 					
 					// The first 8 items are placed on their slots. The rest are parked off screen
@@ -1830,7 +1830,7 @@ public class UserInterface : MonoBehaviour {
 						this.UpdateInventoryWithoutSort ();
 					}
 	
-					itemCollected.Add (tempItem [i] as UIButton);
+					itemCollected.Add (tempItem [i]);
 					// Cut and then added again, so the name is saved once, at the end of the list.
 					_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 					_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
@@ -1946,7 +1946,7 @@ public class UserInterface : MonoBehaviour {
 					this.UpdateInventoryWithoutSort ();
 				}
 
-				itemCollected.Add (tempItem [i] as UIButton);
+				itemCollected.Add (tempItem [i]);
 				_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 				_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 				_GameSaveLoad.Save();
@@ -2117,7 +2117,7 @@ public class UserInterface : MonoBehaviour {
 					for (int i = 0; i < mergeItem.itemMerge.Count; ++i) {
 						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i] as string;
+							tempString2 = mergeItem.itemMerge [i];
 							break;
 						}
 					}
@@ -2173,7 +2173,7 @@ public class UserInterface : MonoBehaviour {
 						// The recipe must hold both the placed left part and this part.
 						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1 && Module.CheckItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame() + 1), mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i] as string;
+							tempString2 = mergeItem.itemMerge [i];
 							break;
 						}
 					}
@@ -2582,8 +2582,8 @@ public class UserInterface : MonoBehaviour {
 		GameObject smoke = Instantiate(Resources.Load("Particles/Particle_Item_Find_Smoke"), fromPos, Quaternion.identity) as GameObject;
 		smoke.name = "Particle_Item_Find_Smoke";
 		
-		this.interfaceManager.MakeChild (go.gameObject);
-		this.interfaceManager.MakeChild (smoke.gameObject);
+		this.interfaceManager.MakeChild (go);
+		this.interfaceManager.MakeChild (smoke);
 		
 		go.transform.localPosition = new Vector3 (go.transform.localPosition.x, go.transform.localPosition.y, -3f);
 		AnimatePosition.Do(go, EZAnimation.ANIM_MODE.To, toPos, EZAnimation.sinusOut, hogParticleDur, 0f, null, WaitForHOGParticle);
@@ -2602,7 +2602,7 @@ public class UserInterface : MonoBehaviour {
 		if(GlobalDefines.Instance.HOG_ALL_ITEM_MODE)
 			GameObject.Find("Controller").GetComponent<SceneBase>().ChangeItem (indexText);
 		
-		Destroy (smoke.gameObject, 0.5f);
+		Destroy (smoke, 0.5f);
 	}
 	
 	private void WaitForHOGParticle(EZAnimation anim) {
@@ -2620,7 +2620,7 @@ public class UserInterface : MonoBehaviour {
 		GameObject.Find("Controller").GetComponent<SceneBase>().EnableBack();
 
 		// The emitter is destroyed after particles already in the air have had time to fade.
-		Destroy (go.gameObject, hogParticleDur + 0.5f);
+		Destroy (go, hogParticleDur + 0.5f);
 	}
 	
 	#region Confirmation
