@@ -326,7 +326,7 @@ public class UserInterface : MonoBehaviour {
 			_GameSaveLoad.Save();
 				
 			// More than 8 items means there is something to scroll to on the right.
-			if(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > 8) {
+			if(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > maxSlot) {
 				rightButton.controlIsEnabled = true;
 				rightButton.GetComponent<BoxCollider>().enabled = true;
 				if(!slot[0].IsHidden())
@@ -3125,7 +3125,7 @@ public class UserInterface : MonoBehaviour {
 		
 		if(this.objToDrag == null){
 			// Scrolls right only when more than 8 items exist and some lie past the window.
-			if(itemCollected.Count > 8){
+			if(itemCollected.Count > maxSlot){
 				PlaySFX("Interface");
 				if((itemCollected.Count - firstIdxSlot) > maxSlot){
 					UIManager.instance.blockInput = true;
