@@ -79,8 +79,8 @@ public class UserInterface : MonoBehaviour {
 	protected float speedItem = 100f;
 	protected float distanceItem;
 	protected float durationItem;
-	protected string tempString1 = string.Empty;
-	protected string tempString2 = string.Empty;
+	protected string partName = string.Empty;
+	protected string recipeParts = string.Empty;
 	
 	protected UIButton objToReturn;
 	
@@ -1978,13 +1978,13 @@ public class UserInterface : MonoBehaviour {
 		// Removes the merge parts from the save. The frame of each final sprite plus 1 is the
 		// position of the part's name in listFinal. A third part exists only when itemMergeCount
 		// is 3.
-		tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
-		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
-		tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
-		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
+		partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
+		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
+		partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
+		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
 		if(itemMergeCount == 3){
-			tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final3.GetCurrentFrame () + 1);
-			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
+			partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final3.GetCurrentFrame () + 1);
+			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
 		}
 		
 		string useFor = string.Empty;
@@ -2087,9 +2087,9 @@ public class UserInterface : MonoBehaviour {
 		
 		UIButton u = (obj as UIButton);
 		if (objToDrag == null) {
-			tempString1 = u.name.Substring(5, obj.name.Length-5).ToLower();
+			partName = u.name.Substring(5, obj.name.Length-5).ToLower();
 			
-			if (Module.CheckItem (tempString1, mergeItem.listItem) == -1) {
+			if (Module.CheckItem (partName, mergeItem.listItem) == -1) {
 				if(mergeItem.background.IsHidden()){
 					this.SetObjectDrag (u);
 				} else {
@@ -2115,13 +2115,13 @@ public class UserInterface : MonoBehaviour {
 					// Picks the first recipe that has this part. The rest of that recipe, with
 					// this part cut out, names the other parts to show.
 					for (int i = 0; i < mergeItem.itemMerge.Count; ++i) {
-						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1) {
+						if (Module.CheckItem (partName, mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i];
+							recipeParts = mergeItem.itemMerge [i];
 							break;
 						}
 					}
-					tempString2 = Module.CutText (tempString2, tempString1);
+					recipeParts = Module.CutText (recipeParts, partName);
 					// Tutorial flags 12 and 13 run the merge tutorial once. Step 13 or 15/16
 					// depends on whether the wrench was ever obtained and which part was placed.
 					if(!_GameSaveLoad.GameData().tutoDone[12]){
@@ -2144,10 +2144,10 @@ public class UserInterface : MonoBehaviour {
 						else
 							GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("16");
 					}
-					if(Module.GetItemCount (tempString2) > 1)
-						mergeItem.ShowMergeItem (tempString1, Module.GetItemPos(tempString2, 1), Module.GetItemPos(tempString2, 2));
+					if(Module.GetItemCount (recipeParts) > 1)
+						mergeItem.ShowMergeItem (partName, Module.GetItemPos(recipeParts, 1), Module.GetItemPos(recipeParts, 2));
 					else
-						mergeItem.ShowMergeItem (tempString1, Module.GetItemPos(tempString2, 1), string.Empty);
+						mergeItem.ShowMergeItem (partName, Module.GetItemPos(recipeParts, 1), string.Empty);
 					mergeItem.sfbtn_merge.Hide(false);
 					mergeItem.sfbtn_merge.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 				} else if (mergeItem.middleSideItem.IsHidden () && mergeItem.final2.IsHidden ()) {
@@ -2171,24 +2171,24 @@ public class UserInterface : MonoBehaviour {
 	            
 					for (int i = 0; i < mergeItem.itemMerge.Count; ++i) {
 						// The recipe must hold both the placed left part and this part.
-						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1 && Module.CheckItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame() + 1), mergeItem.itemMerge [i]) != -1) {
+						if (Module.CheckItem (partName, mergeItem.itemMerge [i]) != -1 && Module.CheckItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame() + 1), mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i];
+							recipeParts = mergeItem.itemMerge [i];
 							break;
 						}
 					}
-					tempString2 = Module.CutText (tempString2, Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1));
+					recipeParts = Module.CutText (recipeParts, Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1));
 					if(!_GameSaveLoad.GameData().tutoDone[13]){
 						GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("14");
 						GameObject.Find("BG15").GetComponent<UIButton>().Hide (true);
 						GameObject.Find("BG16").GetComponent<UIButton>().Hide (true);
 					}
 					// A recipe with one more part left shows it as the third part.
-					if(Module.GetItemCount (tempString2) > 1){
-						tempString2 = Module.CutText (tempString2, tempString1);
-						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), tempString1, tempString2);
+					if(Module.GetItemCount (recipeParts) > 1){
+						recipeParts = Module.CutText (recipeParts, partName);
+						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), partName, recipeParts);
 					} else 
-						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), Module.GetItemPos(tempString2, 1), string.Empty);
+						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), Module.GetItemPos(recipeParts, 1), string.Empty);
         
 					mergeItem.sfbtn_merge.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 				}
@@ -2215,15 +2215,15 @@ public class UserInterface : MonoBehaviour {
 		this.mergeItem.final1.SetDrawLayer(2);
 		this.mergeItem.final2.SetDrawLayer(2);
 		
-		tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
-		mergeItem.final1.gotoAndStop (Module.CheckItem (tempString1, mergeItem.listFinal) - 1);
-		if((Module.CheckItem (tempString1, mergeItem.listFinal) - 1) == 13)
+		partName = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
+		mergeItem.final1.gotoAndStop (Module.CheckItem (partName, mergeItem.listFinal) - 1);
+		if((Module.CheckItem (partName, mergeItem.listFinal) - 1) == 13)
 			mergeItem.final1.SetDrawLayer(3);
 		mergeItem.final1.GetComponent<BoxCollider>().enabled = false;
 		
-		tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
-		mergeItem.final2.gotoAndStop (Module.CheckItem (tempString1, mergeItem.listFinal) - 1);
-		if((Module.CheckItem (tempString1, mergeItem.listFinal) - 1) == 13)
+		partName = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
+		mergeItem.final2.gotoAndStop (Module.CheckItem (partName, mergeItem.listFinal) - 1);
+		if((Module.CheckItem (partName, mergeItem.listFinal) - 1) == 13)
 			mergeItem.final2.SetDrawLayer(3);
 		mergeItem.final2.GetComponent<BoxCollider>().enabled = false;
 		
@@ -2269,8 +2269,8 @@ public class UserInterface : MonoBehaviour {
 			cancelOnMerge = true;
 			if(!mergeItem.leftSideItem.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
-				mergeItem.leftSideItem.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
+				mergeItem.leftSideItem.name = partName;
 				// Each returning part gets the drop target it had when it was placed, taken from
 				// leftDataItem or middleDataItem.
 				GetItem (mergeItem.leftSideItem, mergeItem.leftDataItem);
@@ -2278,22 +2278,22 @@ public class UserInterface : MonoBehaviour {
 			
 			if(!mergeItem.final1.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
-				mergeItem.final1.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
+				mergeItem.final1.name = partName;
 				GetItem (mergeItem.final1, mergeItem.leftDataItem);
 			}
 			
 			if(!mergeItem.middleSideItem.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
-				mergeItem.middleSideItem.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
+				mergeItem.middleSideItem.name = partName;
 				GetItem (mergeItem.middleSideItem, mergeItem.middleDataItem);
 			}
 			
 			if(!mergeItem.final2.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
-				mergeItem.final2.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
+				mergeItem.final2.name = partName;
 				GetItem (mergeItem.final2, mergeItem.middleDataItem);
 			}
 			
