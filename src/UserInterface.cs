@@ -1610,10 +1610,10 @@ public class UserInterface : MonoBehaviour {
 	private void ShowObjectiveNow() {
     	PlaySFX ("Objective");
     	
-    	string name0 = Module.GetItemPos(showObjective, 1);
+    	string taskName = Module.GetItemPos(showObjective, 1);
     	
-    	if(name0.Contains("Task")) {
-    		int showIdx = int.Parse(name0.Substring(4, name0.Length - 4)) - 1;
+    	if(taskName.Contains("Task")) {
+    		int showIdx = int.Parse(taskName.Substring(4, taskName.Length - 4)) - 1;
 	    	if(taskToShow[0] != null){
 	    		taskToShow[0].gotoAndStop(showIdx);
 	    		taskToShow[0].Hide(false);
