@@ -79,8 +79,8 @@ public class UserInterface : MonoBehaviour {
 	protected float speedItem = 100f;
 	protected float distanceItem;
 	protected float durationItem;
-	protected string tempString1 = string.Empty;
-	protected string tempString2 = string.Empty;
+	protected string partName = string.Empty;
+	protected string recipeParts = string.Empty;
 	
 	protected UIButton objToReturn;
 	
@@ -304,10 +304,10 @@ public class UserInterface : MonoBehaviour {
 					tempItem [0].name = Module.GetItemPos (_GameSaveLoad.GameData().itemCollected, i + 1);
 					tempItem [0].SetInputDelegate (ShowItemName);
 					tempItem [0].AddInputDelegate (DismissCoroutine);
-					SetDropObjectForDrag (tempItem [0] as UIButton);
+					SetDropObjectForDrag (tempItem [0]);
 					tempItem [0].SetValueChangedDelegate (this.DragItem);
 					
-					itemCollected.Add(tempItem [0] as UIButton);
+					itemCollected.Add(tempItem [0]);
 					interfaceManager.MakeChild (tempItem [0].gameObject);
 					
 					// The first 8 items are placed on their slots. The rest are parked off screen
@@ -326,7 +326,7 @@ public class UserInterface : MonoBehaviour {
 			_GameSaveLoad.Save();
 				
 			// More than 8 items means there is something to scroll to on the right.
-			if(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > 8) {
+			if(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > maxSlot) {
 				rightButton.controlIsEnabled = true;
 				rightButton.GetComponent<BoxCollider>().enabled = true;
 				if(!slot[0].IsHidden())
@@ -889,7 +889,7 @@ public class UserInterface : MonoBehaviour {
 
 			this.help.Hide (true);
 			
-			if((int)GlobalDefines.Instance.GAME_LEVEL == 0){
+			if(GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal){
 				this.animHint.UnpauseAnim ();
 			}
 			this.animHint.Hide (false);
@@ -1610,10 +1610,10 @@ public class UserInterface : MonoBehaviour {
 	private void ShowObjectiveNow() {
     	PlaySFX ("Objective");
     	
-    	string name0 = Module.GetItemPos(showObjective, 1);
+    	string taskName = Module.GetItemPos(showObjective, 1);
     	
-    	if(name0.Contains("Task")) {
-    		int showIdx = int.Parse(name0.Substring(4, name0.Length - 4)) - 1;
+    	if(taskName.Contains("Task")) {
+    		int showIdx = int.Parse(taskName.Substring(4, taskName.Length - 4)) - 1;
 	    	if(taskToShow[0] != null){
 	    		taskToShow[0].gotoAndStop(showIdx);
 	    		taskToShow[0].Hide(false);
@@ -1830,7 +1830,7 @@ public class UserInterface : MonoBehaviour {
 						this.UpdateInventoryWithoutSort ();
 					}
 	
-					itemCollected.Add (tempItem [i] as UIButton);
+					itemCollected.Add (tempItem [i]);
 					// Cut and then added again, so the name is saved once, at the end of the list.
 					_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 					_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
@@ -1946,7 +1946,7 @@ public class UserInterface : MonoBehaviour {
 					this.UpdateInventoryWithoutSort ();
 				}
 
-				itemCollected.Add (tempItem [i] as UIButton);
+				itemCollected.Add (tempItem [i]);
 				_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 				_GameSaveLoad.GameData().itemCollected = Module.AddItem (_GameSaveLoad.GameData().itemCollected, tempItem [i].name);
 				_GameSaveLoad.Save();
@@ -1978,13 +1978,13 @@ public class UserInterface : MonoBehaviour {
 		// Removes the merge parts from the save. The frame of each final sprite plus 1 is the
 		// position of the part's name in listFinal. A third part exists only when itemMergeCount
 		// is 3.
-		tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
-		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
-		tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
-		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
+		partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
+		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
+		partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
+		_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
 		if(itemMergeCount == 3){
-			tempString1 = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final3.GetCurrentFrame () + 1);
-			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, tempString1);
+			partName = "item_" + Module.GetItemPos (mergeItem.listFinal, mergeItem.final3.GetCurrentFrame () + 1);
+			_GameSaveLoad.GameData().itemCollected = Module.CutText (_GameSaveLoad.GameData().itemCollected, partName);
 		}
 		
 		string useFor = string.Empty;
@@ -2087,9 +2087,9 @@ public class UserInterface : MonoBehaviour {
 		
 		UIButton u = (obj as UIButton);
 		if (objToDrag == null) {
-			tempString1 = u.name.Substring(5, obj.name.Length-5).ToLower();
+			partName = u.name.Substring(5, obj.name.Length-5).ToLower();
 			
-			if (Module.CheckItem (tempString1, mergeItem.listItem) == -1) {
+			if (Module.CheckItem (partName, mergeItem.listItem) == -1) {
 				if(mergeItem.background.IsHidden()){
 					this.SetObjectDrag (u);
 				} else {
@@ -2115,17 +2115,17 @@ public class UserInterface : MonoBehaviour {
 					// Picks the first recipe that has this part. The rest of that recipe, with
 					// this part cut out, names the other parts to show.
 					for (int i = 0; i < mergeItem.itemMerge.Count; ++i) {
-						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1) {
+						if (Module.CheckItem (partName, mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i] as string;
+							recipeParts = mergeItem.itemMerge [i];
 							break;
 						}
 					}
-					tempString2 = Module.CutText (tempString2, tempString1);
+					recipeParts = Module.CutText (recipeParts, partName);
 					// Tutorial flags 12 and 13 run the merge tutorial once. Step 13 or 15/16
 					// depends on whether the wrench was ever obtained and which part was placed.
 					if(!_GameSaveLoad.GameData().tutoDone[12]){
-						if((int) _GameSaveLoad.GameData().itemState.wrench.itemState == 0){
+						if(_GameSaveLoad.GameData().itemState.wrench.itemState == ItemState.Remained){
 							GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("13");
 						} else {
 							// Done
@@ -2144,10 +2144,10 @@ public class UserInterface : MonoBehaviour {
 						else
 							GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("16");
 					}
-					if(Module.GetItemCount (tempString2) > 1)
-						mergeItem.ShowMergeItem (tempString1, Module.GetItemPos(tempString2, 1), Module.GetItemPos(tempString2, 2));
+					if(Module.GetItemCount (recipeParts) > 1)
+						mergeItem.ShowMergeItem (partName, Module.GetItemPos(recipeParts, 1), Module.GetItemPos(recipeParts, 2));
 					else
-						mergeItem.ShowMergeItem (tempString1, Module.GetItemPos(tempString2, 1), string.Empty);
+						mergeItem.ShowMergeItem (partName, Module.GetItemPos(recipeParts, 1), string.Empty);
 					mergeItem.sfbtn_merge.Hide(false);
 					mergeItem.sfbtn_merge.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 				} else if (mergeItem.middleSideItem.IsHidden () && mergeItem.final2.IsHidden ()) {
@@ -2171,24 +2171,24 @@ public class UserInterface : MonoBehaviour {
 	            
 					for (int i = 0; i < mergeItem.itemMerge.Count; ++i) {
 						// The recipe must hold both the placed left part and this part.
-						if (Module.CheckItem (tempString1, mergeItem.itemMerge [i]) != -1 && Module.CheckItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame() + 1), mergeItem.itemMerge [i]) != -1) {
+						if (Module.CheckItem (partName, mergeItem.itemMerge [i]) != -1 && Module.CheckItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame() + 1), mergeItem.itemMerge [i]) != -1) {
 							mergeItem.idxMergeChoose = i;
-							tempString2 = mergeItem.itemMerge [i] as string;
+							recipeParts = mergeItem.itemMerge [i];
 							break;
 						}
 					}
-					tempString2 = Module.CutText (tempString2, Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1));
+					recipeParts = Module.CutText (recipeParts, Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1));
 					if(!_GameSaveLoad.GameData().tutoDone[13]){
 						GameObject.Find("Controller").GetComponent<SceneBase>().CallTutorial("14");
 						GameObject.Find("BG15").GetComponent<UIButton>().Hide (true);
 						GameObject.Find("BG16").GetComponent<UIButton>().Hide (true);
 					}
 					// A recipe with one more part left shows it as the third part.
-					if(Module.GetItemCount (tempString2) > 1){
-						tempString2 = Module.CutText (tempString2, tempString1);
-						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), tempString1, tempString2);
+					if(Module.GetItemCount (recipeParts) > 1){
+						recipeParts = Module.CutText (recipeParts, partName);
+						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), partName, recipeParts);
 					} else 
-						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), Module.GetItemPos(tempString2, 1), string.Empty);
+						mergeItem.ShowMergeItem (Module.GetItemPos(mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1), Module.GetItemPos(recipeParts, 1), string.Empty);
         
 					mergeItem.sfbtn_merge.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 				}
@@ -2215,15 +2215,15 @@ public class UserInterface : MonoBehaviour {
 		this.mergeItem.final1.SetDrawLayer(2);
 		this.mergeItem.final2.SetDrawLayer(2);
 		
-		tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
-		mergeItem.final1.gotoAndStop (Module.CheckItem (tempString1, mergeItem.listFinal) - 1);
-		if((Module.CheckItem (tempString1, mergeItem.listFinal) - 1) == 13)
+		partName = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
+		mergeItem.final1.gotoAndStop (Module.CheckItem (partName, mergeItem.listFinal) - 1);
+		if((Module.CheckItem (partName, mergeItem.listFinal) - 1) == 13)
 			mergeItem.final1.SetDrawLayer(3);
 		mergeItem.final1.GetComponent<BoxCollider>().enabled = false;
 		
-		tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
-		mergeItem.final2.gotoAndStop (Module.CheckItem (tempString1, mergeItem.listFinal) - 1);
-		if((Module.CheckItem (tempString1, mergeItem.listFinal) - 1) == 13)
+		partName = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
+		mergeItem.final2.gotoAndStop (Module.CheckItem (partName, mergeItem.listFinal) - 1);
+		if((Module.CheckItem (partName, mergeItem.listFinal) - 1) == 13)
 			mergeItem.final2.SetDrawLayer(3);
 		mergeItem.final2.GetComponent<BoxCollider>().enabled = false;
 		
@@ -2269,8 +2269,8 @@ public class UserInterface : MonoBehaviour {
 			cancelOnMerge = true;
 			if(!mergeItem.leftSideItem.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
-				mergeItem.leftSideItem.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listItem, mergeItem.leftSideItem.GetCurrentFrame () + 1);
+				mergeItem.leftSideItem.name = partName;
 				// Each returning part gets the drop target it had when it was placed, taken from
 				// leftDataItem or middleDataItem.
 				GetItem (mergeItem.leftSideItem, mergeItem.leftDataItem);
@@ -2278,22 +2278,22 @@ public class UserInterface : MonoBehaviour {
 			
 			if(!mergeItem.final1.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
-				mergeItem.final1.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listFinal, mergeItem.final1.GetCurrentFrame () + 1);
+				mergeItem.final1.name = partName;
 				GetItem (mergeItem.final1, mergeItem.leftDataItem);
 			}
 			
 			if(!mergeItem.middleSideItem.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
-				mergeItem.middleSideItem.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listItem, mergeItem.middleSideItem.GetCurrentFrame () + 1);
+				mergeItem.middleSideItem.name = partName;
 				GetItem (mergeItem.middleSideItem, mergeItem.middleDataItem);
 			}
 			
 			if(!mergeItem.final2.IsHidden()){
 				GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
-				tempString1 = Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
-				mergeItem.final2.name = tempString1;
+				partName = Module.GetItemPos (mergeItem.listFinal, mergeItem.final2.GetCurrentFrame () + 1);
+				mergeItem.final2.name = partName;
 				GetItem (mergeItem.final2, mergeItem.middleDataItem);
 			}
 			
@@ -2582,8 +2582,8 @@ public class UserInterface : MonoBehaviour {
 		GameObject smoke = Instantiate(Resources.Load("Particles/Particle_Item_Find_Smoke"), fromPos, Quaternion.identity) as GameObject;
 		smoke.name = "Particle_Item_Find_Smoke";
 		
-		this.interfaceManager.MakeChild (go.gameObject);
-		this.interfaceManager.MakeChild (smoke.gameObject);
+		this.interfaceManager.MakeChild (go);
+		this.interfaceManager.MakeChild (smoke);
 		
 		go.transform.localPosition = new Vector3 (go.transform.localPosition.x, go.transform.localPosition.y, -3f);
 		AnimatePosition.Do(go, EZAnimation.ANIM_MODE.To, toPos, EZAnimation.sinusOut, hogParticleDur, 0f, null, WaitForHOGParticle);
@@ -2602,7 +2602,7 @@ public class UserInterface : MonoBehaviour {
 		if(GlobalDefines.Instance.HOG_ALL_ITEM_MODE)
 			GameObject.Find("Controller").GetComponent<SceneBase>().ChangeItem (indexText);
 		
-		Destroy (smoke.gameObject, 0.5f);
+		Destroy (smoke, 0.5f);
 	}
 	
 	private void WaitForHOGParticle(EZAnimation anim) {
@@ -2620,7 +2620,7 @@ public class UserInterface : MonoBehaviour {
 		GameObject.Find("Controller").GetComponent<SceneBase>().EnableBack();
 
 		// The emitter is destroyed after particles already in the air have had time to fade.
-		Destroy (go.gameObject, hogParticleDur + 0.5f);
+		Destroy (go, hogParticleDur + 0.5f);
 	}
 	
 	#region Confirmation
@@ -3125,7 +3125,7 @@ public class UserInterface : MonoBehaviour {
 		
 		if(this.objToDrag == null){
 			// Scrolls right only when more than 8 items exist and some lie past the window.
-			if(itemCollected.Count > 8){
+			if(itemCollected.Count > maxSlot){
 				PlaySFX("Interface");
 				if((itemCollected.Count - firstIdxSlot) > maxSlot){
 					UIManager.instance.blockInput = true;
