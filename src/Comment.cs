@@ -120,13 +120,13 @@ public class Comment : MonoBehaviour
 		panel.Dismiss();
 	}
 	
-	public void HideComment(bool visible)
+	public void HideComment(bool hide)
 	{
-		bar1.Hide(visible);
-		bar2.Hide(visible);
-		closeBar1.Hide(visible);
-		closeBar2.Hide(visible);
-		textShow.Hide(visible);
+		bar1.Hide(hide);
+		bar2.Hide(hide);
+		closeBar1.Hide(hide);
+		closeBar2.Hide(hide);
+		textShow.Hide(hide);
 		
 		showText = false;
 	}

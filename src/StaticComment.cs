@@ -103,14 +103,14 @@ public class StaticComment : MonoBehaviour
 	/// The parameter is passed straight to Hide, so true hides the caption. isDone is set only when
 	/// bar1 still exists.
 	/// </summary>
-	public void HideStaticComment(bool visible)
+	public void HideStaticComment(bool hide)
 	{
 		if(bar1 != null)
 		{
 			isDone = true;   
-			bar1.Hide(visible);
-			textShow.Hide(visible);
-			textShow2.Hide(visible);
+			bar1.Hide(hide);
+			textShow.Hide(hide);
+			textShow2.Hide(hide);
 			showText = false;
 		}
 	}
