@@ -417,12 +417,12 @@ public class HOG : SceneBase
                                 else
                                 {
                                     item[i].GetComponent<BoxCollider>().enabled = true;
-                                    Vector3 sss = item[i].GetComponent<BoxCollider>().center;
+                                    Vector3 center = item[i].GetComponent<BoxCollider>().center;
                                     // Moving the box centre to z = -1 puts a tool's box collider
                                     // in front of nearby colliders, so the tool is hit first by a
                                     // ray from the UI camera.
-                                    sss.z = -1;
-                                    item[i].GetComponent<BoxCollider>().center = sss;
+                                    center.z = -1;
+                                    item[i].GetComponent<BoxCollider>().center = center;
                                 }
                             }
                         for (int m = 0; m < stagePuzzleObjects[j].puzzleObjects[k].requirement[l].objectToShow.Count; m++)
