@@ -832,7 +832,7 @@ public class HOG : SceneBase
     private void SelectionItem()
     {
         int checkIndex = -1;
-        string pos = string.Empty;
+        string entry = string.Empty;
         for (int i = 0; i < item.Count; i++)
         {        
             item[i].controlIsEnabled = true;
@@ -854,14 +854,14 @@ public class HOG : SceneBase
                 // the entry itself is a tool that was used and is hidden. This relies on tool and
                 // spot being appended as a pair.
                 checkIndex = Module.CheckItem(item[i].name, _GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j]);
-                pos = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j], checkIndex);
+                entry = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j], checkIndex);
                 if (checkIndex != -1)
                 {                   
                     if (checkIndex % 2 == 0)
                     {
                         for (int k = 0; k < stagePuzzleObjects[j].puzzleObjects.Count; k++)
                         {
-                            if (stagePuzzleObjects[j].puzzleObjects[k].objectToCheck.name == pos)
+                            if (stagePuzzleObjects[j].puzzleObjects[k].objectToCheck.name == entry)
                             {
                                 if (stagePuzzleObjects[j].puzzleObjects[k].disable)
                                 {
