@@ -1689,7 +1689,7 @@ public class HOG : SceneBase
             _GameSaveLoad.Save();
             // nextLocation[0] must exist; the bottom location is hidden first so it cannot be
             // clicked during the switch.
-            LoadLevel((IUIObject)nextLocation[0]);
+            LoadLevel(nextLocation[0]);
         }
     }
 
