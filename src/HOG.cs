@@ -417,12 +417,12 @@ public class HOG : SceneBase
                                 else
                                 {
                                     item[i].GetComponent<BoxCollider>().enabled = true;
-                                    Vector3 sss = item[i].GetComponent<BoxCollider>().center;
+                                    Vector3 center = item[i].GetComponent<BoxCollider>().center;
                                     // Moving the box centre to z = -1 puts a tool's box collider
                                     // in front of nearby colliders, so the tool is hit first by a
                                     // ray from the UI camera.
-                                    sss.z = -1;
-                                    item[i].GetComponent<BoxCollider>().center = sss;
+                                    center.z = -1;
+                                    item[i].GetComponent<BoxCollider>().center = center;
                                 }
                             }
                         for (int m = 0; m < stagePuzzleObjects[j].puzzleObjects[k].requirement[l].objectToShow.Count; m++)
@@ -832,7 +832,7 @@ public class HOG : SceneBase
     private void SelectionItem()
     {
         int checkIndex = -1;
-        string pos = string.Empty;
+        string entry = string.Empty;
         for (int i = 0; i < item.Count; i++)
         {        
             item[i].controlIsEnabled = true;
@@ -854,14 +854,14 @@ public class HOG : SceneBase
                 // the entry itself is a tool that was used and is hidden. This relies on tool and
                 // spot being appended as a pair.
                 checkIndex = Module.CheckItem(item[i].name, _GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j]);
-                pos = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j], checkIndex);
+                entry = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[j], checkIndex);
                 if (checkIndex != -1)
                 {                   
                     if (checkIndex % 2 == 0)
                     {
                         for (int k = 0; k < stagePuzzleObjects[j].puzzleObjects.Count; k++)
                         {
-                            if (stagePuzzleObjects[j].puzzleObjects[k].objectToCheck.name == pos)
+                            if (stagePuzzleObjects[j].puzzleObjects[k].objectToCheck.name == entry)
                             {
                                 if (stagePuzzleObjects[j].puzzleObjects[k].disable)
                                 {
@@ -1689,7 +1689,7 @@ public class HOG : SceneBase
             _GameSaveLoad.Save();
             // nextLocation[0] must exist; the bottom location is hidden first so it cannot be
             // clicked during the switch.
-            LoadLevel((IUIObject)nextLocation[0]);
+            LoadLevel(nextLocation[0]);
         }
     }
 
