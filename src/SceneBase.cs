@@ -125,21 +125,21 @@ public class SceneBase : MonoBehaviour {
 		// delegate
 		for (int i = 0; i < popUp.Length; i++)
 		{
-			(popUp[i] as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
-			(popUp[i] as AutoSpriteControlBase).SetValueChangedDelegate(ShowPopUp);
+			popUp[i].SetInputDelegate(ChangeCursor);
+			popUp[i].SetValueChangedDelegate(ShowPopUp);
 		}
 		for (int i = 0; i < itemToGet.Length; i++)
 		{
-			(itemToGet[i] as AutoSpriteControlBase).SetInputDelegate(ChangeToGetCursor);
-			(itemToGet[i] as AutoSpriteControlBase).SetValueChangedDelegate(GetItem);
+			itemToGet[i].SetInputDelegate(ChangeToGetCursor);
+			itemToGet[i].SetValueChangedDelegate(GetItem);
 		}
 		if (preventClick != null)
 		{
-			(preventClick as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
+			preventClick.SetInputDelegate(ChangeCursor);
 		}
 		for (int i = 0; i < closePopUp.Length; i++)
 		{
-			(closePopUp[i] as AutoSpriteControlBase).SetValueChangedDelegate(ClosePopUp);
+			closePopUp[i].SetValueChangedDelegate(ClosePopUp);
 		}
 		
 		// Only objects whose grandparent name contains "Scene" load ambience; mini-game roots do
@@ -155,8 +155,8 @@ public class SceneBase : MonoBehaviour {
 		interfaceController.beginBringInUI = true;
 		for (int i = 0; i < clickUnusedEvent.Length; i++)
 		{
-			(clickUnusedEvent[i] as AutoSpriteControlBase).SetInputDelegate(CheckOverDisableComment);
-			(clickUnusedEvent[i] as AutoSpriteControlBase).SetValueChangedDelegate(ClickEvent);
+			clickUnusedEvent[i].SetInputDelegate(CheckOverDisableComment);
+			clickUnusedEvent[i].SetValueChangedDelegate(ClickEvent);
 		}
 		// These checks run at every scene start and drop hints for tasks that saved progress shows
 		// are done. The flags make the bulb and crow cases run and save only once.
@@ -1037,26 +1037,26 @@ public class SceneBase : MonoBehaviour {
 		// remove delegate
 		for (int i = 0; i < popUp.Length; i++)
 		{
-			(popUp[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
-			(popUp[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ShowPopUp);
+			popUp[i].RemoveInputDelegate(ChangeCursor);
+			popUp[i].RemoveValueChangedDelegate(ShowPopUp);
 		}
 		for (int i = 0; i < itemToGet.Length; i++)
 		{
-			(itemToGet[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeToGetCursor);
-			(itemToGet[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(GetItem);
+			itemToGet[i].RemoveInputDelegate(ChangeToGetCursor);
+			itemToGet[i].RemoveValueChangedDelegate(GetItem);
 		}
 		if (preventClick != null)
 		{
-			(preventClick as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
+			preventClick.RemoveInputDelegate(ChangeCursor);
 		}
 		for (int i = 0; i < closePopUp.Length; i++)
 		{
-			(closePopUp[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClosePopUp);
+			closePopUp[i].RemoveValueChangedDelegate(ClosePopUp);
 		}
 		for (int i = 0; i < clickUnusedEvent.Length; i++)
 		{
-			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveInputDelegate(CheckOverDisableComment);
-			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClickEvent);
+			clickUnusedEvent[i].RemoveInputDelegate(CheckOverDisableComment);
+			clickUnusedEvent[i].RemoveValueChangedDelegate(ClickEvent);
 		}
 		RemoveDelegate();
 	}
@@ -1193,8 +1193,8 @@ public class SceneBase : MonoBehaviour {
 		// to load.
 		for (int i = 0; i < nextLocation.Length; i++)
 		{
-			(nextLocation[i] as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
-			(nextLocation[i] as AutoSpriteControlBase).SetValueChangedDelegate(LoadLevel);
+			nextLocation[i].SetInputDelegate(ChangeCursor);
+			nextLocation[i].SetValueChangedDelegate(LoadLevel);
 		}
 		CustomCursor.HideCursor(false);
 	}
@@ -1203,8 +1203,8 @@ public class SceneBase : MonoBehaviour {
 	{
 		for (int i = 0; i < nextLocation.Length; i++)
 		{
-			(nextLocation[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
-			(nextLocation[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(LoadLevel);
+			nextLocation[i].RemoveInputDelegate(ChangeCursor);
+			nextLocation[i].RemoveValueChangedDelegate(LoadLevel);
 		}
 	}
 
