@@ -936,16 +936,16 @@ public class SceneBase : MonoBehaviour {
 				// ") are skipped and the rest is parsed as the number. For example, "Scene 47"
 				// gives 47, which falls in 46..53 and sets onGame10. A name that does not follow
 				// this form, apart from those containing "Soup", makes int.Parse throw.
-				int num = int.Parse(GlobalDefines.Instance.PREVIOUS_SCENE.Substring(6, GlobalDefines.Instance.PREVIOUS_SCENE.Length - 6));
+				int sceneNumber = int.Parse(GlobalDefines.Instance.PREVIOUS_SCENE.Substring(6, GlobalDefines.Instance.PREVIOUS_SCENE.Length - 6));
 				// The ranges are checked from the top down, so each else-if only sees numbers at
 				// or below the previous bound. 62 gives onGame8, any other number above 57 gives
 				// onGame11, 54..57 give onGame1, 46..53 give onGame10, 41..45 give onGame5, 34..40
 				// give onGame4, 29 and 31..33 give onGame7, 26..28 and 30 give onGame3, 21 gives
 				// onGame8, 9..20 and 22..25 give onGame2, and 8 or below gives onGame1.
-				if (num > 57)
+				if (sceneNumber > 57)
 				{
 					// Game8 || Game11
-					if (num == 62)
+					if (sceneNumber == 62)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame8;
 					}
@@ -954,14 +954,14 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame11;
 					}
 				}
-				else if (num > 40)
+				else if (sceneNumber > 40)
 				{
 					// Game1 || Game 10 || Game 5
-					if (num > 53 && num < 58)
+					if (sceneNumber > 53 && sceneNumber < 58)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
 					}
-					else if (num > 45 && num < 54)
+					else if (sceneNumber > 45 && sceneNumber < 54)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame10;
 					}
@@ -970,14 +970,14 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame5;
 					}
 				}
-				else if (num > 33)
+				else if (sceneNumber > 33)
 				{
 					GlobalDefines.Instance.GAME_MODE = GameMode.onGame4;
 				}
-				else if (num > 25)
+				else if (sceneNumber > 25)
 				{
 					// Game7 || Game3
-					if (num == 29 || num > 30)
+					if (sceneNumber == 29 || sceneNumber > 30)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame7;
 					}
@@ -986,10 +986,10 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame3;
 					}
 				}
-				else if (num > 8)
+				else if (sceneNumber > 8)
 				{
 					// Game 8 || Game 2
-					if (num == 21)
+					if (sceneNumber == 21)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame8;
 					}
