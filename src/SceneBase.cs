@@ -1539,7 +1539,7 @@ public class SceneBase : MonoBehaviour {
 	{
 		onPopUp = false;
 		whichPopUp = string.Empty;
-		// Pop-up sparkles exist only in Gameplay1, so they need cancelling only there.
+		// Pop-up sparkles exist only on the normal level, so they need cancelling only there.
 		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal)
 			CancelInvokePopUpBlink();
 		ClosePopUp();
