@@ -1722,8 +1722,7 @@ public class SceneBase : MonoBehaviour {
 		// stop blink, lock input mouse
 		UIManager.instance.blockInput = true;
 		
-		string name = GetMiniGameName();
-		interfaceController.helpHint.Text = TextManager.GetText(name, true);
+		interfaceController.helpHint.Text = TextManager.GetText(GetMiniGameName(), true);
 		interfaceController.helpClickToContinue.Text = TextManager.GetText("HELP_PRESSTOCONTINUE", false);
 		
 		userInterface.bgBlackMG.Hide(false);
@@ -1766,8 +1765,7 @@ public class SceneBase : MonoBehaviour {
 		// stop blink, lock input mouse
 		UIManager.instance.blockInput = true;
 		
-		string name = GetMiniGameName2();
-		interfaceController.helpHint2.Text = TextManager.GetText(name, true);
+		interfaceController.helpHint2.Text = TextManager.GetText(GetMiniGameName2(), true);
 		interfaceController.helpClickToContinue2.Text = TextManager.GetText("HELP_PRESSTOCONTINUE", false);
 		
 		interfaceController.helpHint2.Hide(false);
