@@ -124,7 +124,7 @@ public class Scene1 : SceneBase {
             interfaceController.UpdateJournal(1);
             _GameSaveLoad.GameData().triggerPaperScene1 = true;
             
-			FadeSprite.Do((SpriteRoot)(UIButton)obj, EZAnimation.ANIM_MODE.To, new Color(1,1,1,0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0.0f, null, FadePaperFinished);
+			FadeSprite.Do((UIButton)obj, EZAnimation.ANIM_MODE.To, new Color(1,1,1,0.0f), EZAnimation.linear, 0.5f, 0.0f, null, FadePaperFinished);
             interfaceController.PlaySFX("S1_GetPaper");
 
         } else if (obj.name == "Close Hand") {
@@ -134,9 +134,9 @@ public class Scene1 : SceneBase {
             GlobalDefines.Instance.CURSOR_STATUS = CursorStatus.normal;
             GameObject.Find ("Close Hand").GetComponent<UIButton>().RemoveInputDelegate(ChangeCursor);
             GameObject.Find ("Close Hand").GetComponent<UIButton>().RemoveValueChangedDelegate(this.CheckDropItem);
-            ((BoxCollider)obj.gameObject.GetComponent<BoxCollider>()).enabled = false;
-            ((UIButton)obj.gameObject.GetComponent<UIButton>()).RemoveInputDelegate(ChangeCursor);
-            ((UIButton)obj.gameObject.GetComponent<UIButton>()).RemoveValueChangedDelegate(CheckDropItem);
+            obj.gameObject.GetComponent<BoxCollider>().enabled = false;
+            obj.gameObject.GetComponent<UIButton>().RemoveInputDelegate(ChangeCursor);
+            obj.gameObject.GetComponent<UIButton>().RemoveValueChangedDelegate(CheckDropItem);
 
             GameObject.Find ("Paper Close").GetComponent<UIButton>().Hide(true);                
             GameObject.Find ("Paper Open").GetComponent<UIButton>().Hide(false);                
@@ -149,7 +149,7 @@ public class Scene1 : SceneBase {
         UIButton otherObj = null;
         // The Data field of the dragged item names the target it may be dropped on. The item also
         // has to be the cutter.
-        itemName = ((AutoSpriteControlBase)interfaceController.objToDrag).Data as string;
+        itemName = interfaceController.objToDrag.Data as string;
         otherObj = interfaceController.objToDrag;
         if (obj.name == itemName  && otherObj.name.ToLower() == "item_cutter") {
             if (sequenceTutorial == 4) {
@@ -164,13 +164,13 @@ public class Scene1 : SceneBase {
 
             for(int i = 0; i < popUpButton.Length; i++) {
                 if(popUpButton[i].name == animCutterName) {
-                    ((UIButton)popUpButton[i]).Hide(false);
-                    ((UnityEngine.Animation)((UIButton)popUpButton[i]).GetComponent<Animation>()).playAutomatically = true;
-                    ((UnityEngine.Animation)((UIButton)popUpButton[i]).GetComponent<Animation>()).Play();
+                    popUpButton[i].Hide(false);
+                    popUpButton[i].GetComponent<Animation>().playAutomatically = true;
+                    popUpButton[i].GetComponent<Animation>().Play();
                     StartCoroutine(SetFrameAnim());
                 }
                 else if(popUpButton[i].name == "Seatbelt") {
-                    ((UIButton)popUpButton[i]).Hide(false);
+                    popUpButton[i].Hide(false);
                 }
             }
             
@@ -221,11 +221,11 @@ public class Scene1 : SceneBase {
                 // The cutter animation button stays hidden here. DropEvent reveals it only when
                 // the cutter is used.
                 if(popUpButton[i].name != animCutterName) {
-                    ((UIButton)popUpButton[i]).Hide(false);
+                    popUpButton[i].Hide(false);
                 }
             }
             else {
-                ((UIButton)popUpButton[i]).Hide(false);
+                popUpButton[i].Hide(false);
                 animSeatbelt = popUpButton[i] as UIButtonMaxi;
                 animSeatbelt.SetInputDelegate(CheckOverDropItem);
                 animSeatbelt.SetValueChangedDelegate(CheckDropItem);
@@ -252,8 +252,8 @@ public class Scene1 : SceneBase {
         }
         for(int i = 0; i < popUpButton.Length; i++) {
             if(popUpButton[i].name == "Seatbelt") {
-                ((UIButton)popUpButton[i]).RemoveInputDelegate(CheckOverDropItem);
-                ((UIButton)popUpButton[i]).RemoveValueChangedDelegate(CheckDropItem);
+                popUpButton[i].RemoveInputDelegate(CheckOverDropItem);
+                popUpButton[i].RemoveValueChangedDelegate(CheckDropItem);
                 // Zero size removes the seatbelt as a click target while the pop-up is closed.
                 popUpButton[i].GetComponent<BoxCollider>().size = new Vector3(0, 0, 0);
             }
@@ -303,8 +303,7 @@ public class Scene1 : SceneBase {
     }
     
 	private void FadePaperFinished(EZAnimation anim) {
-   		UIButton sp = anim.GetSubject() as UIButton;
-   		((AutoSpriteControlBase)sp).Hide(true);
+   		(anim.GetSubject() as UIButton).Hide(true);
 		// The subject was already hidden. Nullifying stops the animation from holding the sprite.
 		anim.nullifySprite();
 	}
@@ -403,8 +402,8 @@ public class Scene1 : SceneBase {
 		animSeatbelt.gotoAndStop(3);
 		yield return new WaitForSeconds(0.3f);
 		animSeatbelt.gotoAndStop(4);
-		((AutoSpriteControlBase)UnityEngine.GameObject.Find("Seatbelt Open").GetComponent<UIButton>()).Hide(false);
-		FadeSprite.Do(UnityEngine.GameObject.Find("Seatbelt Open").GetComponent<UIButton>(), EZAnimation.ANIM_MODE.By, new Color(1,1,1,0.0f), new Color(1,1,1,1.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0.0f, null, nullSprite);
+		GameObject.Find("Seatbelt Open").GetComponent<UIButton>().Hide(false);
+		FadeSprite.Do(GameObject.Find("Seatbelt Open").GetComponent<UIButton>(), EZAnimation.ANIM_MODE.By, new Color(1,1,1,0.0f), new Color(1,1,1,1.0f), EZAnimation.linear, 0.5f, 0.0f, null, nullSprite);
 		// A temporary cutter instance is passed to GetItem with the "leatherseat" use and then
 		// destroyed right after.
 		UIButton item_cutter = Object.Instantiate(Resources.Load("Inventory Item/item_cutter", typeof(UIButton)),Vector3.zero, Quaternion.identity) as UIButton;
@@ -414,7 +413,7 @@ public class Scene1 : SceneBase {
 		Destroy(item_cutter.gameObject);
 		yield return new WaitForSeconds(1f);
 		UIManager.instance.blockInput = false;
-		((UIButton)UnityEngine.GameObject.Find("PopUp Seatbelt").GetComponent<UIButton>()).Hide(true);
+		GameObject.Find("PopUp Seatbelt").GetComponent<UIButton>().Hide(true);
 		
 		// Closing the pop-up leads to RemovePopUpDelegate. With scene1Completed set, that grabs
 		// the screen and loads Scene 2.
