@@ -145,13 +145,13 @@ public class Scene1 : SceneBase {
     }
 
     public override void DropEvent(UIButton obj) {
-        string itemName = string.Empty;
-        UIButton otherObj = null;
+        string targetName = string.Empty;
+        UIButton dragObj = null;
         // The Data field of the dragged item names the target it may be dropped on. The item also
         // has to be the cutter.
-        itemName = interfaceController.objToDrag.Data as string;
-        otherObj = interfaceController.objToDrag;
-        if (obj.name == itemName  && otherObj.name.ToLower() == "item_cutter") {
+        targetName = interfaceController.objToDrag.Data as string;
+        dragObj = interfaceController.objToDrag;
+        if (obj.name == targetName  && dragObj.name.ToLower() == "item_cutter") {
             if (sequenceTutorial == 4) {
                 CheckTutoButton(GameObject.Find ("OK4").GetComponent<UIButton>());
             }
@@ -180,7 +180,7 @@ public class Scene1 : SceneBase {
             _GameSaveLoad.GameData().itemState.cutter.useFor = "leatherseat";
             
             // Drop cutter
-            interfaceController.UsedItem( otherObj, _GameSaveLoad.GameData().itemState.cutter.useFor );
+            interfaceController.UsedItem( dragObj, _GameSaveLoad.GameData().itemState.cutter.useFor );
             CustomCursor.HideCursor(true);
             // The cutter is re-added to the collected list after UsedItem, so the saved list still
             // contains it.
