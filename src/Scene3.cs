@@ -62,9 +62,8 @@ public class Scene3 : SceneBase
         }
         else if(obj.name == "leatherseat")
         {
-            UIButtonMaxi tempObjMaxi = obj as UIButtonMaxi;
             // Frame 0 means the seat cover is still uncut.
-            if(tempObjMaxi.GetCurrentFrame() == 0)
+            if((obj as UIButtonMaxi).GetCurrentFrame() == 0)
             { 
                 if(_GameSaveLoad.GameData().itemState.wrenchRag.itemState == ItemState.Used1)
                     showComment.ShowComment("leatherseat_cutter");
@@ -92,7 +91,7 @@ public class Scene3 : SceneBase
         
         // Data holds the target hotspot name for the dragged item; a drop only matches when it
         // equals the clicked object's name.
-        dataObj = (interfaceController.objToDrag as AutoSpriteControlBase).Data as string;
+        dataObj = interfaceController.objToDrag.Data as string;
         dragObj = interfaceController.objToDrag; 
             
         if(dataObj == obj.name)
