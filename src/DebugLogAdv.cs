@@ -76,7 +76,7 @@ public class DebugLogAdv : MonoBehaviour {
 			
 			// The text is rebuilt from the whole queue on every message.
 			myLog = string.Empty;
-			foreach(string str in (Queue)myLogQueue)
+			foreach(string str in myLogQueue)
 			{
 				myLog += str;
 			}
