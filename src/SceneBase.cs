@@ -125,21 +125,21 @@ public class SceneBase : MonoBehaviour {
 		// delegate
 		for (int i = 0; i < popUp.Length; i++)
 		{
-			(popUp[i] as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
-			(popUp[i] as AutoSpriteControlBase).SetValueChangedDelegate(ShowPopUp);
+			popUp[i].SetInputDelegate(ChangeCursor);
+			popUp[i].SetValueChangedDelegate(ShowPopUp);
 		}
 		for (int i = 0; i < itemToGet.Length; i++)
 		{
-			(itemToGet[i] as AutoSpriteControlBase).SetInputDelegate(ChangeToGetCursor);
-			(itemToGet[i] as AutoSpriteControlBase).SetValueChangedDelegate(GetItem);
+			itemToGet[i].SetInputDelegate(ChangeToGetCursor);
+			itemToGet[i].SetValueChangedDelegate(GetItem);
 		}
 		if (preventClick != null)
 		{
-			(preventClick as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
+			preventClick.SetInputDelegate(ChangeCursor);
 		}
 		for (int i = 0; i < closePopUp.Length; i++)
 		{
-			(closePopUp[i] as AutoSpriteControlBase).SetValueChangedDelegate(ClosePopUp);
+			closePopUp[i].SetValueChangedDelegate(ClosePopUp);
 		}
 		
 		// Only objects whose grandparent name contains "Scene" load ambience; mini-game roots do
@@ -155,8 +155,8 @@ public class SceneBase : MonoBehaviour {
 		interfaceController.beginBringInUI = true;
 		for (int i = 0; i < clickUnusedEvent.Length; i++)
 		{
-			(clickUnusedEvent[i] as AutoSpriteControlBase).SetInputDelegate(CheckOverDisableComment);
-			(clickUnusedEvent[i] as AutoSpriteControlBase).SetValueChangedDelegate(ClickEvent);
+			clickUnusedEvent[i].SetInputDelegate(CheckOverDisableComment);
+			clickUnusedEvent[i].SetValueChangedDelegate(ClickEvent);
 		}
 		// These checks run at every scene start and drop hints for tasks that saved progress shows
 		// are done. The flags make the bulb and crow cases run and save only once.
@@ -936,16 +936,16 @@ public class SceneBase : MonoBehaviour {
 				// ") are skipped and the rest is parsed as the number. For example, "Scene 47"
 				// gives 47, which falls in 46..53 and sets onGame10. A name that does not follow
 				// this form, apart from those containing "Soup", makes int.Parse throw.
-				int num = int.Parse(GlobalDefines.Instance.PREVIOUS_SCENE.Substring(6, GlobalDefines.Instance.PREVIOUS_SCENE.Length - 6));
+				int sceneNumber = int.Parse(GlobalDefines.Instance.PREVIOUS_SCENE.Substring(6, GlobalDefines.Instance.PREVIOUS_SCENE.Length - 6));
 				// The ranges are checked from the top down, so each else-if only sees numbers at
 				// or below the previous bound. 62 gives onGame8, any other number above 57 gives
 				// onGame11, 54..57 give onGame1, 46..53 give onGame10, 41..45 give onGame5, 34..40
 				// give onGame4, 29 and 31..33 give onGame7, 26..28 and 30 give onGame3, 21 gives
 				// onGame8, 9..20 and 22..25 give onGame2, and 8 or below gives onGame1.
-				if (num > 57)
+				if (sceneNumber > 57)
 				{
 					// Game8 || Game11
-					if (num == 62)
+					if (sceneNumber == 62)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame8;
 					}
@@ -954,14 +954,14 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame11;
 					}
 				}
-				else if (num > 40)
+				else if (sceneNumber > 40)
 				{
 					// Game1 || Game 10 || Game 5
-					if (num > 53 && num < 58)
+					if (sceneNumber > 53 && sceneNumber < 58)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
 					}
-					else if (num > 45 && num < 54)
+					else if (sceneNumber > 45 && sceneNumber < 54)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame10;
 					}
@@ -970,14 +970,14 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame5;
 					}
 				}
-				else if (num > 33)
+				else if (sceneNumber > 33)
 				{
 					GlobalDefines.Instance.GAME_MODE = GameMode.onGame4;
 				}
-				else if (num > 25)
+				else if (sceneNumber > 25)
 				{
 					// Game7 || Game3
-					if (num == 29 || num > 30)
+					if (sceneNumber == 29 || sceneNumber > 30)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame7;
 					}
@@ -986,10 +986,10 @@ public class SceneBase : MonoBehaviour {
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame3;
 					}
 				}
-				else if (num > 8)
+				else if (sceneNumber > 8)
 				{
 					// Game 8 || Game 2
-					if (num == 21)
+					if (sceneNumber == 21)
 					{
 						GlobalDefines.Instance.GAME_MODE = GameMode.onGame8;
 					}
@@ -1037,26 +1037,26 @@ public class SceneBase : MonoBehaviour {
 		// remove delegate
 		for (int i = 0; i < popUp.Length; i++)
 		{
-			(popUp[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
-			(popUp[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ShowPopUp);
+			popUp[i].RemoveInputDelegate(ChangeCursor);
+			popUp[i].RemoveValueChangedDelegate(ShowPopUp);
 		}
 		for (int i = 0; i < itemToGet.Length; i++)
 		{
-			(itemToGet[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeToGetCursor);
-			(itemToGet[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(GetItem);
+			itemToGet[i].RemoveInputDelegate(ChangeToGetCursor);
+			itemToGet[i].RemoveValueChangedDelegate(GetItem);
 		}
 		if (preventClick != null)
 		{
-			(preventClick as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
+			preventClick.RemoveInputDelegate(ChangeCursor);
 		}
 		for (int i = 0; i < closePopUp.Length; i++)
 		{
-			(closePopUp[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClosePopUp);
+			closePopUp[i].RemoveValueChangedDelegate(ClosePopUp);
 		}
 		for (int i = 0; i < clickUnusedEvent.Length; i++)
 		{
-			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveInputDelegate(CheckOverDisableComment);
-			(clickUnusedEvent[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(ClickEvent);
+			clickUnusedEvent[i].RemoveInputDelegate(CheckOverDisableComment);
+			clickUnusedEvent[i].RemoveValueChangedDelegate(ClickEvent);
 		}
 		RemoveDelegate();
 	}
@@ -1193,8 +1193,8 @@ public class SceneBase : MonoBehaviour {
 		// to load.
 		for (int i = 0; i < nextLocation.Length; i++)
 		{
-			(nextLocation[i] as AutoSpriteControlBase).SetInputDelegate(ChangeCursor);
-			(nextLocation[i] as AutoSpriteControlBase).SetValueChangedDelegate(LoadLevel);
+			nextLocation[i].SetInputDelegate(ChangeCursor);
+			nextLocation[i].SetValueChangedDelegate(LoadLevel);
 		}
 		CustomCursor.HideCursor(false);
 	}
@@ -1203,8 +1203,8 @@ public class SceneBase : MonoBehaviour {
 	{
 		for (int i = 0; i < nextLocation.Length; i++)
 		{
-			(nextLocation[i] as AutoSpriteControlBase).RemoveInputDelegate(ChangeCursor);
-			(nextLocation[i] as AutoSpriteControlBase).RemoveValueChangedDelegate(LoadLevel);
+			nextLocation[i].RemoveInputDelegate(ChangeCursor);
+			nextLocation[i].RemoveValueChangedDelegate(LoadLevel);
 		}
 	}
 
@@ -1539,7 +1539,7 @@ public class SceneBase : MonoBehaviour {
 	{
 		onPopUp = false;
 		whichPopUp = string.Empty;
-		// Pop-up sparkles exist only in Gameplay1, so they need cancelling only there.
+		// Pop-up sparkles exist only on the normal level, so they need cancelling only there.
 		if (GlobalDefines.Instance.GAME_LEVEL == GameLevel.normal)
 			CancelInvokePopUpBlink();
 		ClosePopUp();
@@ -1722,8 +1722,7 @@ public class SceneBase : MonoBehaviour {
 		// stop blink, lock input mouse
 		UIManager.instance.blockInput = true;
 		
-		string name = GetMiniGameName();
-		interfaceController.helpHint.Text = TextManager.GetText(name, true);
+		interfaceController.helpHint.Text = TextManager.GetText(GetMiniGameName(), true);
 		interfaceController.helpClickToContinue.Text = TextManager.GetText("HELP_PRESSTOCONTINUE", false);
 		
 		userInterface.bgBlackMG.Hide(false);
@@ -1766,8 +1765,7 @@ public class SceneBase : MonoBehaviour {
 		// stop blink, lock input mouse
 		UIManager.instance.blockInput = true;
 		
-		string name = GetMiniGameName2();
-		interfaceController.helpHint2.Text = TextManager.GetText(name, true);
+		interfaceController.helpHint2.Text = TextManager.GetText(GetMiniGameName2(), true);
 		interfaceController.helpClickToContinue2.Text = TextManager.GetText("HELP_PRESSTOCONTINUE", false);
 		
 		interfaceController.helpHint2.Hide(false);
