@@ -100,14 +100,14 @@ public class Bug : SceneBase
 		
 		public void CheckBug(IUIObject obj)
 		{
-			UIButton bug = (obj as UIButton);
+			UIButton clickedBug = obj as UIButton;
 			bool found = false;
-			string temp = string.Empty;
+			string pairName = string.Empty;
 			
 			if(activeBug == null)
 			{
 				// Assign active bug
-				activeBug = bug;
+				activeBug = clickedBug;
 				// Disabling the selected bug keeps a second click on it from being read as its own
 				// pair.
 				activeBug.controlIsEnabled = false;
@@ -135,29 +135,29 @@ public class Bug : SceneBase
 				if(activeBug.name.Substring(0,1) == "F")
 				{
 					// Pretend to be a F bug.
-					temp = activeBug.name.Substring(1, activeBug.name.Length-1);
+					pairName = activeBug.name.Substring(1, activeBug.name.Length-1);
 				
 					// Found a pair.
-					if(temp == bug.name && bug.controlState != UIButton.CONTROL_STATE.DISABLED)
+					if(pairName == clickedBug.name && clickedBug.controlState != UIButton.CONTROL_STATE.DISABLED)
 					{
 						// Stop the animation.
-						foreach (AnimationState state in bug.GetComponent<Animation>()){
+						foreach (AnimationState state in clickedBug.GetComponent<Animation>()){
 		    				state.speed = 0;
 						}
 						
-						SetDisable(activeBug, bug);
+						SetDisable(activeBug, clickedBug);
 						found = true;
 					}
 				}
 				else
-				if("F" + activeBug.name == obj.name && bug.controlState != UIButton.CONTROL_STATE.DISABLED)
+				if("F" + activeBug.name == obj.name && clickedBug.controlState != UIButton.CONTROL_STATE.DISABLED)
 				{
 					// Stop the animation.
-					foreach (AnimationState state in bug.GetComponent<Animation>()){
+					foreach (AnimationState state in clickedBug.GetComponent<Animation>()){
 	    				state.speed = 0;
 					}
 					
-					SetDisable(activeBug, bug);
+					SetDisable(activeBug, clickedBug);
 					found = true;
 				}
 			}
@@ -259,14 +259,14 @@ public class Bug : SceneBase
 		
 		void SetGlowVisible(string name, bool visible)
 		{
-			string temp = name.Substring(0,1);
+			string firstLetter = name.Substring(0,1);
 			string compName = string.Empty;
 			
-			if(temp == "F")
+			if(firstLetter == "F")
 			{
 				// Glow names put "glow" after the optional "F"; for example "F3" maps to "Fglow3"
 				// and "3" maps to "glow3".
-				compName = temp + "glow" + name.Substring(1, name.Length-1);
+				compName = firstLetter + "glow" + name.Substring(1, name.Length-1);
 			}
 			else
 			{
@@ -291,12 +291,12 @@ public class Bug : SceneBase
 		
 		void SetGlowDisable(string name)
 		{
-			string temp = name.Substring(0,1);
+			string firstLetter = name.Substring(0,1);
 			string compName = string.Empty;
 			
-			if(temp == "F")
+			if(firstLetter == "F")
 			{
-				compName = temp + "glow" + name.Substring(1, name.Length-1);
+				compName = firstLetter + "glow" + name.Substring(1, name.Length-1);
 			}
 			else
 			{
