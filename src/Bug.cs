@@ -216,7 +216,7 @@ public class Bug : SceneBase
 			firstBug.GetComponent<BoxCollider>().enabled = false;
 			secondBug.GetComponent<BoxCollider>().enabled = false;
 			
-			FadeSprite fade = FadeSprite.Do(secondBug, 
+			FadeSprite.Do(secondBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(secondBug.color.r, secondBug.color.g, secondBug.color.b, 0),                                   		 // to what?
                                             new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
@@ -225,7 +225,7 @@ public class Bug : SceneBase
                                           	null, null);
 			SetGlowDisable(secondBug.name);
 			
-			fade = FadeSprite.Do(firstBug, 
+			FadeSprite.Do(firstBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(firstBug.color.r, firstBug.color.g, firstBug.color.b, 0),                                   		 // to what?
                                             new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
