@@ -235,17 +235,16 @@ public class Vegetables : SceneBase {
 		
 		// Each found name is cut from this full list. The first name left is hinted, so carrots
 		// are always hinted before tomatoes and lower numbers first.
-		string read = "Carrot_1,Carrot_2,Carrot_3,Carrot_4,Carrot_5,Carrot_6,Carrot_7,Carrot_8,Carrot_9,Carrot_10,Tomato_1,Tomato_2,Tomato_3,Tomato_4,Tomato_5,Tomato_6,Tomato_7,Tomato_8,Tomato_9,Tomato_10";
+		string namesLeft = "Carrot_1,Carrot_2,Carrot_3,Carrot_4,Carrot_5,Carrot_6,Carrot_7,Carrot_8,Carrot_9,Carrot_10,Tomato_1,Tomato_2,Tomato_3,Tomato_4,Tomato_5,Tomato_6,Tomato_7,Tomato_8,Tomato_9,Tomato_10";
 		if(_GameSaveLoad.GameData().miniGameState.vegetables != string.Empty)
 		{
 			for(int i=0; i<Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.vegetables); i++)
 			{
-				read = Module.CutText(read, Module.GetItemPos(_GameSaveLoad.GameData().miniGameState.vegetables,i+1));
+				namesLeft = Module.CutText(namesLeft, Module.GetItemPos(_GameSaveLoad.GameData().miniGameState.vegetables,i+1));
 			}
 		}
 		
-		string objHave = Module.GetItemPos(read,1);
-		objHintToFind = GameObject.Find(objHave).GetComponent<UIButton>();
+		objHintToFind = GameObject.Find(Module.GetItemPos(namesLeft,1)).GetComponent<UIButton>();
 		
 		for(int i=0; i<interfaceController.parHintMove.Length; i++)
 			interfaceController.parHintMove[i].emit = true;
