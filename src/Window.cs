@@ -292,15 +292,15 @@ public class Window : SceneBase {
 		// A pick-up is ignored while another item is being dragged.
 		if(interfaceController.objToDrag != null)
 			return;
-		UIButton temp = obj as UIButton;
+		UIButton item = obj as UIButton;
 		string onPosition = string.Empty;
 		if(obj.name == "hutkey"){
 			onPosition = "Up1 Location";
 			_GameSaveLoad.GameData().itemState.hutKey.itemState	= ItemState.Obtained;
 			_GameSaveLoad.GameData().itemState.hutKey.useFor	= onPosition;
 		}
-		interfaceController.GetItem(temp,onPosition);
-		temp.Hide(true);
+		interfaceController.GetItem(item,onPosition);
+		item.Hide(true);
 		// The key's state is saved before the level change starts.
 		_GameSaveLoad.Save();
 		UIManager.instance.blockInput = true;
