@@ -100,14 +100,14 @@ public class Bug : SceneBase
 		
 		public void CheckBug(IUIObject obj)
 		{
-			UIButton bug = (obj as UIButton);
+			UIButton clickedBug = obj as UIButton;
 			bool found = false;
-			string temp = string.Empty;
+			string pairName = string.Empty;
 			
 			if(activeBug == null)
 			{
 				// Assign active bug
-				activeBug = bug;
+				activeBug = clickedBug;
 				// Disabling the selected bug keeps a second click on it from being read as its own
 				// pair.
 				activeBug.controlIsEnabled = false;
@@ -135,29 +135,29 @@ public class Bug : SceneBase
 				if(activeBug.name.Substring(0,1) == "F")
 				{
 					// Pretend to be a F bug.
-					temp = activeBug.name.Substring(1, activeBug.name.Length-1);
+					pairName = activeBug.name.Substring(1, activeBug.name.Length-1);
 				
 					// Found a pair.
-					if(temp == bug.name && bug.controlState != UIButton.CONTROL_STATE.DISABLED)
+					if(pairName == clickedBug.name && clickedBug.controlState != UIButton.CONTROL_STATE.DISABLED)
 					{
 						// Stop the animation.
-						foreach (AnimationState state in bug.GetComponent<Animation>()){
+						foreach (AnimationState state in clickedBug.GetComponent<Animation>()){
 		    				state.speed = 0;
 						}
 						
-						SetDisable(activeBug, bug);
+						SetDisable(activeBug, clickedBug);
 						found = true;
 					}
 				}
 				else
-				if("F" + activeBug.name == obj.name && bug.controlState != UIButton.CONTROL_STATE.DISABLED)
+				if("F" + activeBug.name == obj.name && clickedBug.controlState != UIButton.CONTROL_STATE.DISABLED)
 				{
 					// Stop the animation.
-					foreach (AnimationState state in bug.GetComponent<Animation>()){
+					foreach (AnimationState state in clickedBug.GetComponent<Animation>()){
 	    				state.speed = 0;
 					}
 					
-					SetDisable(activeBug, bug);
+					SetDisable(activeBug, clickedBug);
 					found = true;
 				}
 			}
@@ -216,7 +216,7 @@ public class Bug : SceneBase
 			firstBug.GetComponent<BoxCollider>().enabled = false;
 			secondBug.GetComponent<BoxCollider>().enabled = false;
 			
-			FadeSprite fade = FadeSprite.Do(secondBug, 
+			FadeSprite.Do(secondBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(secondBug.color.r, secondBug.color.g, secondBug.color.b, 0),                                   		 // to what?
                                             new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
@@ -225,7 +225,7 @@ public class Bug : SceneBase
                                           	null, null);
 			SetGlowDisable(secondBug.name);
 			
-			fade = FadeSprite.Do(firstBug, 
+			FadeSprite.Do(firstBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(firstBug.color.r, firstBug.color.g, firstBug.color.b, 0),                                   		 // to what?
                                             new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
@@ -259,14 +259,14 @@ public class Bug : SceneBase
 		
 		void SetGlowVisible(string name, bool visible)
 		{
-			string temp = name.Substring(0,1);
+			string firstLetter = name.Substring(0,1);
 			string compName = string.Empty;
 			
-			if(temp == "F")
+			if(firstLetter == "F")
 			{
 				// Glow names put "glow" after the optional "F"; for example "F3" maps to "Fglow3"
 				// and "3" maps to "glow3".
-				compName = temp + "glow" + name.Substring(1, name.Length-1);
+				compName = firstLetter + "glow" + name.Substring(1, name.Length-1);
 			}
 			else
 			{
@@ -291,12 +291,12 @@ public class Bug : SceneBase
 		
 		void SetGlowDisable(string name)
 		{
-			string temp = name.Substring(0,1);
+			string firstLetter = name.Substring(0,1);
 			string compName = string.Empty;
 			
-			if(temp == "F")
+			if(firstLetter == "F")
 			{
-				compName = temp + "glow" + name.Substring(1, name.Length-1);
+				compName = firstLetter + "glow" + name.Substring(1, name.Length-1);
 			}
 			else
 			{
