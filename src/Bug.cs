@@ -219,7 +219,7 @@ public class Bug : SceneBase
 			FadeSprite.Do(secondBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(secondBug.color.r, secondBug.color.g, secondBug.color.b, 0),                                   		 // to what?
-                                            new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
+                                            EZAnimation.linear,             		 // animation style
                                           	0.5f,                                                        	 		 // duration
                                           	0,                                                        	 		 // delay
                                           	null, null);
@@ -228,7 +228,7 @@ public class Bug : SceneBase
 			FadeSprite.Do(firstBug, 
                                             EZAnimation.ANIM_MODE.To,                                            // animation mode
                                             new Color(firstBug.color.r, firstBug.color.g, firstBug.color.b, 0),                                   		 // to what?
-                                            new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
+                                            EZAnimation.linear,             		 // animation style
                                           	0.5f,                                                        	 		 // duration
                                           	0,                                                        	 		 // delay
                                           	null, null);

@@ -263,7 +263,7 @@ public class MainMenu : MonoBehaviour
 		fade = FadeSprite.Do(bgRandom[int.Parse(Module.GetItemPos(listBGRandom, idxBGRandom+1))], 
 				EZAnimation.ANIM_MODE.To,                                            // animation mode
 				new Color(1f, 1f,1f, 0f),                                   		 // to what?
-				new EZAnimation.Interpolator(EZAnimation.linear),             		 // animation style
+				EZAnimation.linear,             		 // animation style
 			  	2,                                                        	 		 // duration
 			  	0,                                                        	 		 // delay
 			  	null, FadeCompleted);

@@ -43,12 +43,12 @@ public class MovieSubtitle : MonoBehaviour {
 			if(TextSubtitle.GetText("Text"+indexSub.ToString(),3)!=string.Empty)
 			{
 				subtitle[0].Text = TextManager.GetText(TextSubtitle.GetText("Text"+indexSub.ToString(),3), true);
-				FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 0.0f), new Color(1, 1, 1, 1f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+				FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 0.0f), new Color(1, 1, 1, 1f), EZAnimation.linear, 0.5f, 0f, null, null);
 			}
 			else
-				FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+				FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 			
-			FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+			FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 
 		}
 		else
@@ -56,12 +56,12 @@ public class MovieSubtitle : MonoBehaviour {
 			if(TextSubtitle.GetText("Text"+indexSub.ToString(),3)!=string.Empty)
 			{
 				subtitle[1].Text = TextManager.GetText(TextSubtitle.GetText("Text"+indexSub.ToString(),3), true);
-				FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 0.0f), new Color(1, 1, 1, 1f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+				FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.By , new Color(1, 1, 1, 0.0f), new Color(1, 1, 1, 1f), EZAnimation.linear, 0.5f, 0f, null, null);
 			}
 			else
-				FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+				FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 				
-			FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+			FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 		}
 	}
 	
@@ -81,8 +81,8 @@ public class MovieSubtitle : MonoBehaviour {
 		else
 		{
 			// After the last row, both speakers fade out.
-			FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
-			FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+			FadeText.Do(subtitle[0], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
+			FadeText.Do(subtitle[1], EZAnimation.ANIM_MODE.To , new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 		}
 	}
 	

@@ -249,7 +249,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -269,7 +269,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -289,7 +289,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -309,7 +309,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -329,7 +329,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -349,7 +349,7 @@ public class SceneBase : MonoBehaviour {
 						                   EZAnimation.linear,
 						                   1f,
 						                   0f,
-						                   null, new EZAnimation.CompletionDelegate(nullSprite));
+						                   null, nullSprite);
 					}
 				}
 			}
@@ -1673,7 +1673,7 @@ public class SceneBase : MonoBehaviour {
 						   1f,
 						   0f,
 						   null,
-						   new EZAnimation.CompletionDelegate(LoadDemoEnd));
+						   LoadDemoEnd);
 		GameObject.Find("Prefab_BGM").GetComponent<BGM>().FadeOutBGM ();
 	}
 	
@@ -1739,7 +1739,7 @@ public class SceneBase : MonoBehaviour {
 						   0.2f,
 						   0f,
 						   null,
-						   new EZAnimation.CompletionDelegate(CanCancelHelpToContinue));
+						   CanCancelHelpToContinue);
 		
 		FadeText.Do(interfaceController.helpHint,
 		            EZAnimation.ANIM_MODE.FromTo,
@@ -2134,7 +2134,7 @@ public class SceneBase : MonoBehaviour {
 						  0.2f,
 						  0f,
 						  null,
-						  new EZAnimation.CompletionDelegate(SetSettingHelpToDefault));
+						  SetSettingHelpToDefault);
 				FadeText.Do(interfaceController.helpHint,
 	                      EZAnimation.ANIM_MODE.To,
 						  new Color (1, 1, 1, 0),

@@ -133,7 +133,7 @@ public class Vegetables : SceneBase {
 		interfaceController.PlaySFX("S35_UseGardenShear");
 		// The particle appears at the button's local x/y with a fixed z of 963.
 		Instantiate(Resources.Load("MiniGames/Vegetables/ParticleObj",typeof(PackedSprite)),new Vector3(objectClick.transform.localPosition.x, objectClick.transform.localPosition.y, 963),Quaternion.identity);
-		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 		// The collider is turned off at once. Without this, a second click during the 0.5 s fade
 		// would decrease the counter and save the same name twice.
 		objectClick.GetComponent<BoxCollider>().enabled = false;
@@ -172,7 +172,7 @@ public class Vegetables : SceneBase {
 		objectClick = (UIButton)obj;
 		interfaceController.PlaySFX("S35_UseGardenShear");
 		Instantiate(Resources.Load("MiniGames/Vegetables/ParticleObj",typeof(PackedSprite)),new Vector3(objectClick.transform.localPosition.x, objectClick.transform.localPosition.y, 963),Quaternion.identity);
-		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0f, null, null);
+		FadeSprite.Do(objectClick, EZAnimation.ANIM_MODE.FromTo , new Color(1, 1, 1, 1f), new Color(1, 1, 1, 0.0f), EZAnimation.linear, 0.5f, 0f, null, null);
 		objectClick.GetComponent<BoxCollider>().enabled = false;
        	StartCoroutine(HideObjectNow(objectClick));
 		
@@ -211,7 +211,7 @@ public class Vegetables : SceneBase {
 	{
 		SetGameMode();
 		interfaceController.StopAllCoroutines();
-		interfaceController.interfaceManager.AddTempTransitionDelegate(new UIPanelBase.TransitionCompleteDelegate(interfaceController.QueueToSwitchGameMode));
+		interfaceController.interfaceManager.AddTempTransitionDelegate(interfaceController.QueueToSwitchGameMode);
 		interfaceController.interfaceManager.Dismiss();
 		interfaceController.journal.GetComponent<BoxCollider>().enabled 	= true;
         interfaceController.menu.GetComponent<BoxCollider>().enabled 		= true;
@@ -254,7 +254,7 @@ public class Vegetables : SceneBase {
 		animateHintMove = AnimatePosition.Do(interfaceController.parHintParent.gameObject,
                                             EZAnimation.ANIM_MODE.To,
 											new Vector3(objHintToFind.transform.localPosition.x,objHintToFind.transform.localPosition.y,interfaceController.parHintParent.transform.localPosition.z),
-											new EZAnimation.Interpolator(EZAnimation.linear), 1.0f, 0f,
+											EZAnimation.linear, 1.0f, 0f,
 											null,
 											HintOnDestination
 										);
@@ -272,7 +272,7 @@ public class Vegetables : SceneBase {
 		animateHintRot = AnimateRotationEuler.Do(interfaceController.parHintParent.gameObject, 
 											EZAnimation.ANIM_MODE.By,
 											Vector3.zero, (rotateDirection*Vector3.forward*360f),
-											new EZAnimation.Interpolator(EZAnimation.linear), 0.5f,0, null,
+											EZAnimation.linear, 0.5f,0, null,
 											HintSecondDestination 
 											);
 	}
@@ -282,7 +282,7 @@ public class Vegetables : SceneBase {
 		animateHintRot = AnimateRotationEuler.Do(interfaceController.parHintParent.gameObject, 
 											EZAnimation.ANIM_MODE.To,
 											(rotateDirection*Vector3.forward*360f),
-											new EZAnimation.Interpolator(EZAnimation.linear), 0.5f,0, null,
+											EZAnimation.linear, 0.5f,0, null,
 											HintRotationFinished
 											);		
 	}

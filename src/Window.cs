@@ -207,7 +207,7 @@ public class Window : SceneBase {
 	{
 		GlobalDefines.Instance.GAME_MODE = GameMode.onGame10;
 		interfaceController.StopAllCoroutines();
-		interfaceController.interfaceManager.AddTempTransitionDelegate(new UIPanelBase.TransitionCompleteDelegate(interfaceController.QueueToSwitchGameMode));
+		interfaceController.interfaceManager.AddTempTransitionDelegate(interfaceController.QueueToSwitchGameMode);
 		interfaceController.interfaceManager.Dismiss();
 		loadName = GlobalDefines.Instance.PREVIOUS_SCENE;
         Application.LoadLevel(loadName);
